@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class CyberneticEye : GlassesEnvironment
+{
+    public override void InstallEnvironment(PatientChooiceLense patientToInstall, bool isInstalledTargetEnvironment)
+    {
+        patientToInstall.SetCyberLens();
+        patientToInstall.PlayPatientReaction(isInstalledTargetEnvironment);
+    }
+}

@@ -1,0 +1,10 @@
+using DG.Tweening;
+using UnityEngine;
+using OBTAVEL.Audio;
+
+public class OculistController : MonoBehaviour {
+
+	void Start () {
+        AudioControllerBase.PlayVoice("hp-11");
+	}
+}
