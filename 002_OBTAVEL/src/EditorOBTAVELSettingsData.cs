@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace OBTAVEL
+{
+    /// <summary>
+    /// The editor-side settings asset; a player reads nothing from it.
+    /// </summary>
+    public class EditorOBTAVELSettingsData : ScriptableObject
+    {
+    }
+}

@@ -1,0 +1,4 @@
+namespace OBTAVEL.IAP
+{
+    public delegate void PurchaseCallback(ProductProperties prop);
+}

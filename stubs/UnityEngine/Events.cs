@@ -1,0 +1,50 @@
+// Stand-in for UnityEngine.Events: listeners held and called in order.
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+
+    public delegate void UnityAction<T0>(T0 arg0);
+
+    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
+
+    public abstract class UnityEventBase
+    {
+        public abstract int GetPersistentEventCount();
+    }
+
+    public class UnityEvent : UnityEventBase
+    {
+        readonly List<UnityAction> listeners = new List<UnityAction>();
+
+        public void AddListener(UnityAction call) { listeners.Add(call); }
+
+        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
+
+        public void Invoke()
+        {
+            foreach (var call in listeners.ToArray())
+                call();
+        }
+
+        public override int GetPersistentEventCount() { return 0; }
+    }
+
+    public abstract class UnityEvent<T0> : UnityEventBase
+    {
+        readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
+
+        public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
+
+        public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
+
+        public void Invoke(T0 arg0)
+        {
+            foreach (var call in listeners.ToArray())
+                call(arg0);
+        }
+
+        public override int GetPersistentEventCount() { return 0; }
+    }
+}
