@@ -56,6 +56,6 @@ public class UIEyesDilatorPause : MonoBehaviour
 		// Time.timeScale carries across scene loads in Unity, so it is reset here. Otherwise the
 		// menu could open frozen.
 		Time.timeScale = 1;
-		SceneLoader.SwitchToScene(Scenes.MainMenu, SceneManagement.TransitionMethod.CrossFade);
+		SceneLoader.SwitchToScene(Scenes.MainMenu, OBTAVEL.SceneManagement.TransitionMethod.CrossFade);
 	}
 }

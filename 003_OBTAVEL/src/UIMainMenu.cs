@@ -1,6 +1,7 @@
 using DG.Tweening;
 using OBTAVEL;
 using OBTAVEL.Audio;
+using SceneManagement = OBTAVEL.SceneManagement;
 using UnityEngine;
 using UnityEngine.UI;
 

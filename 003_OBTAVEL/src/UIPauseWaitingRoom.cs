@@ -27,6 +27,6 @@ public class UIPauseWaitingRoom : MonoBehaviour
 	{
 		// Time.timeScale persists across scene loads, so it is reset before leaving for the menu.
 		Time.timeScale = 1;
-		SceneLoader.SwitchToScene(Scenes.MainMenu, SceneManagement.TransitionMethod.CrossFade);
+		SceneLoader.SwitchToScene(Scenes.MainMenu, OBTAVEL.SceneManagement.TransitionMethod.CrossFade);
 	}
 }

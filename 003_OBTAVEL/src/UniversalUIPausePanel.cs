@@ -14,6 +14,6 @@ public class UniversalUIPausePanel : MonoBehaviour
 		// Pause is cleared before the switch so that the main menu does not load in a paused
 		// state.
 		PauseManager.SetPause(false);
-		SceneLoader.SwitchToScene(Scenes.MainMenu, SceneManagement.TransitionMethod.CrossFade);
+		SceneLoader.SwitchToScene(Scenes.MainMenu, OBTAVEL.SceneManagement.TransitionMethod.CrossFade);
 	}
 }

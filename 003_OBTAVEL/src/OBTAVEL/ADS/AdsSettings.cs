@@ -47,7 +47,7 @@ namespace OBTAVEL.ADS
 
 		private static void LoadProvidersOrder()
 		{
-			
+			providers_order = OBTAVELSettings.settings.providers_order;
 		}
 
 		private static void LogMessage(string message, bool error = false)

@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-namespace OBTAVEL
+namespace OBTAVEL.Core
 {
     /// <summary>
     /// Calls every [AwakeStatic] method once when the application starts; those that keep on

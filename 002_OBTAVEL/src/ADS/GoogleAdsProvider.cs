@@ -1,0 +1,165 @@
+using GoogleMobileAds.Api;
+using Mobile = GoogleMobileAds.Api;
+
+namespace OBTAVEL.ADS
+{
+    /// <summary>
+    /// The Google ads provider: banners, interstitials, rewarded videos and native banners
+    /// through the GoogleMobileAds plug-in, with the unit ids of the settings. The settings name
+    /// banner and interstitial units only.
+    /// </summary>
+    public class GoogleAdsProvider : AdProviderBase
+    {
+        private BannerView banner;
+        private BannerView native;
+        private InterstitialAd interstitial;
+        private RewardedAd rewarded;
+        private AdSize banner_size = AdSize.Standard_banner_320x50;
+
+        public override AdNetwork GetNetworkType()
+        {
+            return AdNetwork.GoogleAds;
+        }
+
+        protected override string GetBannerParam()
+        {
+            return "GOOGLEADS_BANNER_ID";
+        }
+
+        protected override string GetInterstitialParam()
+        {
+            return "GOOGLEADS_INTERSTITIAL_ID";
+        }
+
+        protected override string GetNativeParam()
+        {
+            return string.Empty;
+        }
+
+        protected override string GetRewardedParam()
+        {
+            return string.Empty;
+        }
+
+        public override string[] GetNecessaryParams()
+        {
+            return new[] { GetBannerParam(), GetInterstitialParam() };
+        }
+
+        public override void DisableAds()
+        {
+            ads_enabled = false;
+            HideBanner();
+            HideNativeAd();
+        }
+
+        public override void EnableAds()
+        {
+            ads_enabled = true;
+            LoadBanner(true);
+            LoadInterstitial(true);
+        }
+
+        private static BannerView Load(string id, AdSize size, System.Action<bool> ready)
+        {
+            BannerView view = new BannerView(id, new Mobile.AdSize(size.width, size.height), Mobile.AdPosition.Bottom);
+            view.OnAdLoaded += (sender, args) => ready(true);
+            view.OnAdFailedToLoad += (sender, args) => ready(false);
+            view.LoadAd(new AdRequest.Builder().Build());
+            return view;
+        }
+
+        protected override void RequestBanner(string id, bool forse)
+        {
+            banner_loading = true;
+            last_banner_request = UnityEngine.Time.time;
+            banner = Load(id, banner_size, ready => BannerReadyChanged(ready));
+        }
+
+        public override void RefreshBannerAd(AdPosition ad_pos, AdSize ad_size)
+        {
+            banner_size = ad_size;
+            LoadBanner(true);
+        }
+
+        protected override void ShowBanner()
+        {
+            banner_visible = true;
+            if (banner_ready)
+                banner.Show();
+        }
+
+        protected override void HideBanner()
+        {
+            banner_visible = false;
+            banner?.Hide();
+        }
+
+        protected override void RequestInterstitial(string id, bool forse)
+        {
+            interstitial_loading = true;
+            last_interstitial_request = UnityEngine.Time.time;
+            interstitial = new InterstitialAd(id);
+            interstitial.OnAdLoaded += (sender, args) => InterstitialReadyChanged(true);
+            interstitial.OnAdFailedToLoad += (sender, args) => InterstitialReadyChanged(false);
+            interstitial.OnAdOpening += (sender, args) => InterstitialShown();
+            interstitial.OnAdClosed += (sender, args) => {
+                InterstitialClosed();
+                InterstitialReadyChanged(false);
+            };
+            interstitial.LoadAd(new AdRequest.Builder().Build());
+        }
+
+        public override bool ShowInterstitialAd()
+        {
+            if (!interstitial_ready || !ads_enabled)
+                return false;
+            interstitial.Show();
+            return true;
+        }
+
+        protected override void RequestRewardedAd(string id, bool forse)
+        {
+            rewarded_loading = true;
+            last_rewarded_request = UnityEngine.Time.time;
+            rewarded = new RewardedAd(id);
+            rewarded.OnAdLoaded += (sender, args) => RewardedReadyChanged(true);
+            rewarded.OnAdFailedToLoad += (sender, args) => RewardedReadyChanged(false);
+            rewarded.OnAdOpening += (sender, args) => RewardedShown();
+            rewarded.OnUserEarnedReward += (sender, args) => RewardedCompleted();
+            rewarded.OnAdClosed += (sender, args) => {
+                RewardedClosed();
+                RewardedReadyChanged(false);
+            };
+            rewarded.LoadAd(new AdRequest.Builder().Build());
+        }
+
+        public override bool ShowRewardedAd()
+        {
+            if (!rewarded_ready)
+                return false;
+            rewarded.Show();
+            return true;
+        }
+
+        protected override void RequestNativeAd(string id, bool forse)
+        {
+            native_loading = true;
+            last_native_request = UnityEngine.Time.time;
+            native = Load(id, AdSize.Native_banner_minimal_320x80, ready => NativeReadyChanged(ready));
+        }
+
+        protected override void ShowNativeAd()
+        {
+            native_visible = true;
+            if (native_ready)
+                native.Show();
+        }
+
+        protected override void HideNativeAd()
+        {
+            native_visible = false;
+            native?.Hide();
+        }
+    }
+}
