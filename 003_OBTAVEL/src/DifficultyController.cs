@@ -6,6 +6,11 @@ using UnityEngine;
 /// </summary>
 public class DifficultyController : MonoBehaviour {
 
+    /// <summary>
+    /// The difficulty values by name: Easy is 1 (taps), Medium is 2 (drags).
+    /// </summary>
+    public enum DifficultyMode { Easy = 1, Medium = 2 }
+
     public static DifficultyController instance;
     public int difficulty;
 

@@ -69,6 +69,12 @@ public class EventManager : MonoBehaviour
         }
     }
 
+    //Invokes (Starts) an event with no message
+    public static void TriggerEvent(MyEventType type)
+    {
+        TriggerEvent(type, default(Message));
+    }
+
     //Invokes (Starts) an event through Event Manager class
     public static void TriggerEvent(MyEventType type, Message msg)
     {

@@ -3,12 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
 
-public enum ObsType
-{
-	Patient, 
-	Crutch
-}
-
 public class Obstacle : MonoBehaviour
 {
 	[SerializeField] public float[] StartYCoordinates;

@@ -40,7 +40,7 @@ public class UIMainMenu : MonoBehaviour
 		
 		var currentStart = BufferManager.GetVar<StartScene>(BufferManagerVars.StartScene);
 
-		var nextScene = currentStart == StartScene.Cabinet ? Scenes.OphthalmologyCabinet : Scenes.WaitingRoom;
+		var nextScene = currentStart == StartScene.Cabinet ? Scenes.Cabinet : Scenes.WaitingRoom;
 		
 		SceneLoader.SwitchToScene(nextScene, SceneManagement.TransitionMethod.CrossFade);
 
@@ -56,7 +56,7 @@ public class UIMainMenu : MonoBehaviour
 	    
 	    var currentStart = BufferManager.GetVar<StartScene>(BufferManagerVars.StartScene);
 
-	    var nextScene = currentStart == StartScene.Cabinet ? Scenes.OphthalmologyCabinet : Scenes.WaitingRoom;
+	    var nextScene = currentStart == StartScene.Cabinet ? Scenes.Cabinet : Scenes.WaitingRoom;
 
 	    SceneLoader.SwitchToScene(nextScene, SceneManagement.TransitionMethod.CrossFade);
         // The 5+ case is recorded as difficulty 2.
