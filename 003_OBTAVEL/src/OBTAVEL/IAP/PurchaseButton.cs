@@ -49,7 +49,7 @@ namespace OBTAVEL.IAP
       /// </summary>
       void EnableButton( ProductProperties prop, bool enable )
       {
-         if (prop.product == product.ToString() && prop.type == ProductType.consumable)
+         if (prop.product == product.ToString() && prop.type == ProductType.Consumable)
             gameObject.SetActive( enable );
       }
 

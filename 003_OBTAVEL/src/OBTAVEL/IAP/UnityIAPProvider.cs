@@ -97,7 +97,7 @@ namespace OBTAVEL.IAP
 			{
 				var builder = ConfigurationBuilder.Instance( StandardPurchasingModule.Instance () );
 
-				var products_props = Products_SKU;
+				var products_props = BillingManager.Products_SKU;
 				
 				DebugLog("Products enqueued: " + Utils.ConvertToString(products_props), false);
 				

@@ -1,0 +1,6 @@
+/// <summary>
+/// A product as StoreKit hands it to ProductsLoadedEventHandler; the game reads none of its details.
+/// </summary>
+public class StoreKitProduct
+{
+}
