@@ -1,0 +1,8 @@
+// Stand-in for UnityEngine.Handheld: there is no device here, so a vibration is not felt.
+namespace UnityEngine
+{
+    public static class Handheld
+    {
+        public static void Vibrate() { }
+    }
+}
