@@ -175,7 +175,7 @@ public class DandrufController : MonoBehaviour
     {
         // Difficulty 1 needs one touch per dandruff; any other value needs two.
         // DifficultyController.instance must already be set, which happens in its Start.
-        TouchType type = DifficultyController.instance.difficulty == 1 ? TouchType.SINGLE_TOUCH : TouchType.DOUBLE_TOUCH;
+        TouchType type = DifficultyController.instance.difficulty == 1 ? TouchType.Tap : TouchType.Drag;
         for (int i = 0; i < _availableDandruff.Count; i++)
         {
             var currentDandruff = _availableDandruff[i];

@@ -27,7 +27,7 @@ public class Dandruff : MonoBehaviour
 
         anim = GetComponent<Animator>();
         // The animator runs only in click mode.
-        anim.enabled = touchType == TouchType.Click;
+        anim.enabled = touchType == TouchType.Tap;
 
         _touchableComponent = GetComponent<TouchableObject>();
         _touchableComponent.Init(point, null, touchType, new Vector3(-2.5f, 2f, -2f));

@@ -74,7 +74,7 @@ public class LenseChoiseController : MonoBehaviour
     {
         // Difficulty 1 uses tap-to-fit; any other value uses dragging.
         var touchType = DifficultyController.instance.difficulty == 1
-            ? TouchType.Click
+            ? TouchType.Tap
             : TouchType.Drag;
 
         var patientType = BufferManager.GetVar<PatientType>(BufferManagerVars.PatientType);

@@ -54,7 +54,7 @@ public class OculistCabinetController : MonoBehaviour {
         if (BufferManager.GetVar<string>(BufferManagerVars.CabinetState) == "Final")
         {
             var startScene = BufferManager.GetVar<StartScene>(BufferManagerVars.StartScene);
-            var setScene = startScene == StartScene.Cabinet ? StartScene.PatientDialog : StartScene.Cabinet;
+            var setScene = startScene == StartScene.Cabinet ? StartScene.WaitingRoom : StartScene.Cabinet;
             BufferManager.SetVar(BufferManagerVars.StartScene, setScene);
 
             var currentPatientCount = BufferManager.GetVar<int>(BufferManagerVars.CariedPatientsCount);

@@ -187,8 +187,8 @@ public class Patient : MonoBehaviour
                 DOVirtual.DelayedCall(1f, () =>
                 {
                     // Returns to the Cabinet only when it was recorded as the start scene; any
-                    // other value goes to MainHall.
-                    var sceneId = BufferManager.GetVar<StartScene>(BufferManagerVars.StartScene) == StartScene.Cabinet ? Scenes.Cabinet : Scenes.MainHall;
+                    // other value goes to the WaitingRoom.
+                    var sceneId = BufferManager.GetVar<StartScene>(BufferManagerVars.StartScene) == StartScene.Cabinet ? Scenes.Cabinet : Scenes.WaitingRoom;
                     SceneLoader.SwitchToScene(sceneId);
                     PlaySound("phone", StreamGroup.FX, 1f);
                 });

@@ -175,7 +175,7 @@ public class PeppasControllerCorridor : MonoBehaviour
 			coll.GetComponent<StaticObstacle>().CurrentLine == CurrentLine && 
 			!Corridor.Instance.isLoose && !IsGoingToLift))
 		{
-			if (Random.Range(0, 2) == 0)
+			if (UnityEngine.Random.Range(0, 2) == 0)
 			{
 				AudioController.PlaySound("Удар с птичками");
 			}

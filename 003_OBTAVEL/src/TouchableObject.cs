@@ -162,7 +162,7 @@ public class TouchableObject : MonoBehaviour, IPointerUpHandler, IPointerDownHan
 
             switch (TouchType)
             {
-                case TouchType.Click:
+                case TouchType.Tap:
                     // In tap mode the collider is disabled so repeated taps cannot start a second
                     // flight.
                     _collider.enabled = false;
@@ -187,7 +187,7 @@ public class TouchableObject : MonoBehaviour, IPointerUpHandler, IPointerDownHan
 
         if (!PauseManager.IsPaused())
         {
-            if (TouchType != TouchType.Click)
+            if (TouchType != TouchType.Tap)
             {
                 if (OnDrag != null)
                 {
@@ -225,7 +225,7 @@ public class TouchableObject : MonoBehaviour, IPointerUpHandler, IPointerDownHan
 
     public void OnPointerUp(PointerEventData eventData)
     {
-        if (!PauseManager.IsPaused() && _touchType != TouchType.Click)
+        if (!PauseManager.IsPaused() && _touchType != TouchType.Tap)
         {
             if (OnDragEnd != null)
             {

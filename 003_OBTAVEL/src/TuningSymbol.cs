@@ -25,5 +25,14 @@ public class TuningSymbol
         // tween is killed.
         Backlight.DOFade(0.2f, 0.6f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
     }
+
+    public void StopBacklight()
+    {
+        // Kills the endless fade and leaves the backlight fully lit.
+        Backlight.DOKill();
+        Color color = Backlight.color;
+        color.a = 1f;
+        Backlight.color = color;
+    }
     #endregion
 }

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace OBTAVEL.Localization
+{
+    /// <summary>
+    /// The framework component that OBTAVEL.Linker.SlidingPanel derives from for older scenes; the game
+    /// calls none of its members.
+    /// </summary>
+    public class SlidingPanel : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace OBTAVEL
+{
+    /// <summary>
+    /// The framework component that OBTAVEL.Linker.SmartAspectRatio derives from for older scenes; the game
+    /// calls none of its members.
+    /// </summary>
+    public class SmartAspectRatio : MonoBehaviour
+    {
+    }
+}
