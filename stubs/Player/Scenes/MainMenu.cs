@@ -16,11 +16,7 @@ namespace Player
             var camera = MainCamera(3f);
             camera.transform.position = new Vector3(2f, 1f, -10f);
 
-            var keep = Obj("UIController");
-            Add<UIController>(keep);
-            Add<DifficultyController>(keep);
-            Add<ManagerMiniGame>(Obj("ManagerMiniGame"));
-            Add<ManagerRewardedVideo>(Obj("ManagerRewardedVideo"));
+            MenuObjects();
 
             var door = Shown("Door", null, -4f, 0f, 2f, 4f);
             Add<Animator>(door, "runtimeAnimatorController", States("Door", "Closed", "FastOpen", "Close"));
