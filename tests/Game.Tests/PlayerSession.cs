@@ -56,7 +56,9 @@ namespace Game.Tests
 
         public Type Type(string name) { return game.GetType(name) ?? context.Assemblies.Select(a => a.GetType(name)).First(t => t != null); }
 
-        /// <summary>A static member (field, property or parameterless method) of a game type.</summary>
+        /// <summary>A static member of a game type: a field, a property, or a method called
+        /// with the arguments given (an enum argument may be given by name; optional parameters
+        /// left out take their defaults).</summary>
         public object Static(string type, string member, params object[] args)
         {
             var t = Type(type);
@@ -67,7 +69,11 @@ namespace Game.Tests
             var property = t.GetProperty(member, flags);
             if (property != null)
                 return property.GetValue(null);
-            return t.GetMethods(flags).First(m => m.Name == member && m.GetParameters().Length == args.Length && !m.IsGenericMethod).Invoke(null, args);
+            var method = t.GetMethods(flags).First(m => m.Name == member && !m.IsGenericMethod && m.GetParameters().Length >= args.Length
+                && m.GetParameters().Skip(args.Length).All(p => p.IsOptional));
+            var values = method.GetParameters().Select((p, i) => i >= args.Length ? p.DefaultValue
+                : args[i] is string name && p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, name) : args[i]).ToArray();
+            return method.Invoke(null, values);
         }
 
         /// <summary>A BufferManager value, by its BufferManagerVars name.</summary>

@@ -1,12 +1,15 @@
-using UnityEngine;
+using UnityEngine.EventSystems;
 
 namespace OBTAVEL.Localization
 {
     /// <summary>
-    /// The framework component that OBTAVEL.Linker.LangButton derives from for older scenes; the game
-    /// calls none of its members.
+    /// A button that asks for the next available language.
     /// </summary>
-    public class LangButton : MonoBehaviour
+    public class LangButton : PointerClickBase
     {
+        public override void Click(PointerEventData eventData = null)
+        {
+            Languages.SetLanguage(Languages.GetNextLanguage());
+        }
     }
 }

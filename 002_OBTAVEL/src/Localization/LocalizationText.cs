@@ -217,6 +217,7 @@ namespace OBTAVEL.Localization
 	{
 		[XmlArrayItem("String")]
 		public LocalTextData[] data;
+		[XmlIgnore]
 		public Languages.Language loaded_lang { get; internal set; }
 
 		/// <summary>

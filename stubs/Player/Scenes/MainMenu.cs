@@ -43,6 +43,7 @@ namespace Player
             Button("Play5+", play, menu.Difficulty5);
             var settings = UI("Settings", canvas, -340f, -75f);
             var languages = UI("Languages", canvas, -75f, -200f);
+            UI("NextLanguage", languages).gameObject.AddComponent<LangButton>();
             var promo = UI("Promo", canvas);
             var pause = Button("SettingsButton", canvas, old_menu.BtnPause).GetComponent<RectTransform>();
             var debug = UI("Debug", canvas);
