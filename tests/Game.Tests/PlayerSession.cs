@@ -83,6 +83,24 @@ namespace Game.Tests
             return method.Invoke(null, new[] { Enum.Parse(Type("BufferManagerVars"), key) });
         }
 
+        /// <summary>A test's own successful purchase: the store's success path for the SKU, as the
+        /// real store would call it.</summary>
+        public void Buy(string sku)
+        {
+            var provider = Type("OBTAVEL.IAP.UnityIAPProvider");
+            object store = provider.GetField("m_StoreController", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            object products = Type("UnityEngine.Purchasing.IStoreController").GetProperty("products").GetValue(store);
+            object product = products.GetType().GetMethod("WithID").Invoke(products, new object[] { sku });
+            provider.GetMethod("ProcessPurchase").Invoke(Activator.CreateInstance(provider), new[] { Activator.CreateInstance(Type("UnityEngine.Purchasing.PurchaseEventArgs"), product) });
+        }
+
+        /// <summary>Sets a BufferManager value, by its BufferManagerVars name.</summary>
+        public void SetVar(string key, object value)
+        {
+            var method = Type("OBTAVEL.BufferManager").GetMethod("SetVar").MakeGenericMethod(value.GetType());
+            method.Invoke(null, new[] { Enum.Parse(Type("BufferManagerVars"), key), value });
+        }
+
         /// <summary>Sets a field of the settings asset, before the game reads it.</summary>
         public void Setting(string field, object value)
         {
