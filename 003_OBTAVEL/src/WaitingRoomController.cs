@@ -138,7 +138,7 @@ public class WaitingRoomController : MonoBehaviour {
         {
             BufferManager.SetVar(BufferManagerVars.PatientType, checkedPatient.PatientType);
 
-            if (checkedPatient.PatientType == checkedPatient.PatientType)
+            if (checkedPatient.PatientType == _targetPatient.PatientType)
             {
                 // Ends the ShowHelper loop after its current wait.
                 _patientSelected = true;

@@ -214,8 +214,8 @@ namespace Player
         void ListObject(Transform t, int depth)
         {
             var p = t.position;
-            var text = t.GetComponent<UnityEngine.UI.Text>();
-            Print(new string(' ', depth * 2) + t.name + string.Format(CultureInfo.InvariantCulture, " ({0:0.##}, {1:0.##})", p.x, p.y) + (text != null ? " \"" + text.text + "\"" : ""));
+            var text = t.GetComponent<UnityEngine.UI.Text>()?.text ?? t.GetComponent<TextMesh>()?.text;
+            Print(new string(' ', depth * 2) + t.name + string.Format(CultureInfo.InvariantCulture, " ({0:0.##}, {1:0.##})", p.x, p.y) + (text != null ? " \"" + text + "\"" : ""));
             foreach (Transform child in t)
                 if (child.gameObject.activeSelf)
                     ListObject(child, depth + 1);
