@@ -40,7 +40,7 @@ public class ControllerEyesightCheck : MonoBehaviour
         }
     }
 
-    IEnumerator DandrufHide()
+    public IEnumerator DandrufHide()
     {
         yield return new WaitForSeconds(2);
         dandruf.transform.DOScale(new Vector2(0, 0), 0.5f);

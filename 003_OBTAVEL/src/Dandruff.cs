@@ -102,7 +102,7 @@ public class Dandruff : MonoBehaviour
 
     private void OnDragBeginHolder()
     {
-        OBTAVEL.AudioController.PlaySound("Vubor_lypu");
+        OBTAVEL.AudioController.PlaySound("Vubor lypu");
 
         Activate();
 

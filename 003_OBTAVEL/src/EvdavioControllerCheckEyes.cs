@@ -63,15 +63,15 @@ public class EvdavioControllerCheckEyes : MonoBehaviour
 
         if (onPointComplete != null)
         {
-            // The wrapper detaches only the callback itself, not the wrapper, so the wrapper stays
-            // on OnRowPointEnd and runs again on later row points.
-            SetActionAttachedToRowPoint(() =>
+            // The wrapper detaches itself, so it does not run again on later row points.
+            Action wrapper = null;
+            SetActionAttachedToRowPoint(wrapper = () =>
             {
                 // _currentPointerTarget must be set through SetPointerTarget before the row point
                 // ends, or this line throws on null.
                 _pointer.SetLookAtTarget(_currentPointerTarget.SymbolPosition);
                 onPointComplete.Invoke();
-                SetActionAttachedToRowPoint(onPointComplete, false);
+                SetActionAttachedToRowPoint(wrapper, false);
             }, true);
         }
     }

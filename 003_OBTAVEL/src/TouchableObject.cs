@@ -65,6 +65,7 @@ public class TouchableObject : MonoBehaviour, IPointerUpHandler, IPointerDownHan
     {
         _tartget = target;
         _touchType = touchType;
+        this._touchOffset = _touchOffset;
 
         _collider = GetComponent<Collider2D>();
         _spRend = GetComponent<SpriteRenderer>();

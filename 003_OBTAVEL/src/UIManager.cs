@@ -39,6 +39,7 @@ public class UIManager : MonoBehaviour
         btnPause.DOAnchorPos(new Vector2(50f, -50f), 1f);
         stars.DOAnchorPos(new Vector2(40f, -40f), 1f);
         background.DOFade(0.7f, 1f);
+        controller.StartCoroutine(controller.DandrufHide());
     }
 
     /// <summary>
