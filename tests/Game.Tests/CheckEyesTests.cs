@@ -54,7 +54,7 @@ namespace Game.Tests
             }
             Assert.Equal("Final", run.Var("CabinetState"));
             Assert.Equal("Empty", run.Var("GlassRim").ToString());
-            Assert.Contains("Scene 'OculistCabinet' couldn't be loaded", run.Output);
+            Assert.Contains("[scene] OculistCabinet", run.Output);
         }
 
         [Fact]

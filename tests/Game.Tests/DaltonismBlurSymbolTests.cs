@@ -21,7 +21,7 @@ namespace Game.Tests
             Assert.Contains("[sound] " + voice, run.Output);
             Assert.Contains("WinPanel(Clone)", run.Do("scene"));
             run.Do("wait 5");
-            Assert.Contains("Scene 'OculistCabinet' couldn't be loaded", run.Output);
+            Assert.Contains("[scene] OculistCabinet", run.Output);
             Assert.Equal("Final", run.Var("CabinetState"));
             Assert.Equal("Empty", run.Var("GlassRim").ToString());
         }
