@@ -1,5 +1,5 @@
 // The start of the program: plays the engine's part for the game. Usage:
-//   Player [Scene] [--seed N] [--prefs FILE]
+//   Player [Scene] [--seed N] [--prefs FILE] [--old-lens]
 // then one command a line on standard input (see CommandRunner).
 using System;
 
@@ -17,6 +17,8 @@ namespace Player
                     seed = int.Parse(args[++i]);
                 else if (args[i] == "--prefs" && i + 1 < args.Length)
                     prefs = args[++i];
+                else if (args[i] == "--old-lens")
+                    SceneSetups.OldLensChoice = true;
                 else
                     scene = args[i];
             }
