@@ -130,13 +130,13 @@ public class CiberneticAim : MonoBehaviour
 
             // The state flips only when crossing the threshold, so the background and colour
             // change once per entry or exit.
-            if ((transform.position - symbolPosition).sqrMagnitude < avaliableOffset && !_isAnimNearTarget)
+            if ((transform.position - symbolPosition).sqrMagnitude < _sqrTargetOffset && !_isAnimNearTarget)
             {
                 _background.SetActive(true);
                 _isAnimNearTarget = true;
                 _spriteRenderer.color = Color.green;
             }
-            else if ((transform.position - symbolPosition).sqrMagnitude > avaliableOffset && _isAnimNearTarget)
+            else if ((transform.position - symbolPosition).sqrMagnitude > _sqrTargetOffset && _isAnimNearTarget)
             {
                 _background.SetActive(false);
                 _isAnimNearTarget = false;

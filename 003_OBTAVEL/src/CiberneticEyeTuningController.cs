@@ -54,8 +54,8 @@ public class CiberneticEyeTuningController : MonoBehaviour
             {
                 issue.SetIssueEnable(true);
                 issue.ShowHelper(); 
-                AudioControllerBase.Play(new[] { "hp-45" }).Group(OBTAVEL.StreamGroup.VOICE).Start();
             }
+            AudioControllerBase.Play(new[] { "hp-45" }).Group(OBTAVEL.StreamGroup.VOICE).Start();
         }));
     }
     #endregion
@@ -140,6 +140,7 @@ public class CiberneticEyeTuningController : MonoBehaviour
 
     /// <summary>
     /// Each aim turns half a revolution and pulses over 1 s, then is hidden.
+    /// The action runs once, when the first pulse ends.
     /// </summary>
     void ShowAimFocusEffect(Action onEffectCompleteAction)
     {
@@ -154,6 +155,7 @@ public class CiberneticEyeTuningController : MonoBehaviour
                 if (onEffectCompleteAction != null)
                 {
                     onEffectCompleteAction();
+                    onEffectCompleteAction = null;
                 }
             });
         }
