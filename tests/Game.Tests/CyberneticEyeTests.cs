@@ -59,7 +59,7 @@ namespace Game.Tests
             Assert.Equal(1, Count(run.Do("scene"), "WinPanel"));
             run.Do("wait 5");
             Assert.Equal(1, Count(run.Output, "[sound] hp-45"));
-            Assert.Equal(1, Count(run.Output, "Scene 'OculistCabinet' couldn't be loaded"));
+            Assert.Equal(1, Count(run.Output, "[scene] OculistCabinet"));
         }
 
         static float Angle(dynamic t) { return (float)Math.Round(((float)t.eulerAngles.z + 540f) % 360f - 180f); }
@@ -142,7 +142,7 @@ namespace Game.Tests
             Assert.Equal("Final", run.Var("CabinetState"));
             Assert.Equal(1, Count(run.Do("scene"), "WinPanel"));
             run.Do("wait 5");
-            Assert.Equal(1, Count(run.Output, "Scene 'OculistCabinet' couldn't be loaded"));
+            Assert.Equal(1, Count(run.Output, "[scene] OculistCabinet"));
         }
     }
 }

@@ -54,7 +54,8 @@ namespace Game.Tests
             Assert.Contains("[sound] hp-2", run.Do("tap " + (asked == "BlueLense" ? "GreenLense" : "BlueLense")) + run.Do("wait 3"));
             Assert.Null(run.Var("CabinetState"));
             run.Do("tap " + asked);
-            Assert.Contains("Scene 'OculistCabinet' couldn't be loaded", run.Do("wait 6"));
+            for (int frame = 0; frame < 180 && !run.Do("wait 0.03").Contains("[scene] OculistCabinet"); frame++) { }
+            Assert.Contains("[scene] OculistCabinet", run.Output);
             Assert.Equal("MaleDefault", run.Var("GlassRim").ToString());
             Assert.Equal(asked == "BlueLense" ? "RGBA(0, 0, 255, 255)" : "RGBA(0, 255, 0, 255)", run.Var("LenseColor").ToString());
             Assert.Equal("Final", run.Var("CabinetState"));
@@ -103,7 +104,7 @@ namespace Game.Tests
             Assert.False(Find(run, "CyberneticEyeLock").activeSelf);
             run.Do("drag CyberneticEye 2 0.5");
             Assert.Contains("[sound] hp-44", run.Do("wait 5"));
-            Assert.Contains("Scene 'CyberneticEye' couldn't be loaded", run.Output);
+            Assert.Contains("[scene] CyberneticEye", run.Output);
             Assert.Equal("CyberneticEye", run.Var("GlassRim").ToString());
             Assert.DoesNotContain("Exception", run.Output);
         }
@@ -117,7 +118,7 @@ namespace Game.Tests
             run.Do("wait 1");
             Assert.DoesNotContain("[sound] ZvykZaleta", run.Do("tap LenseCyber"));
             run.Do("tap " + Get(run.Static("GlassController", "instance"), "nameGlass"));
-            Assert.Contains("Scene 'OculistCabinet' couldn't be loaded", run.Do("wait 5"));
+            Assert.Contains("[scene] OculistCabinet", run.Do("wait 5"));
             Assert.Equal("Final", run.Var("CabinetState"));
         }
     }

@@ -60,7 +60,7 @@ namespace Game.Tests
             Assert.Matches("Patients [^\n]*\n +Fox \\(-2, -1\\)", run.Do("scene"));
             var said = run.Do("wait 12");
             Assert.Contains("[sound] hp-9\n[sound] hp-10", said);
-            Assert.Contains("Scene 'ChooiceContactLenses' couldn't be loaded", said);
+            Assert.Contains("[scene] ChooiceContactLenses", said);
         }
 
         [Fact]

@@ -85,14 +85,5 @@ namespace Player
         {
             return Each(4, i => New<EyeViewNoiseSkin>("_vintageNoiseEnabled", i != 2 && i != clean, "_vintageDistortion", i + 1f, "_chromaticalNoiseEnabled", i > 1 && i != clean, "_videoFlipNoiseEnabled", i == 2 && i != clean));
         }
-
-        /// <summary>A plain serialized class with its fields set: name, value, name, value...</summary>
-        static T New<T>(params object[] fields) where T : new()
-        {
-            var item = new T();
-            for (int i = 0; i + 1 < fields.Length; i += 2)
-                Set(item, (string)fields[i], fields[i + 1]);
-            return item;
-        }
     }
 }

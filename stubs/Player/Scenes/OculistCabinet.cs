@@ -58,14 +58,5 @@ namespace Player
             return Add<EYES>(at.gameObject, "reference", at, "Pupils", Of(Obj("PupilR", at, 0.2f).transform, Obj("PupilL", at, -0.2f).transform,
                 Obj("AlignR", at, 0.2f).transform, Obj("AlignL", at, -0.2f).transform));
         }
-
-        /// <summary>A serialized plain object with its fields set: name, value...</summary>
-        static T New<T>(params object[] fields) where T : new()
-        {
-            var item = new T();
-            for (int i = 0; i + 1 < fields.Length; i += 2)
-                Set(item, (string)fields[i], fields[i + 1]);
-            return item;
-        }
     }
 }
