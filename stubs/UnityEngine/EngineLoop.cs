@@ -29,13 +29,13 @@ namespace UnityEngine
         {
             Time.Advance();
             Physics2D.Simulate();
-            Input.Dispatch();
             foreach (var c in Snapshot())
                 if (c.awoken && !c.started && c.IsLive && c is MonoBehaviour)
                 {
                     c.started = true;
                     Send(c, "Start");
                 }
+            Input.Dispatch();
             Broadcast("Update");
             Animator.UpdateAll();
             Broadcast("LateUpdate");
