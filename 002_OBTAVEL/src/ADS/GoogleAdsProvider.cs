@@ -95,19 +95,28 @@ namespace OBTAVEL.ADS
             banner?.Hide();
         }
 
+        /// <summary>
+        /// Loads a full-screen ad, reporting its readiness, its opening and its closing, after
+        /// which it is used up.
+        /// </summary>
+        private static T Load<T>(T ad, System.Action<bool> ready, System.Action shown, System.Action closed) where T : FullScreenAd
+        {
+            ad.OnAdLoaded += (sender, args) => ready(true);
+            ad.OnAdFailedToLoad += (sender, args) => ready(false);
+            ad.OnAdOpening += (sender, args) => shown();
+            ad.OnAdClosed += (sender, args) => {
+                closed();
+                ready(false);
+            };
+            ad.LoadAd(new AdRequest.Builder().Build());
+            return ad;
+        }
+
         protected override void RequestInterstitial(string id, bool forse)
         {
             interstitial_loading = true;
             last_interstitial_request = UnityEngine.Time.time;
-            interstitial = new InterstitialAd(id);
-            interstitial.OnAdLoaded += (sender, args) => InterstitialReadyChanged(true);
-            interstitial.OnAdFailedToLoad += (sender, args) => InterstitialReadyChanged(false);
-            interstitial.OnAdOpening += (sender, args) => InterstitialShown();
-            interstitial.OnAdClosed += (sender, args) => {
-                InterstitialClosed();
-                InterstitialReadyChanged(false);
-            };
-            interstitial.LoadAd(new AdRequest.Builder().Build());
+            interstitial = Load(new InterstitialAd(id), InterstitialReadyChanged, InterstitialShown, InterstitialClosed);
         }
 
         public override bool ShowInterstitialAd()
@@ -123,15 +132,8 @@ namespace OBTAVEL.ADS
             rewarded_loading = true;
             last_rewarded_request = UnityEngine.Time.time;
             rewarded = new RewardedAd(id);
-            rewarded.OnAdLoaded += (sender, args) => RewardedReadyChanged(true);
-            rewarded.OnAdFailedToLoad += (sender, args) => RewardedReadyChanged(false);
-            rewarded.OnAdOpening += (sender, args) => RewardedShown();
             rewarded.OnUserEarnedReward += (sender, args) => RewardedCompleted();
-            rewarded.OnAdClosed += (sender, args) => {
-                RewardedClosed();
-                RewardedReadyChanged(false);
-            };
-            rewarded.LoadAd(new AdRequest.Builder().Build());
+            Load(rewarded, RewardedReadyChanged, RewardedShown, RewardedClosed);
         }
 
         public override bool ShowRewardedAd()
