@@ -87,6 +87,16 @@ public class Aerosol : MonoBehaviour
             Hit();
         }
     }
+    private void OnMouseDown()
+    {
+        // On difficulty 1 a tap sends the can to the blot, and Update sprays from there.
+        if (DifficultyController.instance.difficulty == 1)
+        {
+            gameObject.transform.DOMove(Blot.instance.GetPos(), 0.4f);
+            isHitActive = true;
+        }
+    }
+
     private void OnMouseDrag()
     {
         // Dragging is only used on difficulty 2.

@@ -244,9 +244,9 @@ public class ControllerDripEye : MonoBehaviour
     {
         yield return new WaitForSeconds(0.0f);
         animBlot.Play("BlotBurn");
-        // Waits for a number of seconds equal to the count of clip infos on layer 0, not a clip
-        // duration.
-        yield return new WaitForSeconds(animBlot.GetCurrentAnimatorClipInfo(0).Length);
+        // Waits a frame for BlotBurn to start, then for its clip's length.
+        yield return null;
+        yield return new WaitForSeconds(animBlot.GetCurrentAnimatorClipInfo(0)[0].clip.length);
         Destroy(blot);
         StartCoroutine(DeleteAerosol());
     }

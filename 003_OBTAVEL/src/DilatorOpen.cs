@@ -33,13 +33,14 @@ public class DilatorOpen : MonoBehaviour
     private void OnMouseDown()
     {
         OBTAVEL.AudioController.PlaySound("knopka");
-        if (DifficultyController.instance.difficulty == 1)
+        if (DifficultyController.instance.difficulty == 1 && isOnePlay)
         {
             gameObject.transform.DOScale(0.2f, 1);
             // isClose is set at the first touch, before the dilator reaches the serviette.
             DilatorDeleteController.instance.isClose = true;
             gameObject.transform.DOMove(new Vector2(point.position.x, point.position.y), 1);
             StartCoroutine(Done());
+            isOnePlay = false;
         }
     }
 

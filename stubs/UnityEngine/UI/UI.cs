@@ -55,7 +55,9 @@ namespace UnityEngine.UI
 
         public Sprite sprite;
         public Type type;
-        public float fillAmount = 1f;
+        float fill_amount = 1f;
+
+        public float fillAmount { get { return fill_amount; } set { fill_amount = Mathf.Clamp01(value); } }
     }
 
     public class Text : MaskableGraphic
