@@ -59,7 +59,7 @@ namespace Game.Tests
                 run.Do("tap Dilator");
             }
             run.Do("wait 4");
-            Assert.Contains("Scene 'OculistCabinet' couldn't be loaded", run.Output);
+            Assert.Contains("[scene] OculistCabinet", run.Output);
             Assert.Equal("Empty", run.Var("GlassRim").ToString());
             Assert.Equal("Final", run.Var("CabinetState"));
             Assert.Equal(0, run.Static("ControllerDripEye", "countEase"));
@@ -121,7 +121,7 @@ namespace Game.Tests
             run.Type("ControllerDripEye").GetField("countEase").SetValue(null, 2);
             var output = run.Do("wait 1") + run.Do("tap Dilator") + run.Do("wait 0.5") + run.Do("tap Dilator") + run.Do("wait 4");
             Assert.Single(Regex.Matches(output, "Yspeshno vupolneno"));
-            Assert.Contains("Scene 'OculistCabinet' couldn't be loaded", output);
+            Assert.Contains("[scene] OculistCabinet", output);
             Assert.DoesNotContain("[scene] EyesDilator", output);
             Assert.Equal(0, run.Static("ControllerDripEye", "countEase"));
             Assert.Equal("Empty", run.Var("GlassRim").ToString());
