@@ -29,6 +29,13 @@ namespace Game.Tests
             Assert.Contains("Main Camera", run.Do("scene"));
         }
 
+        [Fact]
+        public void TheBackKeyLeavesTheCabinetForTheMenu()
+        {
+            using var run = PlayerSession.Start("OculistCabinet");
+            Assert.Contains("[scene] MainMenu", run.Do("wait 1") + run.Do("key Escape") + run.Do("wait 2"));
+        }
+
         sealed class Recorder : IFadeReceiver, ISceneOffer
         {
             public readonly List<string> Log = new List<string>();

@@ -1,6 +1,6 @@
 // Part of the player: the OculistCabinet scene's set-up: the door, the doctor with her eyes and
-// pens, the monitor (a rewarded video), one hidden patient of each type (eyes, halves, glasses
-// with their skins, cyber lens) and the pause menu.
+// pens, the monitor (a rewarded video), the back key to the menu, one hidden patient of each type
+// (eyes, halves, glasses with their skins, cyber lens) and the pause menu.
 using UnityEngine;
 using static Player.Kit;
 
@@ -22,6 +22,7 @@ namespace Player
             var hand_pen = Shown("HandPen", doctor.transform, -1f, 0f, 0.5f, 0.2f);
             var table_pen = Shown("TablePen", cabinet.transform, 3f, -2f, 0.5f, 0.2f);
             Add<Monitor>(Shown("Monitor", cabinet.transform, 6f, 2f, 2f, 1.5f, true));
+            Add<OBTAVEL.SceneManagement.SwitchBackToScene>(Obj("BackKey"), "target_scene", OBTAVEL.Scenes.MainMenu);
             hand_pen.SetActive(false);
             table_pen.SetActive(false);
             var typed = Each(5, i =>
