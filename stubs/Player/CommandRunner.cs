@@ -49,7 +49,7 @@ namespace Player
             Application.logMessageReceived += (condition, stack, type) =>
                 Print(type == LogType.Log ? condition : type + ": " + condition + (type == LogType.Exception ? "\n" + stack : ""));
             SceneManager.activeSceneChanged += (from, to) => Print("[scene] " + to.name);
-            AudioSource.clipStarted += source => Print("[sound] " + source.clip.name);
+            AudioSource.clipStarted += source => Print("[sound] " + source.clip.name + (source.mute ? " (muted)" : ""));
             PlayerPrefs.Load(prefs_file);
             UnityEngine.Random.InitState(seed);
             Print("[player] seed " + seed + ". " + Help);

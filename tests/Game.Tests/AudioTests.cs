@@ -41,37 +41,19 @@ namespace Game.Tests
             Assert.Equal(1f, run.Static("OBTAVEL.AudioController", "PlayVoice", "hp-2", 1f, false));
         }
 
-        static dynamic SoundsToggle(PlayerSession run)
-        {
-            using ((IDisposable)run.Static("UnityEngine.EngineLoop", "DeferAwake"))
-            {
-                dynamic toggle = ((dynamic)Activator.CreateInstance(run.Type("UnityEngine.GameObject"), "Sounds")).AddComponent(run.Type("OBTAVEL.Audio.AudioToggle"));
-                toggle.ToggleType = (dynamic)Enum.Parse(run.Type("OBTAVEL.Audio.AudioToggle+Toggles"), "Sounds");
-                return toggle;
-            }
-        }
-
-        static bool MusicMuted(PlayerSession run)
-        {
-            return ((dynamic)run.Static("OBTAVEL.AudioController", "GetGroup", Enum.Parse(run.Type("OBTAVEL.StreamGroup"), "MUSIC"))).IsMuted();
-        }
-
         [Fact]
-        public void SoundsToggleMutesTheMusicGroupAcrossARestart()
+        public void TheMenusSoundsToggleMutesTheMusicAcrossARestart()
         {
             string prefs = Path.GetTempFileName();
-            using (var run = PlayerSession.Start("Nowhere", prefs: prefs))
+            using (var run = PlayerSession.Start("MainMenu", prefs: prefs))
             {
-                SoundsToggle(run);
-                Assert.False(MusicMuted(run));
+                Assert.Contains("[sound] Kid lounge 1 Loop\n", run.Do("wait 1") + "\n");
                 run.Do("click Sounds");
-                Assert.True(MusicMuted(run));
                 run.Do("quit");
             }
-            using (var run = PlayerSession.Start("Nowhere", prefs: prefs))
+            using (var run = PlayerSession.Start("MainMenu", prefs: prefs))
             {
-                Assert.True(SoundsToggle(run).GetComponent(run.Type("UnityEngine.UI.Toggle")).isOn);
-                Assert.True(MusicMuted(run));
+                Assert.Contains("[sound] Kid lounge 1 Loop (muted)", run.Do("wait 1"));
                 Assert.Contains("mutedMUSIC = 1", run.Do("prefs"));
             }
             File.Delete(prefs);

@@ -1,7 +1,8 @@
 // Part of the player: the MainMenu scene's set-up: the intro cartoon (door, patient, doctor with
-// her eyes), the menu canvas with its age, settings and debug buttons, and the objects the
-// mini-games keep from the menu (UIController with DifficultyController, ManagerMiniGame,
-// ManagerRewardedVideo).
+// her eyes), the menu canvas with its age, settings (sound and vibration toggles, language) and
+// debug buttons, and the objects the mini-games keep from the menu (UIController with
+// DifficultyController, ManagerMiniGame, ManagerRewardedVideo).
+using OBTAVEL.Audio;
 using OBTAVEL.Localization;
 using UnityEngine;
 using UnityEngine.UI;
@@ -42,6 +43,8 @@ namespace Player
             UI("PlayLabel", play).gameObject.AddComponent<LanguageText>();
             Button("Play5+", play, menu.Difficulty5);
             var settings = UI("Settings", canvas, -340f, -75f);
+            foreach (var toggle in new[] { AudioToggle.Toggles.Sounds, AudioToggle.Toggles.Vibro })
+                Add<AudioToggle>(UI(toggle.ToString(), settings).gameObject, "ToggleType", toggle);
             var languages = UI("Languages", canvas, -75f, -200f);
             UI("NextLanguage", languages).gameObject.AddComponent<LangButton>();
             var promo = UI("Promo", canvas);
