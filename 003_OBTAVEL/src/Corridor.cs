@@ -138,7 +138,7 @@ public class Corridor : MonoBehaviour
 
 	void Start()
 	{
-		OBTAVEL.BufferManager.SetVar(BufferManagerVars.Cabitet, "Start");
+		OBTAVEL.BufferManager.SetVar(BufferManagerVars.CabinetState, "Start");
 		meetingContainer = new List<Obstacle>();
 		spawningPoints = new List<Transform>();
 		currentLineNumber = 1;

@@ -85,8 +85,8 @@ public class Lift : MonoBehaviour
         ++currentStageIndicatorsIndex;
         yield return new WaitForSeconds(0.5f);
         
-        // Color takes 0 to 1 components, so 128 and 112 clamp to full green and full alpha.
-        DoorIndicator.GetComponent<SpriteRenderer>().color = new Color(0, 128, 0, 112);
+        // Color32 takes 0 to 255 components: a half-bright, half-transparent green.
+        DoorIndicator.GetComponent<SpriteRenderer>().color = new Color32(0, 128, 0, 112);
         DoorIndicator.localPosition = new Vector2 (-4.079f, -1.081f);
 
         AudioController.PlaySound("Индикатор этажей");

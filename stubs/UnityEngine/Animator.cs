@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine's Animator: the controller holds the states a scene set-up gives it
 // (a clip length, an optional next state, the behaviours on the state, and the triggers and bools
 // that lead to it). A state lasts one second unless its clip has a length; leaving a state calls
-// OnStateExit on its behaviours.
+// OnStateExit on its behaviours; a clip's events call their function on the animator's object.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,6 +11,15 @@ namespace UnityEngine
     public class AnimationClip : Object
     {
         public float length = 1f;
+        internal readonly List<AnimationEvent> events = new List<AnimationEvent>();
+
+        public void AddEvent(AnimationEvent evt) { events.Add(evt); }
+    }
+
+    public sealed class AnimationEvent
+    {
+        public string functionName;
+        public float time;
     }
 
     public class ScriptableObject : Object
@@ -204,8 +213,11 @@ namespace UnityEngine
             foreach (var layer in current.Keys.ToArray())
             {
                 var state = current[layer];
-                float t = Math.Max(0f, times[layer] + delta);
+                float before = times[layer], t = Math.Max(0f, before + delta);
                 times[layer] = t;
+                foreach (var e in state.clip.events.Where(e => e.time > before && e.time <= t + 1e-4f).ToArray())
+                    foreach (var c in gameObject.GetComponents<MonoBehaviour>())
+                        EngineLoop.Send(c, e.functionName);
                 if (state.next != null && t >= state.clip.length - 1e-4f && IsLive)
                     Play(state.next, layer);
             }

@@ -71,7 +71,8 @@ namespace UnityEngine
         public RigidbodyType2D bodyType;
         public float mass = 1f;
         public Vector2 velocity;
-        [System.NonSerialized] internal Vector2? target;
+        [System.NonSerialized] internal Vector2? move;
+        [System.NonSerialized] int move_frame;
 
         public Vector2 position
         {
@@ -79,7 +80,24 @@ namespace UnityEngine
             set { transform.position = new Vector3(value.x, value.y, transform.position.z); }
         }
 
-        public void MovePosition(Vector2 position) { target = position; }
+        /// <summary>Moves the body at the next physics step by the step from where it is now to
+        /// the position (the last call of a frame counts). A tween moving the transform meanwhile
+        /// keeps its part, as Unity's frames between physics steps let it; a body not simulated at
+        /// that step (its object inactive) drops the move.</summary>
+        public void MovePosition(Vector2 position)
+        {
+            move = position - this.position;
+            move_frame = Time.frameCount;
+        }
+
+        internal void Step()
+        {
+            if (move.HasValue && move_frame >= Time.frameCount - 1)
+                position += move.Value;
+            else if (bodyType != RigidbodyType2D.Static && velocity != Vector2.zero)
+                position += velocity * Time.fixedDeltaTime;
+            move = null;
+        }
 
         public void AddForce(Vector2 force) { velocity += force * (Time.fixedDeltaTime / mass); }
     }
@@ -178,15 +196,7 @@ namespace UnityEngine
         internal static void Simulate()
         {
             foreach (var body in EngineLoop.LiveComponents().OfType<Rigidbody2D>().ToArray())
-            {
-                if (body.target.HasValue)
-                {
-                    body.position = body.target.Value;
-                    body.target = null;
-                }
-                else if (body.bodyType != RigidbodyType2D.Static && body.velocity != Vector2.zero)
-                    body.position += body.velocity * Time.fixedDeltaTime;
-            }
+                body.Step();
             var live = Live().ToArray();
             var now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < live.Length; i++)
