@@ -79,7 +79,7 @@ namespace Game.Tests
             Assert.Matches(@"(?s)Start moving to lift.*\[scene\] Lift", run.Output);
             string ride = run.Do("wait 20");
             Assert.Equal(5, Regex.Matches(ride, "Индикатор этажей").Count);
-            Assert.Matches(@"(?s)Г_Шаг1.*Дверь закрылась.*Scene 'OculistCabinet' couldn't be loaded", ride);
+            Assert.Matches(@"(?s)Г_Шаг1.*Дверь закрылась.*\[scene\] OculistCabinet", ride);
             Assert.Equal("Empty", run.Var("GlassRim").ToString());
         }
 
