@@ -17,7 +17,9 @@ namespace Player
         {
             float[] lanes = { 0f, -3.6f, -2.4f, -1.2f };
             FromMenu();
-            MainCamera().transform.position = new Vector3(0f, 0f, -20f);
+            var camera = MainCamera();
+            camera.transform.position = new Vector3(0f, 0f, -20f);
+            camera.gameObject.AddComponent<CameraAspectBehaviour>();
             for (int i = 1; i <= 3; i++)
                 Shown("Lane" + i, null, 0f, lanes[i], 18f, 1.2f, true);
             for (int i = 1; i <= 2; i++)

@@ -14,7 +14,7 @@ namespace Player
         public static void DripEyes()
         {
             FromMenu();
-            MainCamera(4.2f);
+            Add<CameraAspect>(MainCamera().gameObject, "aspectSizeFullHD", 4.2f, "aspectSize4to3", 5.6f);
             Add<AnchorManager>(Obj("AnchorManager"));
             var canvas = UI("Canvas");
             canvas.gameObject.AddComponent<Canvas>();

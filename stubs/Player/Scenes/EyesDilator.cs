@@ -10,7 +10,7 @@ namespace Player
         public static void EyesDilator()
         {
             FromMenu();
-            MainCamera(4.2f);
+            Add<CameraAspect>(MainCamera().gameObject, "aspectSizeFullHD", 4.2f, "aspectSize4to3", 5.6f);
             var eye = Touchable("Eye", null, 2f, 0f, 4f, 2f, "Eye");
             var panel = Obj("PanelDilator");
             Tool<Dilator>("Dilator", panel.transform, -5f, 0f, 3f, 3f, 0.2f, 0f, -1.7f);

@@ -12,7 +12,7 @@ namespace Player
         public static void EyesDilatorDelete()
         {
             FromMenu();
-            MainCamera(4.2f);
+            Add<CameraAspect>(MainCamera().gameObject, "aspectSizeFullHD", 4.2f, "aspectSize4to3", 5.6f);
             WinLevel();
             var eye = Shown("Eye", null, 2f, 0f, 4f, 2f);
             var on_eye = Shown("DilatorOnEye", eye.transform, 0f, 0f, 3f, 1f);

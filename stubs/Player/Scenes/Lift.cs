@@ -1,7 +1,7 @@
 // Part of the player: the Lift scene's set-up: the lift room (floor indicator with its four stops,
 // door indicator, a patient of each type riding along), the corridor at the top floor (hidden until
 // the ride ends: the lift doors, the cabinet door, a patient of each type waiting), the doctor
-// "Evdavio" walking out along her path, and the fader.
+// "Evdavio" walking out along her path, the fader, and a pause panel (pause, resume, to the menu).
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -40,6 +40,10 @@ namespace Player
             Add<PeppasLiftController>(evdavio);
             var canvas = UI("Canvas");
             canvas.gameObject.AddComponent<Canvas>();
+            Add<OBTAVEL.PauseButton>(Button("PauseButton", canvas).gameObject, "pause", true);
+            var pause_panel = Add<UniversalUIPausePanel>(UI("PausePanel", canvas).gameObject);
+            Button("Resume", pause_panel.transform).gameObject.AddComponent<OBTAVEL.PauseButton>();
+            Button("ToMainMenu", pause_panel.transform, pause_panel.GoToMainMenu);
 
             Add<Lift>(Obj("Lift"), "StageIndicator", indicator.transform, "DoorIndicator", Shown("DoorIndicator", room.transform, 1.5f, 4f, 0.3f, 0.3f).transform,
                 "LiftAnimator", liftDoors, "DoorAnimator", door, "corridor", corridor, "liftRoom", room,

@@ -2,6 +2,7 @@
 // her eyes), the menu canvas with its age, settings (sound and vibration toggles, language) and
 // debug buttons, and the objects the mini-games keep from the menu (UIController with
 // DifficultyController, ManagerMiniGame, ManagerRewardedVideo).
+using OBTAVEL;
 using OBTAVEL.Audio;
 using OBTAVEL.Localization;
 using UnityEngine;
@@ -60,6 +61,8 @@ namespace Player
             Button("Play", debug, old_menu.BtnPlay);
             Button("CheatUp", debug, cheat.BtnUp);
             Button("CheatDown", debug, cheat.BtnDown);
+            foreach (var button in canvas.GetComponentsInChildren<Button>(true))
+                button.gameObject.AddComponent<ButtonClickSound>();
             Set(menu, "panelSettings", settings);
             Set(menu, "playButtons", play);
             Set(menu, "btnPause", pause);
