@@ -21,11 +21,7 @@ namespace GoogleMobileAds.Api
 
     public class CustomNativeEventArgs : EventArgs { }
 
-    public class Reward : EventArgs
-    {
-        public string Type;
-        public double Amount;
-    }
+    public class Reward : EventArgs { }
 
     public enum AdPosition { Top, Bottom }
 

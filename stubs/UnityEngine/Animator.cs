@@ -82,8 +82,6 @@ namespace UnityEngine
         public bool IsName(string name) { return this.name == name; }
 
         public float length { get { return clip_length; } }
-
-        public float normalizedTime { get { return clip_length > 0f ? time / clip_length : 0f; } }
     }
 
     public struct AnimatorClipInfo

@@ -56,8 +56,6 @@ namespace UnityEngine
 
         public static string temporaryCachePath { get { return Folder("Cache"); } }
 
-        public static string persistentDataPath { get { return Folder("Data"); } }
-
         static string Folder(string name) { return Path.Combine(Directory.GetCurrentDirectory(), "PlayerData", name); }
 
         public static void OpenURL(string url) { Log("[url] " + url, string.Empty, LogType.Log); }

@@ -79,8 +79,6 @@ namespace UnityEngine
 
         public float progress { get { return progress_value; } }
 
-        public bool allowSceneActivation { get; set; } = true;
-
         public event Action<AsyncOperation> completed;
 
         internal void SetProgress(float value) { progress_value = value; }

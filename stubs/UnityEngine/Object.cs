@@ -20,8 +20,6 @@ namespace UnityEngine
             set { if (this is Component c) c.gameObject.name = value; else object_name = value; }
         }
 
-        public int GetInstanceID() { return id; }
-
         static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
 
         public static bool operator ==(Object a, Object b)

@@ -138,8 +138,6 @@ namespace UnityEngine
             }
         }
 
-        public static Collider2D OverlapPoint(Vector2 point) { return Pick(point); }
-
         /// <summary>The collider under a point that is nearest the camera (lowest z), the newest
         /// on a tie.</summary>
         internal static Collider2D Pick(Vector2 point)

@@ -16,10 +16,6 @@ namespace UnityEngine.SceneManagement
 
         public string name { get; internal set; }
 
-        public bool isLoaded { get { return handle != 0 && SceneManager.loaded.Contains(this); } }
-
-        public bool IsValid() { return handle != 0; }
-
         public static bool operator ==(Scene a, Scene b) { return a.handle == b.handle; }
 
         public static bool operator !=(Scene a, Scene b) { return a.handle != b.handle; }
@@ -45,8 +41,6 @@ namespace UnityEngine.SceneManagement
         public static void Register(string sceneName, Action build) { setups[sceneName] = build; }
 
         public static bool IsRegistered(string sceneName) { return setups.ContainsKey(sceneName); }
-
-        public static int sceneCount { get { return loaded.Count; } }
 
         public static Scene GetActiveScene() { return active; }
 

@@ -16,8 +16,6 @@ namespace UnityEngine
 
         public static float time { get { return (float)time_value; } }
 
-        public static float unscaledTime { get { return (float)unscaled_value; } }
-
         public static float realtimeSinceStartup { get { return (float)unscaled_value; } }
 
         public static int frameCount { get; private set; }

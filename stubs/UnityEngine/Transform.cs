@@ -33,12 +33,6 @@ namespace UnityEngine
 
         public void SetAsFirstSibling() { MoveSibling(0); }
 
-        public void SetAsLastSibling() { MoveSibling(int.MaxValue); }
-
-        public void SetSiblingIndex(int index) { MoveSibling(index); }
-
-        public int GetSiblingIndex() { return parent_value == null ? 0 : parent_value.children.IndexOf(this); }
-
         void MoveSibling(int index)
         {
             if (parent_value == null)
@@ -92,12 +86,6 @@ namespace UnityEngine
             set { rotation = Quaternion.Euler(value); }
         }
 
-        public Vector3 localEulerAngles
-        {
-            get { return localRotation.eulerAngles; }
-            set { localRotation = Quaternion.Euler(value); }
-        }
-
         public Vector3 lossyScale
         {
             get { return parent_value == null ? localScale : Vector3.Scale(parent_value.lossyScale, localScale); }
@@ -149,7 +137,6 @@ namespace UnityEngine
         public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
         public Vector2 pivot = new Vector2(0.5f, 0.5f);
         public Vector2 sizeDelta = new Vector2(100f, 100f);
-        public Vector2 offsetMin, offsetMax;
 
         /// <summary>Held as the local x and y: the stand-in lays nothing out.</summary>
         public Vector2 anchoredPosition

@@ -63,11 +63,6 @@ namespace OBTAVEL.ADS
             }
         }
 
-        public static bool IsAdsEnabled()
-        {
-            return ads_enabled;
-        }
-
         /// <summary>
         /// True once the interstitial delay has passed since the last one shown.
         /// </summary>

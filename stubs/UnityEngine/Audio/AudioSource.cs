@@ -15,8 +15,6 @@ namespace UnityEngine
 
         public int frequency { get { return 44100; } }
 
-        public int samples { get { return (int)(length_value * frequency); } }
-
         /// <summary>A clip from a file: a WAV file's own length, otherwise one second (a blank
         /// placeholder).</summary>
         internal static AudioClip FromFile(string file)
