@@ -159,6 +159,11 @@ namespace Player
                 return;
             var collider = target.GetComponents<Collider2D>().FirstOrDefault(c => c.enabled);
             var camera = Camera.main;
+            if (collider == null && target.GetComponent<RectTransform>() != null && target.GetComponents<IPointerDownHandler>().Length > 0)
+            {
+                TouchUI(target, to);
+                return;
+            }
             if (collider == null || camera == null)
             {
                 Print("[player] " + name + (collider == null ? " cannot be touched: it has no enabled collider" : " cannot be touched: there is no main camera"));
@@ -182,6 +187,34 @@ namespace Player
             EngineLoop.RunFrame();
         }
 
+        /// <summary>A press on a UI element (a slider, say), moved to a point in its canvas's
+        /// units if given, and released: its pointer and drag handlers, as the event system calls
+        /// them.</summary>
+        void TouchUI(GameObject target, Vector3? to)
+        {
+            Vector2 start = target.transform.position;
+            var data = new PointerEventData(null) { position = start, pressPosition = start, pointerDrag = target };
+            Send<IPointerDownHandler>(target, h => h.OnPointerDown(data));
+            EngineLoop.RunFrame();
+            for (int i = 1; to.HasValue && i <= 10; i++)
+            {
+                data.position = Vector2.Lerp(start, to.Value, i / 10f);
+                Send<IDragHandler>(target, h => h.OnDrag(data));
+                EngineLoop.RunFrame();
+            }
+            Send<IPointerUpHandler>(target, h => h.OnPointerUp(data));
+            EngineLoop.RunFrame();
+        }
+
+        static void Send<T>(GameObject target, Action<T> call)
+        {
+            foreach (var handler in target.GetComponents<T>().Where(h => ((Behaviour)(object)h).isActiveAndEnabled))
+            {
+                try { call(handler); }
+                catch (Exception e) { Debug.LogException(e); }
+            }
+        }
+
         /// <summary>A click on a UI element: its pointer-click handlers, as the event system
         /// calls them.</summary>
         void Click(string name)
@@ -189,18 +222,13 @@ namespace Player
             var target = Find(name);
             if (target == null)
                 return;
-            var handlers = target.GetComponents<IPointerClickHandler>().Where(h => ((Behaviour)h).isActiveAndEnabled).ToArray();
-            if (handlers.Length == 0)
+            if (!target.GetComponents<IPointerClickHandler>().Any(h => ((Behaviour)h).isActiveAndEnabled))
             {
                 Print("[player] " + name + " cannot be clicked: it has no click handler");
                 return;
             }
             var data = new PointerEventData(null) { position = Input.mousePosition };
-            foreach (var handler in handlers)
-            {
-                try { handler.OnPointerClick(data); }
-                catch (Exception e) { Debug.LogException(e); }
-            }
+            Send<IPointerClickHandler>(target, h => h.OnPointerClick(data));
             EngineLoop.RunFrame();
         }
 

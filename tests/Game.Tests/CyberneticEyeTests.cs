@@ -119,6 +119,12 @@ namespace Game.Tests
             Assert.Equal(0f, distance());
         }
 
+        /// <summary>Where a slider's slot lies: four slots along its width, 100 units centred on it.</summary>
+        static string Slot(dynamic slider, int slot)
+        {
+            return FormattableString.Invariant($"{(float)slider.position.x - 50f + slot * 100f / 3f} {(float)slider.position.y}");
+        }
+
         [Fact]
         public void TheOlderEyeClearsItsViewOnTheDialsAndEndsOnceBothSlidersStandOnTheirSolvedSlots()
         {
@@ -131,13 +137,9 @@ namespace Game.Tests
                 foreach (var y in new[] { "-1.4", "-1.4", "-1.4", "-2.6", "-2.6", "-2.6" })
                     run.Do("drag " + dial + y);
             Assert.Contains("View is clear", run.Output);
-            // No player command moves a uGUI slider (it has no collider): the values are set as
-            // the slider's own drag would set them.
-            eye.sliderColor.GetComponent(run.Type("UnityEngine.UI.Slider")).value = (float)eye.listColorValue.IndexOf(0f);
-            Assert.Contains("[sound] Vubor lypu", run.Do("wait 1"));
+            Assert.Contains("[sound] Vubor lypu", run.Do("drag SliderColor " + Slot(eye.sliderColor, eye.listColorValue.IndexOf(0f))) + run.Do("wait 1"));
             Assert.False(Part(run, "CanvasMain", "UnityEngine.Animator").enabled);
-            eye.sliderBlur.GetComponent(run.Type("UnityEngine.UI.Slider")).value = (float)eye.listBlurValue.IndexOf(0f);
-            string end = run.Do("wait 6");
+            string end = run.Do("drag SliderBlur " + Slot(eye.sliderBlur, eye.listBlurValue.IndexOf(0f))) + run.Do("wait 6");
             Assert.Contains("[sound] hp-46", end);
             Assert.Equal("Final", run.Var("CabinetState"));
             Assert.Equal(1, Count(run.Do("scene"), "WinPanel"));

@@ -27,7 +27,7 @@ namespace Player
             var ui = Add<UICyberneticEye>(canvas.gameObject, "canvasMain", panels[0], "canvasCircleEye1", panels[1], "canvasCircleEye2", panels[2], "circle", UI("Circle", canvas));
             foreach (var colour in Of("Red", "Blue", "Green", "Black"))
                 Button(colour, canvas, Call(ui, "Btn" + colour));
-            var sliders = Each(2, i => Add<Slider>(UI(i == 0 ? "SliderBlur" : "SliderColor", canvas, 0f, -100f * i).gameObject, "maxValue", 3f));
+            var sliders = Each(2, i => Add<Slider>(UI(i == 0 ? "SliderBlur" : "SliderColor", canvas, 0f, -100f * i).gameObject, "maxValue", 3f, "wholeNumbers", true));
             for (int i = 0; i < 2; i++)
                 Add<SlidersPair>(sliders[i].gameObject, "_opositeSlider", sliders[1 - i], "_movingNoiseCoeficient", 0.2f);
             Add<CyberneticEyeController>(Obj("CyberEye"), "backgroundPanel", Each(2, i => Shown("Background" + i, null, 8f * i - 4f, 0f, 8f, 10f).GetComponent<SpriteRenderer>()),

@@ -117,15 +117,29 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Slider : Selectable
+    /// <summary>A horizontal slider: a press or a drag sets the value under the pointer along
+    /// its width (the pointer in its canvas's units).</summary>
+    public class Slider : Selectable, IPointerDownHandler, IDragHandler
     {
         public float minValue, maxValue = 1f;
+        public bool wholeNumbers;
         float slider_value;
 
         public float value
         {
             get { return slider_value; }
-            set { slider_value = Mathf.Clamp(value, minValue, maxValue); }
+            set { slider_value = Mathf.Clamp(wholeNumbers ? Mathf.Round(value) : value, minValue, maxValue); }
+        }
+
+        public void OnPointerDown(PointerEventData eventData) { Follow(eventData.position); }
+
+        public void OnDrag(PointerEventData eventData) { Follow(eventData.position); }
+
+        void Follow(Vector2 pointer)
+        {
+            var rect = (RectTransform)transform;
+            float width = rect.sizeDelta.x * rect.lossyScale.x;
+            value = Mathf.Lerp(minValue, maxValue, (pointer.x - rect.position.x + width / 2f) / width);
         }
     }
 
