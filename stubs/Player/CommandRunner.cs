@@ -227,6 +227,12 @@ namespace Player
                 Print("[player] " + name + " cannot be clicked: it has no click handler");
                 return;
             }
+            var graphic = target.GetComponent<UnityEngine.UI.Graphic>();
+            if (graphic != null && !graphic.raycastTarget)
+            {
+                Print("[player] " + name + " cannot be clicked: its graphic takes no pointer now");
+                return;
+            }
             var data = new PointerEventData(null) { position = Input.mousePosition };
             Send<IPointerClickHandler>(target, h => h.OnPointerClick(data));
             EngineLoop.RunFrame();

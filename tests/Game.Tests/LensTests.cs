@@ -70,6 +70,8 @@ namespace Game.Tests
             run.Do("tap Paid1");
             Assert.True(Find(run, "BuyPanel").activeSelf);
             Assert.Contains("OnPurchaseFailed: FAIL. Product: 'glasses'", run.Do("click Buy"));
+            Assert.Contains("Fader cannot be clicked", run.Do("click Fader"));
+            run.Do("wait 0.5");
             run.Do("click Fader");
             Assert.False(Find(run, "BuyPanel").activeSelf);
             Assert.True(Find(run, "Paid1Lock").activeSelf);
