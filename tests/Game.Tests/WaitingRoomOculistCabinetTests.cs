@@ -78,5 +78,26 @@ namespace Game.Tests
             Assert.Equal(1, run.Var("CariedPatientsCount"));
             Assert.Equal("WaitingRoom", run.Var("StartScene").ToString());
         }
+
+        [Fact]
+        public void TheRateMeOfferComesOnceAtTwoCuredPatientsAndTheNextPatientReachesItsMiniGame()
+        {
+            using var run = PlayerSession.Start("OculistCabinet", 7);
+            run.SetVar("CabinetState", "Final");
+            run.SetVar("CariedPatientsCount", 1);
+            run.SetVar("IsFirstRunning", false);
+            SetVar(run, "StartScene", Value(run, "StartScene", "Cabinet"));
+            Assert.Matches("'RateMeScene'[\\s\\S]*\\[scene\\] MainMenu", run.Do("wait 14"));
+            run.Do("wait 9");
+            Assert.Matches("'HomeADSBox'[\\s\\S]*\\[scene\\] MainMenu", run.Do("click Play5+") + run.Do("wait 2"));
+            run.Do("wait 9");
+            run.Do("click Play5+");
+            run.Do("wait 2");
+            var (right, _) = Patients(run);
+            run.Do("tap " + right);
+            var said = run.Do("wait 30");
+            Assert.Matches("\\[scene\\] OculistCabinet\n(.*\n)*\\[scene\\] (CheckEyes|EyesDilator|Daltonism|BlurSymbol|ChooiceContactLenses)", said);
+            Assert.DoesNotContain("RateMeScene", said);
+        }
     }
 }
