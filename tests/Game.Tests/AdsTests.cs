@@ -21,13 +21,17 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheMonitorAsksForARewardedVideoAndNoneIsGranted()
+        public void TheMonitorShowsARewardedVideoThatGrantsNothingAndIsReplacedAtOnce()
         {
             using var run = new PlayerSession();
             run.Setting("manager_google_debug", true);
+            run.Setting("analytics_manager_debug", true);
             run.Start("OculistCabinet");
             run.Do("wait 1");
-            Assert.Contains("ManagerGoogle: ShowRewardedVideoAd: False", run.Do("tap Monitor"));
+            string taps = run.Do("tap Monitor") + "\n" + run.Do("tap Monitor");
+            Assert.Equal(2, taps.Split("[ads] RewardedAd rewarded opened and closed").Length - 1);
+            Assert.Equal(2, taps.Split("ManagerGoogle: ShowRewardedVideoAd: True").Length - 1);
+            Assert.DoesNotContain("Offer_Video_Done", taps);
         }
 
         [Fact]

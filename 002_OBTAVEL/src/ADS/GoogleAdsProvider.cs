@@ -4,14 +4,12 @@ using Mobile = GoogleMobileAds.Api;
 namespace OBTAVEL.ADS
 {
     /// <summary>
-    /// The Google ads provider: banners, interstitials, rewarded videos and native banners
-    /// through the GoogleMobileAds plug-in, with the unit ids of the settings. The settings name
-    /// banner and interstitial units only.
+    /// The Google ads provider: banners, interstitials and rewarded videos through the
+    /// GoogleMobileAds plug-in, with the unit ids of the settings.
     /// </summary>
     public class GoogleAdsProvider : AdProviderBase
     {
         private BannerView banner;
-        private BannerView native;
         private InterstitialAd interstitial;
         private RewardedAd rewarded;
         private AdSize banner_size = AdSize.Standard_banner_320x50;
@@ -38,19 +36,18 @@ namespace OBTAVEL.ADS
 
         protected override string GetRewardedParam()
         {
-            return string.Empty;
+            return "GOOGLEADS_REWARDED_ID";
         }
 
         public override string[] GetNecessaryParams()
         {
-            return new[] { GetBannerParam(), GetInterstitialParam() };
+            return new[] { GetBannerParam(), GetInterstitialParam(), GetRewardedParam() };
         }
 
         public override void DisableAds()
         {
             ads_enabled = false;
             HideBanner();
-            HideNativeAd();
         }
 
         public override void EnableAds()
@@ -142,26 +139,6 @@ namespace OBTAVEL.ADS
                 return false;
             rewarded.Show();
             return true;
-        }
-
-        protected override void RequestNativeAd(string id, bool forse)
-        {
-            native_loading = true;
-            last_native_request = UnityEngine.Time.time;
-            native = Load(id, AdSize.Native_banner_minimal_320x80, ready => NativeReadyChanged(ready));
-        }
-
-        protected override void ShowNativeAd()
-        {
-            native_visible = true;
-            if (native_ready)
-                native.Show();
-        }
-
-        protected override void HideNativeAd()
-        {
-            native_visible = false;
-            native?.Hide();
         }
     }
 }

@@ -2,15 +2,9 @@ using OBTAVEL.ADS.Core;
 namespace OBTAVEL.ADS
 {
     /// <summary>
-    /// Registers one native banner lifecycle as a fade receiver at start.
+    /// Adds no behaviour of its own to the base native banner lifecycle.
     /// </summary>
     public class NativeBannerLifecycle : NativeBannerAdLifecycle
     {
-        [AwakeStatic(keep_on_scene_unload: false)]
-        public static void StaticAwake()
-        {
-            AwakeStatic.Done(typeof(NativeBannerLifecycle));
-            ServiceFade.AddReceiver(new NativeBannerLifecycle());
-        }
     }
 }
