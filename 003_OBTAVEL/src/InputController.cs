@@ -23,7 +23,7 @@ public class InputController : MonoBehaviour {
 
     void Update()
     {
-        if (!UIController2.Instance.isPause)
+        if (!OBTAVEL.PauseManager.IsPaused())
         {
             if (Input.GetMouseButtonDown(0)) //check for the first touch
             {
@@ -87,7 +87,7 @@ public class InputController : MonoBehaviour {
     {
         // Taps at world y of 3 or more are ignored. Within 1 unit of the controller nothing
         // happens; otherwise the line changes toward the side of the tap.
-        if (Camera.main.ScreenToWorldPoint(Input.mousePosition).y < 3 && !UIController2.Instance.IsPause)
+        if (Camera.main.ScreenToWorldPoint(Input.mousePosition).y < 3 && !OBTAVEL.PauseManager.IsPaused())
         {
             if (Mathf.Abs(Camera.main.ScreenToWorldPoint(Input.mousePosition).y - 
                           PeppasControllerCorridor.Instance.PositionController.position.y) > 1)

@@ -73,7 +73,9 @@ public partial class ReagentsManager : MonoBehaviour
 			if (trays[i].name == "Tray" + name)
 				trays.RemoveAt(i);
 		
-		// When the lists are empty, Range returns 0 and the indexing below throws.
+		if (listReagentInactive.Count == 0)
+			return;
+		
 		int rnd = Random.Range(0, listReagentInactive.Count);
 		
 		string activeTray = listReagentInactive[rnd];

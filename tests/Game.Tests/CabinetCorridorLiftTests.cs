@@ -104,6 +104,12 @@ namespace Game.Tests
             run.Do("tap Lane3");
             run.Do("wait 0.5");
             Assert.Equal(2, DoctorLane(run));
+            run.Do("click PauseButton");
+            run.Do("tap Lane1");
+            run.Do("drag Evdavio -4 -2.1");
+            run.Do("click ResumeButton");
+            run.Do("wait 0.5");
+            Assert.Equal(2, DoctorLane(run));
         }
 
         [Fact]

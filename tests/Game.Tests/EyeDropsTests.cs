@@ -103,6 +103,10 @@ namespace Game.Tests
                 dynamic drip = reagents.Static("ControllerDripEye", "instance");
                 Assert.True(drip.panelReagent.activeSelf && drip.bacteriumsBlock.activeSelf);
                 Assert.False(drip.panelAerosol.activeSelf || drip.blot.activeSelf);
+                Assert.Matches("TrayReagentRed", reagents.Do("scene"));
+                Assert.DoesNotMatch("TrayReagent(Blue|Green)", reagents.Do("scene"));
+                Taps(reagents);
+                Assert.DoesNotContain("Exception", reagents.Output);
             }
             using var run = PlayerSession.Start("DripEyes", 1);
             Difficulty(run, 2);

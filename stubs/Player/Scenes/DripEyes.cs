@@ -1,7 +1,8 @@
 // Part of the player: the DripEyes scene's set-up: the eye with its smears tagged "Mocu", the
-// reagent panel (ReagentRed/Blue/Green tagged as their bacteria, with their trays), the nine
-// bacteria, the blot tagged "Blot" and the aerosol panel (Aerosol0..2 with their circle bars),
-// the cotton-bud panel (Stick1, Stick2), ControllerDripEye, the managers and the pause menu.
+// reagent panel (ReagentRed/Blue/Green tagged as their bacteria, with their trays: the preset
+// red one's shown), the nine bacteria, the blot tagged "Blot" and the aerosol panel (Aerosol0..2
+// with their circle bars), the cotton-bud panel (Stick1, Stick2), ControllerDripEye, the managers
+// and the pause menu.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -29,6 +30,8 @@ namespace Player
             var panel_reagent = Obj("PanelReagent");
             var reagents = Each(3, i => Tool<Reagent>("Reagent" + colours[i], panel_reagent.transform, -5.5f, 2.4f - 2.4f * i, 0.5f, 1.2f, 1f, 0f, 0.8f));
             var trays = Each(3, i => Shown("TrayReagent" + colours[i], panel_reagent.transform, -5.5f, 1.6f - 2.4f * i, 1.2f, 0.4f));
+            trays[1].SetActive(false);
+            trays[2].SetActive(false);
             for (int i = 0; i < 3; i++)
             {
                 reagents[i].tag = "Bacterium" + colours[i];
