@@ -7,7 +7,8 @@ namespace OBTAVEL
     /// </summary>
     public static class Vibration
     {
-        private static bool enabled = true;
+        private const string settings_vibration_pref = "vibration";
+        private static bool enabled = PlayerPrefs.GetInt(settings_vibration_pref, 1) == 1;
 
         public static bool IsAllowPlatform(RuntimePlatform platform)
         {
@@ -20,11 +21,13 @@ namespace OBTAVEL
         }
 
         /// <summary>
-        /// Holds for this run: the code names no PlayerPrefs key to save it under.
+        /// save_settings keeps the choice in PlayerPrefs, read back at start.
         /// </summary>
         public static void SetEnabled(bool enabled, bool save_settings)
         {
             Vibration.enabled = enabled;
+            if (save_settings)
+                PlayerPrefs.SetInt(settings_vibration_pref, enabled ? 1 : 0);
         }
 
         /// <summary>

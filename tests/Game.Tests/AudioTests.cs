@@ -42,19 +42,22 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheMenusSoundsToggleMutesTheMusicAcrossARestart()
+        public void TheMenusSoundsAndVibroTogglesHoldAcrossARestart()
         {
             string prefs = Path.GetTempFileName();
             using (var run = PlayerSession.Start("MainMenu", prefs: prefs))
             {
                 Assert.Contains("[sound] Kid lounge 1 Loop\n", run.Do("wait 1") + "\n");
+                Assert.Contains("[vibrate]", run.Do("click SettingsButton"));
                 run.Do("click Sounds");
+                run.Do("click Vibro");
                 run.Do("quit");
             }
             using (var run = PlayerSession.Start("MainMenu", prefs: prefs))
             {
                 Assert.Contains("[sound] Kid lounge 1 Loop (muted)", run.Do("wait 1"));
                 Assert.Contains("mutedMUSIC = 1", run.Do("prefs"));
+                Assert.DoesNotContain("[vibrate]", run.Do("click SettingsButton"));
             }
             File.Delete(prefs);
         }

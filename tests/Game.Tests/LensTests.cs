@@ -112,15 +112,20 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheOlderLensChoiceEndsInOculistCabinetWithTheAskedLens()
+        public void TheOlderLensChoiceTakesOnlyALensDraggedOntoThePatientAndEndsWithTheAskedOne()
         {
             using var run = new PlayerSession();
             run.Type("Player.SceneSetups").GetField("OldLensChoice").SetValue(null, true);
             run.Start("ChooiceContactLenses");
+            Find(run, "UIController").GetComponent(run.Type("DifficultyController")).difficulty = 2;
             run.Do("wait 1");
-            Assert.DoesNotContain("[sound] ZvykZaleta", run.Do("tap LenseCyber"));
-            run.Do("tap " + Get(run.Static("GlassController", "instance"), "nameGlass"));
-            Assert.Contains("[scene] OculistCabinet", run.Do("wait 5"));
+            string asked = (string)Get(run.Static("GlassController", "instance"), "nameGlass");
+            run.Do("tap " + asked);
+            run.Do("wait 1");
+            string away = run.Do("drag " + asked + " -4 4") + run.Do("wait 1");
+            Assert.Contains("[sound] knopka", away);
+            Assert.DoesNotContain("ZvykZaleta", away);
+            Assert.Contains("[scene] OculistCabinet", run.Do("drag " + asked + " 2 0") + run.Do("wait 5"));
             Assert.Equal("Final", run.Var("CabinetState"));
         }
     }

@@ -95,14 +95,14 @@ namespace Player
         }
 
         /// <summary>The older lens choice: a patient per type named "&lt;PatientType&gt;Lense"
-        /// tagged Patient (the lenses rest over it), the lenses on GlassController's panel (the last
+        /// tagged Patient (its collider its size), the lenses on GlassController's panel (the last
         /// one LenseCyber), and UILock's lock and unlock panels with their buttons.</summary>
         static void OldChooiceContactLenses(RectTransform canvas)
         {
             Add<AnchorManager>(Obj("AnchorManager"));
             var patients = Each(5, i =>
             {
-                var patient = Add<BoxCollider2D>(Shown((PatientType)i + "Lense", null, 0f, 0f, 3f, 5f), "size", new Vector2(20f, 12f)).gameObject;
+                var patient = Add<BoxCollider2D>(Shown((PatientType)i + "Lense", null, 0f, 0f, 3f, 5f), "size", new Vector2(3f, 5f)).gameObject;
                 patient.tag = "Patient";
                 patient.SetActive(false);
                 return patient;
