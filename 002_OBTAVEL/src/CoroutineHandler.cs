@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace OBTAVEL
@@ -12,8 +11,6 @@ namespace OBTAVEL
     [AddComponentMenu("")]
     public class CoroutineHandler : AgentObject<CoroutineHandler>
     {
-        private static readonly Dictionary<Coroutine, Action> complete_on_stop = new Dictionary<Coroutine, Action>();
-
         public static Coroutine Start(IEnumerator routine)
         {
             CheckAgent();
@@ -21,23 +18,13 @@ namespace OBTAVEL
         }
 
         /// <summary>
-        /// on_complete runs when the routine ends; also when it is stopped if call_on_stop, and
-        /// when it throws if call_on_error.
+        /// on_complete runs when the routine ends, and when it throws if call_on_error; every
+        /// caller passes call_on_stop false, so a stopped routine completes nothing.
         /// </summary>
         public static Coroutine Start(IEnumerator routine, Action on_complete, bool call_on_stop, bool call_on_error)
         {
             CheckAgent();
-            Coroutine coroutine = null;
-            bool finished = false;
-            coroutine = agent.StartCoroutine(Complete(routine, () => {
-                finished = true;
-                if (coroutine != null)
-                    complete_on_stop.Remove(coroutine);
-                on_complete?.Invoke();
-            }, call_on_error));
-            if (call_on_stop && coroutine != null && !finished)
-                complete_on_stop[coroutine] = on_complete;
-            return coroutine;
+            return agent.StartCoroutine(Complete(routine, () => on_complete?.Invoke(), call_on_error));
         }
 
         public static void Stop(Coroutine coroutine)
@@ -45,12 +32,6 @@ namespace OBTAVEL
             if (coroutine == null || !agent)
                 return;
             agent.StopCoroutine(coroutine);
-            Action on_stop;
-            if (complete_on_stop.TryGetValue(coroutine, out on_stop))
-            {
-                complete_on_stop.Remove(coroutine);
-                on_stop?.Invoke();
-            }
         }
 
         private static IEnumerator Complete(IEnumerator routine, Action on_complete, bool call_on_error)

@@ -173,7 +173,7 @@ public class DandrufController : MonoBehaviour
 
     void InitializeDandruffs()
     {
-        // Difficulty 1 needs one touch per dandruff; any other value needs two.
+        // Difficulty 1 takes a tap on each dandruff; any other value takes a drag.
         // DifficultyController.instance must already be set, which happens in its Start.
         TouchType type = DifficultyController.instance.difficulty == 1 ? TouchType.Tap : TouchType.Drag;
         for (int i = 0; i < _availableDandruff.Count; i++)

@@ -127,7 +127,7 @@ public abstract class GlassesEnvironment : MonoBehaviour
     {
         if (_environmentSKU.ToString() == productToCheck)
         {
-            if (_buyLocker != null) _buyLocker.DisableBuyLocker();
+            _buyLocker.DisableBuyLocker();
             
             if (OnEnvironmentPurchased != null)
             {

@@ -8,7 +8,6 @@ namespace UnityEngine
     {
         float? aspect_value;
 
-        public bool orthographic = true;
         public float orthographicSize = 5f;
         public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
 

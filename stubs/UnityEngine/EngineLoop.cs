@@ -293,8 +293,6 @@ namespace UnityEngine
             return methods[key] = found;
         }
 
-        internal static bool Handles(Component c, string message, int arity) { return Find(c.GetType(), message, arity) != null; }
-
         #endregion
 
         #region Coroutines and Invoke

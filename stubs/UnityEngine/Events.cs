@@ -9,12 +9,7 @@ namespace UnityEngine.Events
 
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
-    public abstract class UnityEventBase
-    {
-        public abstract int GetPersistentEventCount();
-    }
-
-    public class UnityEvent : UnityEventBase
+    public class UnityEvent
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
 
@@ -27,11 +22,9 @@ namespace UnityEngine.Events
             foreach (var call in listeners.ToArray())
                 call();
         }
-
-        public override int GetPersistentEventCount() { return 0; }
     }
 
-    public abstract class UnityEvent<T0> : UnityEventBase
+    public abstract class UnityEvent<T0>
     {
         readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
 
@@ -44,7 +37,5 @@ namespace UnityEngine.Events
             foreach (var call in listeners.ToArray())
                 call(arg0);
         }
-
-        public override int GetPersistentEventCount() { return 0; }
     }
 }

@@ -50,8 +50,6 @@ namespace UnityEngine
 
         public static void DeleteAll() { values.Clear(); }
 
-        public static void DeleteKey(string key) { values.Remove(key); }
-
         public static void SetInt(string key, int value) { values[key] = value; }
 
         public static void SetFloat(string key, float value) { values[key] = value; }

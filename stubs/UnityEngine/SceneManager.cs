@@ -34,7 +34,6 @@ namespace UnityEngine.SceneManagement
         static int next_handle;
 
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
-        public static event UnityAction<Scene> sceneUnloaded;
         public static event UnityAction<Scene, Scene> activeSceneChanged;
 
         /// <summary>The set-up that builds a scene's objects, as the scene file would hold them.</summary>
@@ -119,7 +118,6 @@ namespace UnityEngine.SceneManagement
             foreach (var go in EngineLoop.LiveObjects().Where(o => o.transform.parent == null && !o.persistent && o.scene == scene).ToArray())
                 EngineLoop.DestroyNow(go);
             loaded.Remove(scene);
-            sceneUnloaded?.Invoke(scene);
             if (active == scene && loaded.Count > 0)
                 SetActive(loaded[0]);
         }
@@ -140,7 +138,6 @@ namespace UnityEngine.SceneManagement
                     foreach (var go in EngineLoop.LiveObjects().Where(o => o.transform.parent == null && !o.persistent && o.scene == scene_to_unload).ToArray())
                         EngineLoop.DestroyNow(go);
                     loaded.Remove(scene_to_unload);
-                    sceneUnloaded?.Invoke(scene_to_unload);
                 }
             var scene = CreateScene(name);
             if (mode == LoadSceneMode.Single)

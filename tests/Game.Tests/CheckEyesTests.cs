@@ -1,33 +1,18 @@
 using System.Collections;
 using System.Linq;
-using System.Reflection;
 using Xunit;
 
 namespace Game.Tests
 {
     public class CheckEyesTests
     {
-        static object Get(object o, string field)
-        {
-            var t = o.GetType();
-            while (t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) == null)
-                t = t.BaseType;
-            return t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(o);
-        }
-
-        static dynamic Find(PlayerSession run, string name, string type)
-        {
-            var all = ((IEnumerable)run.Static("UnityEngine.EngineLoop", "LiveObjects")).Cast<dynamic>();
-            return all.First(o => (string)o.name == name).GetComponent(run.Type(type));
-        }
-
         /// <summary>The symbol button (1-based, in the row's order) of the symbol the hippo asks.</summary>
         static int Asked(PlayerSession run)
         {
-            return (int)Get(Get(run.Static("SelectSymbolController", "instance"), "_currentTable"), "rndSymbol") + 1;
+            return (int)PlayerSession.Get(PlayerSession.Get(run.Static("SelectSymbolController", "instance"), "_currentTable"), "rndSymbol") + 1;
         }
 
-        static int Row(PlayerSession run) { return (int)Get(run.Static("SelectSymbolController", "instance"), "rowNumber"); }
+        static int Row(PlayerSession run) { return (int)PlayerSession.Get(run.Static("SelectSymbolController", "instance"), "rowNumber"); }
 
         [Fact]
         public void LensesUntilTheClearOneThenFiveRowsReachTheCabinet()
@@ -35,8 +20,8 @@ namespace Game.Tests
             using var run = PlayerSession.Start("CheckEyes", 3);
             run.Do("wait 1");
             var effects = new System.Collections.Generic.List<object>();
-            for (int i = 1; !run.Do("tap Lens" + i).Contains("cannot be touched"); i++)
-                effects.Add(Find(run, "Lens" + i, "Dandruff").DandrufEffect);
+            for (int i = 1; i < 20 && !run.Do("tap Lens" + i).Contains("cannot be touched"); i++)
+                effects.Add(run.Find("Lens" + i, "Dandruff").DandrufEffect);
             Assert.True(effects.Count >= 4);
             Assert.Null(effects.Last());
             Assert.Equal(effects.Count - 1, effects.Where(e => e != null).Distinct().Count());
@@ -68,7 +53,7 @@ namespace Game.Tests
             run.Do("click TableB");
             Assert.Contains("[sound] hp-15", run.Do("wait 3"));
             Assert.Contains("    TableB (2, 0)", run.Do("scene"));
-            Assert.True(Find(run, "Oculist", "UnityEngine.Animator").GetCurrentAnimatorStateInfo(0).IsName("Pointer1"));
+            Assert.True(run.Find("Oculist", "UnityEngine.Animator").GetCurrentAnimatorStateInfo(0).IsName("Pointer1"));
         }
 
         [Fact]
@@ -76,21 +61,21 @@ namespace Game.Tests
         {
             using var run = PlayerSession.Start("CheckEyes", 5);
             run.Do("wait 1");
-            for (int i = 1; !run.Do("tap Lens" + i).Contains("cannot be touched"); i++) { }
+            for (int i = 1; i < 20 && !run.Do("tap Lens" + i).Contains("cannot be touched"); i++) { }
             run.Do("wait 8");
             run.Do("click Chart1");
             run.Do("wait 4");
             var hippo = run.Static("EvdavioControllerCheckEyes", "instance");
             foreach (var (right, row) in new[] { (false, 1), (true, 2), (true, 3), (false, 2), (true, 3) })
             {
-                int count = ((ICollection)Get(Get(run.Static("SelectSymbolController", "instance"), "_currentTable"), "rowTmp")).Count;
+                int count = ((ICollection)PlayerSession.Get(PlayerSession.Get(run.Static("SelectSymbolController", "instance"), "_currentTable"), "rowTmp")).Count;
                 int asked = Asked(run), before = Row(run);
                 string said = run.Do("click Symbol" + (right ? asked : asked % count + 1)) + run.Do("wait 6");
                 Assert.Equal(row, Row(run));
                 Assert.Equal(!right && before > 1, said.Contains("hp-19") || said.Contains("hp-20"));
                 Assert.Equal(right || before > 1, said.Contains("hp-15"));
                 // Each row point's callbacks leave once they have run.
-                Assert.Null(Get(hippo, "OnRowPointEnd"));
+                Assert.Null(PlayerSession.Get(hippo, "OnRowPointEnd"));
             }
         }
 
@@ -99,22 +84,22 @@ namespace Game.Tests
         {
             using var run = PlayerSession.Start("CheckEyes", 7);
             run.Do("wait 1");
-            var lenses = Find(run, "DandrufController", "DandrufController");
-            int target = (int)Get(lenses, "_targetDandruffCountToTest");
+            var lenses = run.Find("DandrufController", "DandrufController");
+            int target = (int)PlayerSession.Get(lenses, "_targetDandruffCountToTest");
             Assert.InRange(target, 4, 5);
             Assert.Contains("[sound] Vubor lypu", run.Do("tap Lens1"));
             run.Do("tap Lens2");
             run.Do("wait 2");
-            object first = Find(run, "Lens1", "Dandruff").DandrufEffect;
+            object first = run.Find("Lens1", "Dandruff").DandrufEffect;
             Assert.Contains("[sound] hp-12", run.Do("tap Lens1") + run.Do("wait 2"));
-            Assert.Same(first, Find(run, "Lens1", "Dandruff").DandrufEffect);
+            Assert.Same(first, run.Find("Lens1", "Dandruff").DandrufEffect);
             Assert.True(((dynamic)first).enabled);
             for (int i = 3; i <= target; i++)
             {
-                Assert.Equal(i - 1, (int)Get(lenses, "_testedDandruffCount"));
+                Assert.Equal(i - 1, (int)PlayerSession.Get(lenses, "_testedDandruffCount"));
                 run.Do("tap Lens" + i);
             }
-            Assert.Null(Find(run, "Lens" + target, "Dandruff").DandrufEffect);
+            Assert.Null(run.Find("Lens" + target, "Dandruff").DandrufEffect);
             Assert.Contains("[sound] hp-13", run.Do("wait 4"));
         }
 
@@ -123,25 +108,25 @@ namespace Game.Tests
         {
             using var drag = new PlayerSession(2);
             drag.Start("CheckEyes");
-            Find(drag, "UIController", "DifficultyController").difficulty = 2;
+            drag.Find("UIController", "DifficultyController").difficulty = 2;
             drag.Do("wait 1");
             drag.Do("drag Lens1 0 0");
-            var lens = Find(drag, "Lens1", "UnityEngine.Transform");
+            var lens = drag.Find("Lens1", "UnityEngine.Transform");
             // The touch offset (-2.5, 2) keeps the lens beside the finger.
             Assert.InRange((float)lens.position.x, -2.9f, -2.4f);
             Assert.InRange((float)lens.position.y, 1.6f, 2.1f);
             drag.Do("wait 3");
             Assert.Equal(-6f, (float)lens.position.x, 2);
-            Assert.True(Find(drag, "Lens1", "UnityEngine.Collider2D").enabled);
+            Assert.True(drag.Find("Lens1", "UnityEngine.Collider2D").enabled);
 
             using var tap = PlayerSession.Start("CheckEyes", 2);
             tap.Do("wait 1");
             tap.Do("drag Lens1 0 0");
             tap.Do("wait 3");
-            lens = Find(tap, "Lens1", "UnityEngine.Transform");
+            lens = tap.Find("Lens1", "UnityEngine.Transform");
             Assert.Equal(-6f, (float)lens.position.x, 2);
             Assert.Equal(1f, (float)lens.localScale.x, 2);
-            Assert.False(Find(tap, "Lens1", "UnityEngine.Collider2D").enabled);
+            Assert.False(tap.Find("Lens1", "UnityEngine.Collider2D").enabled);
         }
     }
 }

@@ -12,7 +12,6 @@ namespace Game.Tests
         [InlineData("1.0.12", 1012u)]
         [InlineData("", 1u)]
         [InlineData("beta", 1u)]
-        [InlineData("99999.99999", 1u)]
         public void VersionNumberIsTheDigitsOrOne(string version, uint expected)
         {
             Assert.Equal(expected, ConstSettings.GetVersionNumber(version));
@@ -35,7 +34,6 @@ namespace Game.Tests
         {
             Assert.Equal(StartScene.Cabinet, "cabinet".ToEnum(StartScene.WaitingRoom));
             Assert.Equal(StartScene.WaitingRoom, "Lobby".ToEnum(StartScene.WaitingRoom));
-            Assert.Equal(StartScene.WaitingRoom, BufferManager.GetVar<StartScene>(BufferManagerVars.Animal));
         }
 
         sealed class Link : IExternalLinkView

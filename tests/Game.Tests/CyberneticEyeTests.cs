@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -9,23 +8,14 @@ namespace Game.Tests
 {
     public class CyberneticEyeTests
     {
-        /// <summary>A component of a live object of the run, by the object's name.</summary>
-        static dynamic Part(PlayerSession run, string name, string type)
-        {
-            foreach (dynamic go in (IEnumerable)run.Static("UnityEngine.EngineLoop", "LiveObjects"))
-                if (go.name == name)
-                    return go.GetComponent(run.Type(type));
-            return null;
-        }
-
         static int Count(string text, string line) { return Regex.Matches(text, Regex.Escape(line)).Count; }
 
         /// <summary>Drags a dial one step at a time, up to its first step, then down, until its
         /// issue is fixed.</summary>
         static void Tune(PlayerSession run, string dial, string issue)
         {
-            float x = (float)Part(run, dial, "UnityEngine.Transform").position.x;
-            for (int i = 0; i < 7 && !Part(run, "ViewCamera", issue).IsIssueFixed(); i++)
+            float x = (float)run.Find(dial, "UnityEngine.Transform").position.x;
+            for (int i = 0; i < 7 && !run.Find("ViewCamera", issue).IsIssueFixed(); i++)
                 run.Do(FormattableString.Invariant($"drag {dial} {x} {(i < 3 ? -1.4 : -2.6)}"));
         }
 
@@ -55,7 +45,7 @@ namespace Game.Tests
             Catch(run, "VerticalAim");
             string end = run.Do("wait 5");
             Assert.Equal(1, Count(end, "[sound] hp-46"));
-            Assert.True(Part(run, "Eye", "UnityEngine.Animator").GetCurrentAnimatorStateInfo(0).IsName("cyberLensBack"));
+            Assert.True(run.Find("Eye", "UnityEngine.Animator").GetCurrentAnimatorStateInfo(0).IsName("cyberLensBack"));
             Assert.Equal(1, Count(run.Do("scene"), "WinPanel"));
             run.Do("wait 5");
             Assert.Equal(1, Count(run.Output, "[sound] hp-45"));
@@ -69,8 +59,8 @@ namespace Game.Tests
         {
             using var run = PlayerSession.Start("CyberneticEye", 5);
             run.Do("wait 3");
-            dynamic center = Part(run, "BlurDialCenter", "UnityEngine.Transform"), light = Part(run, "BlurDialLight", "UnityEngine.SpriteRenderer");
-            dynamic issue = Part(run, "ViewCamera", "CyberneticViewBlur");
+            dynamic center = run.Find("BlurDialCenter", "UnityEngine.Transform"), light = run.Find("BlurDialLight", "UnityEngine.SpriteRenderer");
+            dynamic issue = run.Find("ViewCamera", "CyberneticViewBlur");
             var angles = new List<float>();
             var clean = new List<bool>();
             foreach (var y in new[] { "-1.4", "-1.4", "-1.4", "-2.6", "-2.6", "-2.6", "-2.6", "-1.4" })
@@ -99,18 +89,18 @@ namespace Game.Tests
             Tune(run, "BlurDial", "CyberneticViewBlur");
             Tune(run, "NoiseDial", "CyberneticViewNoise");
             run.Do("wait 1.5");
-            dynamic aim = Part(run, "HorizontalAim", "CiberneticAim");
-            float symbol = (float)Part(run, "PointerHead", "UnityEngine.Transform").position.x;
+            dynamic aim = run.Find("HorizontalAim", "CiberneticAim");
+            float symbol = (float)run.Find("PointerHead", "UnityEngine.Transform").position.x;
             Func<float> distance = () => Math.Abs((float)aim.transform.position.x - symbol);
-            while (distance() < 1f)
+            for (int i = 0; i < 300 && distance() < 1f; i++)
                 run.Do("wait 0.033");
-            while (distance() > 0.68f)
+            for (int i = 0; i < 300 && distance() > 0.68f; i++)
                 run.Do("wait 0.033");
             Assert.DoesNotContain("HorizontalAimFocus", run.Do("scene"));
             run.Do("tap HorizontalAim");
             run.Do("wait 1");
             Assert.False(aim.IsAimTuned);
-            while (!run.Do("scene").Contains("HorizontalAimFocus"))
+            for (int i = 0; i < 300 && !run.Do("scene").Contains("HorizontalAimFocus"); i++)
                 run.Do("wait 0.033");
             Assert.InRange(distance(), 0.43f, 0.5f);
             run.Do("tap HorizontalAim");
@@ -138,7 +128,7 @@ namespace Game.Tests
                     run.Do("drag " + dial + y);
             Assert.Contains("View is clear", run.Output);
             Assert.Contains("[sound] Vubor lypu", run.Do("drag SliderColor " + Slot(eye.sliderColor, eye.listColorValue.IndexOf(0f))) + run.Do("wait 1"));
-            Assert.False(Part(run, "CanvasMain", "UnityEngine.Animator").enabled);
+            Assert.False(run.Find("CanvasMain", "UnityEngine.Animator").enabled);
             string end = run.Do("drag SliderBlur " + Slot(eye.sliderBlur, eye.listBlurValue.IndexOf(0f))) + run.Do("wait 6");
             Assert.Contains("[sound] hp-46", end);
             Assert.Equal("Final", run.Var("CabinetState"));

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -59,16 +58,11 @@ namespace Game.Tests
             Assert.Contains("cannot be touched", run.Do("tap " + named));
         }
 
-        static dynamic Live(PlayerSession run, string name, string type)
-        {
-            return ((IEnumerable<object>)run.Static("UnityEngine.EngineLoop", "LiveObjects")).Cast<dynamic>().First(o => o.name == name).GetComponent(run.Type(type));
-        }
-
         /// <summary>The buttons showing the symbol in view (right) or another one.</summary>
         static string[] Buttons(PlayerSession run, bool right)
         {
-            var shown = Live(run, "ViewCamera", "BluredFieldOfView").CurrentSymbol.SymbolSprite;
-            return new[] { "SymbolButton1", "SymbolButton2", "SymbolButton3" }.Where(b => (Live(run, b, "UnityEngine.UI.Image").sprite == shown) == right).ToArray();
+            var shown = run.Find("ViewCamera", "BluredFieldOfView").CurrentSymbol.SymbolSprite;
+            return new[] { "SymbolButton1", "SymbolButton2", "SymbolButton3" }.Where(b => (run.Find(b, "UnityEngine.UI.Image").sprite == shown) == right).ToArray();
         }
 
         [Fact]
@@ -77,7 +71,7 @@ namespace Game.Tests
             using var run = PlayerSession.Start("MainMenu");
             run.Do("wait 1");
             run.Do("click BlurSymbol");
-            int Blur() => Live(run, "ViewCamera", "UnityStandardAssets.ImageEffects.Blur").iterations;
+            int Blur() => run.Find("ViewCamera", "UnityStandardAssets.ImageEffects.Blur").iterations;
             for (int i = 0; i < 4; i++)
             {
                 run.Do("wait 3");

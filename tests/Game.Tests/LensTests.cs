@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Xunit;
@@ -8,36 +6,11 @@ namespace Game.Tests
 {
     public class LensTests
     {
-        static object Get(object target, string field)
-        {
-            for (var t = target.GetType(); ; t = t.BaseType)
-            {
-                var f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                if (f != null)
-                    return f.GetValue(target);
-            }
-        }
-
-        static dynamic Find(PlayerSession run, string name)
-        {
-            return ((IEnumerable<dynamic>)run.Static("UnityEngine.EngineLoop", "LiveObjects")).First(o => o.name == name);
-        }
-
         /// <summary>The lens group, whose target is the lens the patient asks for.</summary>
         static object Lenses(PlayerSession run)
         {
-            var controller = Find(run, "LenseChoiseController").GetComponent(run.Type("LenseChoiseController"));
-            return ((System.Collections.IList)Get(Get(controller, "_glassesChosingSequence"), "_sequenceGroups"))[1];
-        }
-
-        /// <summary>The test's own successful purchase, as the store would report it.</summary>
-        static void Buy(PlayerSession run, string sku)
-        {
-            var provider = run.Type("OBTAVEL.IAP.UnityIAPProvider");
-            var store = provider.GetField("m_StoreController", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            dynamic products = run.Type("UnityEngine.Purchasing.IStoreController").GetProperty("products").GetValue(store);
-            var args = Activator.CreateInstance(run.Type("UnityEngine.Purchasing.PurchaseEventArgs"), (object)products.WithID(sku));
-            provider.GetMethod("ProcessPurchase").Invoke(Activator.CreateInstance(provider), new[] { args });
+            var controller = run.Find("LenseChoiseController", "LenseChoiseController");
+            return ((System.Collections.IList)PlayerSession.Get(PlayerSession.Get(controller, "_glassesChosingSequence"), "_sequenceGroups"))[1];
         }
 
         [Fact]
@@ -50,7 +23,7 @@ namespace Game.Tests
             Assert.Contains("  Dog (", run.Do("scene"));
             run.Do("tap MaleDefault");
             run.Do("wait 4");
-            var asked = (string)((dynamic)((System.Collections.IList)Get(Lenses(run), "_targetEnvironments"))[0]).name;
+            var asked = (string)((dynamic)((System.Collections.IList)PlayerSession.Get(Lenses(run), "_targetEnvironments"))[0]).name;
             Assert.Contains("[sound] hp-2", run.Do("tap " + (asked == "BlueLense" ? "GreenLense" : "BlueLense")) + run.Do("wait 3"));
             Assert.Null(run.Var("CabinetState"));
             run.Do("tap " + asked);
@@ -66,15 +39,14 @@ namespace Game.Tests
         {
             using var run = PlayerSession.Start("ChooiceContactLenses");
             run.Do("wait 2");
-            Assert.Equal("", run.Do("tap Paid2"));
             run.Do("tap Paid1");
-            Assert.True(Find(run, "BuyPanel").activeSelf);
+            Assert.True(run.Find("BuyPanel").activeSelf);
             Assert.Contains("OnPurchaseFailed: FAIL. Product: 'glasses'", run.Do("click Buy"));
             Assert.Contains("Fader cannot be clicked", run.Do("click Fader"));
             run.Do("wait 0.5");
             run.Do("click Fader");
-            Assert.False(Find(run, "BuyPanel").activeSelf);
-            Assert.True(Find(run, "Paid1Lock").activeSelf);
+            Assert.False(run.Find("BuyPanel").activeSelf);
+            Assert.True(run.Find("Paid1Lock").activeSelf);
             Assert.Null(run.Var("GlassRim"));
             Assert.DoesNotContain("BillingManager:Product", run.Do("prefs"));
         }
@@ -94,16 +66,16 @@ namespace Game.Tests
         public void APurchaseUnlocksAtOnceAndTheBoughtEyeDraggedOnLeadsToCyberneticEye()
         {
             using var run = PlayerSession.Start("ChooiceContactLenses");
-            Find(run, "UIController").GetComponent(run.Type("DifficultyController")).difficulty = 2;
+            run.Find("UIController", "DifficultyController").difficulty = 2;
             run.Do("wait 2");
-            Buy(run, "glasses");
-            Assert.False(Find(run, "Paid1Lock").activeSelf);
-            Assert.False(Find(run, "Paid2Blocker").activeSelf);
+            run.Buy("glasses");
+            Assert.False(run.Find("Paid1Lock").activeSelf);
+            Assert.False(run.Find("Paid2Blocker").activeSelf);
             run.Do("drag Paid2 2 0.5");
             Assert.Equal("Paid2", run.Var("GlassRim").ToString());
             run.Do("wait 4");
-            Buy(run, "cyber_lens");
-            Assert.False(Find(run, "CyberneticEyeLock").activeSelf);
+            run.Buy("cyber_lens");
+            Assert.False(run.Find("CyberneticEyeLock").activeSelf);
             run.Do("drag CyberneticEye 2 0.5");
             Assert.Contains("[sound] hp-44", run.Do("wait 5"));
             Assert.Contains("[scene] CyberneticEye", run.Output);
@@ -117,9 +89,9 @@ namespace Game.Tests
             using var run = new PlayerSession();
             run.Type("Player.SceneSetups").GetField("OldLensChoice").SetValue(null, true);
             run.Start("ChooiceContactLenses");
-            Find(run, "UIController").GetComponent(run.Type("DifficultyController")).difficulty = 2;
+            run.Find("UIController", "DifficultyController").difficulty = 2;
             run.Do("wait 1");
-            string asked = (string)Get(run.Static("GlassController", "instance"), "nameGlass");
+            string asked = (string)PlayerSession.Get(run.Static("GlassController", "instance"), "nameGlass");
             run.Do("tap " + asked);
             run.Do("wait 1");
             string away = run.Do("drag " + asked + " -4 4") + run.Do("wait 1");

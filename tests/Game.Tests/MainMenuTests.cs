@@ -63,7 +63,7 @@ namespace Game.Tests
         [Fact]
         public void TheFirstLevelIsOneWhateverIsAskedFor()
         {
-            UnityEngine.PlayerPrefs.DeleteKey("Level");
+            UnityEngine.PlayerPrefs.DeleteAll();
             ProgressManager.SetLevel(5);
             Assert.Equal(1, ProgressManager.GetLevel());
             ProgressManager.SetLevel(5);

@@ -76,6 +76,24 @@ namespace Game.Tests
             return method.Invoke(null, values);
         }
 
+        /// <summary>The first live object of that name, or its component of the type named.</summary>
+        public dynamic Find(string name, string type = null)
+        {
+            dynamic found = ((System.Collections.Generic.IEnumerable<dynamic>)Static("UnityEngine.EngineLoop", "LiveObjects")).First(o => o.name == name);
+            return type == null ? found : found.GetComponent(Type(type));
+        }
+
+        /// <summary>A field of an object, public or not, declared on its type or a base type.</summary>
+        public static object Get(object target, string field)
+        {
+            for (var t = target.GetType(); ; t = t.BaseType)
+            {
+                var f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                if (f != null)
+                    return f.GetValue(target);
+            }
+        }
+
         /// <summary>A BufferManager value, by its BufferManagerVars name.</summary>
         public object Var(string key)
         {

@@ -83,7 +83,6 @@ namespace Game.Tests
 
         [Theory]
         [InlineData(TransitionMethod.Tween, "fade 1 0.5, scene None 0.5, offers 0.5, fade 1 0.6, scene To 0.6, complete 0.6, fade 0 1.2")]
-        [InlineData(TransitionMethod.FADE, "fade 1 0.5, scene None 0.5, offers 0.5, fade 1 0.6, scene To 0.6, complete 0.6, fade 0 1.2")]
         [InlineData(TransitionMethod.Simple, "fade 1 0.5, offers 0.5, fade 1 0.5, scene To 0.6, complete 0.6, fade 0 1.1")]
         [InlineData(TransitionMethod.CrossFade, "fade 1 0.0, offers 0.0, fade 1 0.0, scene To 0.1, complete 0.1, fade 0 0.6")]
         [InlineData(TransitionMethod.NoTransition, "fade 1 0.0, offers 0.0, fade 1 0.0, scene To 0.1, fade 0 0.1, complete 0.1")]

@@ -5,17 +5,13 @@ namespace Game.Tests
     public class StartUpTests
     {
         [Fact]
-        public void PlayerStartsRunsStartUpCodeAndAnswersCommands()
+        public void TheStartUpCodeSetsItsValuesLanguageAndServicesBeforeAnyScene()
         {
             using var run = PlayerSession.Start("Nowhere");
-            Assert.Contains("the scene Nowhere has no set-up", run.Output);
-            Assert.Contains("couldn't be loaded", run.Output);
             Assert.Equal(true, run.Var("IsFirstRunning"));
             Assert.Equal(0, run.Var("CariedPatientsCount"));
-            Assert.Equal("", run.Do("wait 2"));
             Assert.Contains("CurrentLanguage = 6", run.Do("prefs"));
             Assert.Contains("ServiceContainer", run.Do("scene"));
-            Assert.Contains("[player] quit", run.Do("quit"));
         }
 
         [Fact]

@@ -19,11 +19,6 @@ namespace Game.Tests
             return (times.Single(t => t.Value == clock).Key, times.First(t => t.Value != clock).Key);
         }
 
-        static void SetVar(PlayerSession run, string key, object value)
-        {
-            run.Type("OBTAVEL.BufferManager").GetMethod("SetVar").MakeGenericMethod(typeof(object)).Invoke(null, new[] { Enum.Parse(run.Type("BufferManagerVars"), key), value });
-        }
-
         static object Value(PlayerSession run, string type, string value) { return Enum.Parse(run.Type(type), value); }
 
         [Fact]
@@ -55,7 +50,7 @@ namespace Game.Tests
         public void TheStoredPatientComesInAndTheDoctorAnnouncesTheLensScene()
         {
             using var run = PlayerSession.Start("OculistCabinet", 5);
-            SetVar(run, "PatientType", Value(run, "PatientType", "Fox"));
+            run.SetVar("PatientType", Value(run, "PatientType", "Fox"));
             run.Do("wait 4");
             Assert.Matches("Patients [^\n]*\n +Fox \\(-2, -1\\)", run.Do("scene"));
             var said = run.Do("wait 12");
@@ -67,10 +62,10 @@ namespace Game.Tests
         public void AFinalPatientGetsItsGlassesIsCountedAndLeavesForTheOtherRoute()
         {
             using var run = PlayerSession.Start("OculistCabinet", 6);
-            SetVar(run, "CabinetState", "Final");
-            SetVar(run, "StartScene", Value(run, "StartScene", "Cabinet"));
-            SetVar(run, "GlassRim", Value(run, "GlassRimType", "Paid2"));
-            SetVar(run, "LenseColor", Activator.CreateInstance(run.Type("UnityEngine.Color32"), (byte)255, (byte)0, (byte)0, (byte)255));
+            run.SetVar("CabinetState", "Final");
+            run.SetVar("StartScene", Value(run, "StartScene", "Cabinet"));
+            run.SetVar("GlassRim", Value(run, "GlassRimType", "Paid2"));
+            run.SetVar("LenseColor", Activator.CreateInstance(run.Type("UnityEngine.Color32"), (byte)255, (byte)0, (byte)0, (byte)255));
             run.Do("wait 1");
             Assert.Matches("Cat \\(-2, -1\\)\n +Head [^\n]*\n(.*\n)* +GlassesRim ", run.Do("scene"));
             Assert.Equal("Empty", run.Var("GlassRim").ToString());
@@ -86,7 +81,7 @@ namespace Game.Tests
             run.SetVar("CabinetState", "Final");
             run.SetVar("CariedPatientsCount", 1);
             run.SetVar("IsFirstRunning", false);
-            SetVar(run, "StartScene", Value(run, "StartScene", "Cabinet"));
+            run.SetVar("StartScene", Value(run, "StartScene", "Cabinet"));
             Assert.Matches("'RateMeScene'[\\s\\S]*\\[scene\\] MainMenu", run.Do("wait 14"));
             run.Do("wait 9");
             Assert.Matches("'HomeADSBox'[\\s\\S]*\\[scene\\] MainMenu", run.Do("click Play5+") + run.Do("wait 2"));

@@ -1,10 +1,3 @@
-namespace OBTAVEL.Dialogs
-{
-    /// <summary>
-    /// The framework's dialogs namespace, which the lens items import; it holds no members of its
-    /// own.
-    /// </summary>
-    internal static class DialogsNamespace
-    {
-    }
-}
+// The framework's dialogs namespace, which the lens items import; it holds no members of its
+// own.
+namespace OBTAVEL.Dialogs { }

@@ -6,7 +6,6 @@ namespace OBTAVEL.IAP
     public enum ProductType
     {
         Consumable = 0,
-        NonConsumable = 1,
-        Subscription = 2
+        NonConsumable = 1
     }
 }

@@ -1,10 +1,3 @@
-namespace OBTAVEL.Minigames
-{
-    /// <summary>
-    /// The framework's mini-game namespace, which the game's level sequence imports; it holds no
-    /// members of its own.
-    /// </summary>
-    internal static class MinigamesNamespace
-    {
-    }
-}
+// The framework's mini-game namespace, which the game's level sequence imports; it holds no
+// members of its own.
+namespace OBTAVEL.Minigames { }

@@ -19,7 +19,6 @@ namespace OBTAVEL.SceneManagement
 
         private static TransitionHandler transition;
         private static string target_scene;
-        private static string previous_scene;
         private static readonly List<ILoadable> loadables = new List<ILoadable>();
         private static readonly List<ISceneOffer> offers = new List<ISceneOffer>();
 
@@ -44,11 +43,6 @@ namespace OBTAVEL.SceneManagement
         public static string GetTargetSceneName()
         {
             return target_scene;
-        }
-
-        public static string GetPreviousSceneName()
-        {
-            return previous_scene;
         }
 
         public static void SetTargetScene(string scene)
@@ -150,10 +144,6 @@ namespace OBTAVEL.SceneManagement
 
         internal static void TrySetPreviousSceneName(string scene)
         {
-            if (!string.IsNullOrEmpty(scene) && scene != target_scene)
-            {
-                previous_scene = scene;
-            }
             if (transition != null)
             {
                 transition.scene_left = true;

@@ -1,9 +1,9 @@
 // Part of the player: the ChooiceContactLenses scene's set-up: a patient of each PatientType (the
 // stored one is shown) with the frame skins; the frames and the lenses on trays that slide in
-// (free ones, and paid ones behind a BuyLocker or only behind their blocker); the cybernetic eye
-// behind its BuyLocker; the buy panel (backdrop "Fader" closes it, "Buy" is its purchase button);
-// the pause menu and the win panel. With the player's --old-lens option the scene gets its older
-// set-up instead: GlassController's patients and lenses, and UILock's panels and buttons.
+// (free ones, and paid ones behind a BuyLocker); the cybernetic eye behind its BuyLocker; the buy
+// panel (backdrop "Fader" closes it, "Buy" is its purchase button); the pause menu and the win
+// panel. With the player's --old-lens option the scene gets its older set-up instead:
+// GlassController's patients and lenses, and UILock's panels and buttons.
 using System.Linq;
 using OBTAVEL.IAP;
 using UnityEngine;
@@ -36,10 +36,10 @@ namespace Player
             Add<BuyPanel>(panel.gameObject, "_fader", Button("Fader", panel, Call(buyPanel, "BtnClose")).GetComponent<Image>(), "_panelBg", Add<Image>(panel.gameObject),
                 "_glassesRimImage", Add<Image>(UI("RimImage", panel).gameObject), "_glassesLenseImage", Add<Image>(UI("LenseImage", panel).gameObject),
                 "_purchseButton", Add<PurchaseButton>(UI("Buy", panel).gameObject), "_nonCanvasBlocker", Blocker("BuyBlocker"),
-                "_avaliablePanelSkins", Of(Products.SKU_GLASSES, Products.SKU_CYBER_LENS).Select(p => Made<PurchasePanelSkin>("_panelSprite", Sprite(p + "Panel"), "product", p)).ToArray());
+                "_avaliablePanelSkins", Of(Products.SKU_GLASSES, Products.SKU_CYBER_LENS).Select(p => New<PurchasePanelSkin>("_panelSprite", Sprite(p + "Panel"), "product", p)).ToArray());
             panel.gameObject.SetActive(false);
 
-            var skins = Each(4, i => Made<GlassesSkin>("_rimType", (GlassRimType)i, "_rimSprite", Sprite((GlassRimType)i + "Rim", 2f, 0.6f),
+            var skins = Each(4, i => New<GlassesSkin>("_rimType", (GlassRimType)i, "_rimSprite", Sprite((GlassRimType)i + "Rim", 2f, 0.6f),
                 "_lenseSprite", Sprite((GlassRimType)i + "Lense", 2f, 0.6f), "_localPosition", new Vector3(0f, 1.5f), "_scaleCoeficient", 1f));
             var patients = Each(5, i =>
             {
@@ -52,29 +52,29 @@ namespace Player
                 return Add<PatientChooiceLense>(patient, "_patientType", (PatientType)i, "_glassesRim", rim.GetComponent<SpriteRenderer>(),
                     "_lense", Shown("Lense", rim.transform).GetComponent<SpriteRenderer>(), "_cyberLense", cyber, "_avaliableSkins", skins);
             });
-            // Free, free, paid behind a BuyLocker, paid behind its blocker only.
+            // Free, free, then two paid ones behind their BuyLockers.
             var rims = Obj("Rims");
             var lenses = Obj("Lenses");
             var colors = Of(Color.blue, Color.green, Color.red, Color.yellow);
             var names = Of("Blue", "Green", "Red", "Gold");
             var rimItems = Each(4, i => Item<GlassesRim>(((GlassRimType)i).ToString(), rims.transform, 0f, 3f - 2f * i,
-                i < 2 ? Products.Empty : Products.SKU_GLASSES, i == 2, buyPanel, Color.white, "_rimType", (GlassRimType)i));
+                i < 2 ? Products.Empty : Products.SKU_GLASSES, buyPanel, Color.white, "_rimType", (GlassRimType)i));
             var lenseItems = Each(4, i => Item<GlassesLense>(names[i] + "Lense", lenses.transform, 0f, 3f - 2f * i,
-                i < 2 ? Products.Empty : Products.SKU_GLASSES, i == 2, buyPanel, colors[i]));
+                i < 2 ? Products.Empty : Products.SKU_GLASSES, buyPanel, colors[i]));
             Add<LenseChoiseController>(Obj("LenseChoiseController"), "_avaliablePatients", patients, "_touchBlocker", Blocker("TouchBlocker"),
                 "_rimsContainer", rims.transform, "_avaliableRims", rimItems, "_lensesContainer", lenses.transform, "_avaliableLenses", lenseItems,
-                "_cyberneticEye", Item<CyberneticEye>("CyberneticEye", null, 6.5f, -3.5f, Products.SKU_CYBER_LENS, true, buyPanel, Color.white));
+                "_cyberneticEye", Item<CyberneticEye>("CyberneticEye", null, 6.5f, -3.5f, Products.SKU_CYBER_LENS, buyPanel, Color.white));
         }
 
-        /// <summary>A touchable item with its blocker (starts blocking) and, when locked, a
+        /// <summary>A touchable item with its blocker (starts blocking) and, when paid, a
         /// BuyLocker over it; both beside the item, so their touches don't reach it.</summary>
-        static T Item<T>(string name, Transform tray, float x, float y, Products sku, bool locked, BuyPanel panel, Color color, params object[] fields) where T : GlassesEnvironment
+        static T Item<T>(string name, Transform tray, float x, float y, Products sku, BuyPanel panel, Color color, params object[] fields) where T : GlassesEnvironment
         {
             var go = Shown(name, tray, x, y, 1.5f, 0.8f, true);
             var sprite = Add<SpriteRenderer>(go, "color", color).sprite;
             Add<TouchableObject>(go, "_movingSpeed", 8f, "_reachedOffset", 1f);
             var blocker = Add<EnvironmentBlocker>(Add<BoxCollider2D>(Obj(name + "Blocker", tray, x, y, -1f)).gameObject);
-            var locker = locked ? Add<BuyLocker>(Add<BoxCollider2D>(Obj(name + "Lock", tray, x, y, -2f)).gameObject, "_buyPanel", panel, "_rimSprite", sprite, "_lenseSprite", sprite) : null;
+            var locker = sku != Products.Empty ? Add<BuyLocker>(Add<BoxCollider2D>(Obj(name + "Lock", tray, x, y, -2f)).gameObject, "_buyPanel", panel, "_rimSprite", sprite, "_lenseSprite", sprite) : null;
             return Add<T>(go, fields.Concat(Of<object>("_environmentSKU", sku, "_blocker", blocker, "_buyLocker", locker)).ToArray());
         }
 
@@ -84,14 +84,6 @@ namespace Player
             var go = Add<BoxCollider2D>(Obj(name, null, 0f, 0f, -5f), "size", new Vector2(20f, 12f)).gameObject;
             go.SetActive(false);
             return go;
-        }
-
-        static T Made<T>(params object[] fields) where T : new()
-        {
-            var made = new T();
-            for (int i = 0; i + 1 < fields.Length; i += 2)
-                Set(made, (string)fields[i], fields[i + 1]);
-            return made;
         }
 
         /// <summary>The older lens choice: a patient per type named "&lt;PatientType&gt;Lense"

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using OBTAVEL.SceneManagement;
 using UnityEngine;
 
 namespace OBTAVEL.Localization.Downloading
@@ -8,10 +7,8 @@ namespace OBTAVEL.Localization.Downloading
     /// <summary>
     /// Something loaded by a coroutine from an identifier: a Resources path or a URL.
     /// </summary>
-    public abstract class LoadableObject : ILoadable
+    public abstract class LoadableObject
     {
-        private bool done;
-
         protected LoadableObject(string identifier)
         {
             this.identifier = identifier;
@@ -19,9 +16,7 @@ namespace OBTAVEL.Localization.Downloading
 
         public string identifier { get; private set; }
 
-        public bool isDone { get { return done; } }
-
-        public virtual float progress { get { return done ? 1f : 0f; } }
+        public virtual float progress { get { return 0f; } }
 
         protected abstract IEnumerator GetInstruction();
 
@@ -32,17 +27,11 @@ namespace OBTAVEL.Localization.Downloading
         }
 
         /// <summary>
-        /// Starts the load on the service agent; isDone once it ends, even by an error.
+        /// Starts the load on the service agent; an error ends it, logged.
         /// </summary>
         public Coroutine Load()
         {
-            return CoroutineHandler.Start(GetInstruction(), () => done = true, false, true);
-        }
-
-        string ILoadable.GetProgressBytesString()
-        {
-            // No byte progress is available for this loadable.
-            return null;
+            return CoroutineHandler.Start(GetInstruction(), null, false, true);
         }
     }
 }
