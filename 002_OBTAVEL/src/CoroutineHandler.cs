@@ -24,7 +24,7 @@ namespace OBTAVEL
         public static Coroutine Start(IEnumerator routine, Action on_complete, bool call_on_stop, bool call_on_error)
         {
             CheckAgent();
-            return agent.StartCoroutine(Complete(routine, () => on_complete?.Invoke(), call_on_error));
+            return agent.StartCoroutine(Complete(routine, on_complete, call_on_error));
         }
 
         public static void Stop(Coroutine coroutine)
@@ -47,12 +47,12 @@ namespace OBTAVEL
                 {
                     Utils.LogException(ex, "CoroutineHandler:");
                     if (call_on_error)
-                        on_complete();
+                        on_complete?.Invoke();
                     yield break;
                 }
                 yield return routine.Current;
             }
-            on_complete();
+            on_complete?.Invoke();
         }
     }
 }
