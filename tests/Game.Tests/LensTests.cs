@@ -88,9 +88,10 @@ namespace Game.Tests
         {
             using var run = new PlayerSession();
             run.Type("Player.SceneSetups").GetField("OldLensChoice").SetValue(null, true);
-            run.Start("ChooiceContactLenses");
-            run.Find("UIController", "DifficultyController").difficulty = 2;
-            run.Do("wait 1");
+            run.Start("MainMenu");
+            foreach (var step in new[] { "wait 9", "click Play5+", "wait 3", "click Skip", "wait 3", "click SkipButton" })
+                run.Do(step);
+            Assert.Contains("[scene] ChooiceContactLenses", run.Do("wait 20"));
             string asked = (string)PlayerSession.Get(run.Static("GlassController", "instance"), "nameGlass");
             run.Do("tap " + asked);
             run.Do("wait 1");
@@ -98,6 +99,22 @@ namespace Game.Tests
             Assert.Contains("[sound] knopka", away);
             Assert.DoesNotContain("ZvykZaleta", away);
             Assert.Contains("[scene] OculistCabinet", run.Do("drag " + asked + " 2 0") + run.Do("wait 5"));
+            Assert.Equal("Final", run.Var("CabinetState"));
+        }
+
+        [Fact]
+        public void TheOlderLensChoiceStartedAloneTriesATappedLensWhereItRestsAndSendsAWrongOneOff()
+        {
+            using var run = new PlayerSession();
+            run.Type("Player.SceneSetups").GetField("OldLensChoice").SetValue(null, true);
+            run.Start("ChooiceContactLenses");
+            run.Do("wait 1");
+            string asked = (string)PlayerSession.Get(run.Static("GlassController", "instance"), "nameGlass");
+            string wrong = new[] { "LenseBlue", "LenseGreen", "LenseRed" }.First(n => n != asked);
+            string refused = run.Do("tap " + wrong) + run.Do("wait 5");
+            Assert.Matches(@"\[sound\] hp-2[45]", refused);
+            Assert.True(run.Find(wrong).transform.position.x > 20f);
+            Assert.Contains("[scene] OculistCabinet", run.Do("tap " + asked) + run.Do("wait 6"));
             Assert.Equal("Final", run.Var("CabinetState"));
         }
     }

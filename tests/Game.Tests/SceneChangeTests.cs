@@ -72,7 +72,7 @@ namespace Game.Tests
             UnityAction<Scene, Scene> changed = (from, to) => recorder.Log.Add("scene " + to.name + " " + (Time.time - recorder.Start).ToString("0.0"));
             SceneManager.activeSceneChanged += changed;
             SceneLoaderBase.SwitchToScene("To", method);
-            while (SceneLoaderBase.IsLoadingLevel())
+            for (int i = 0; i < 600 && SceneLoaderBase.IsLoadingLevel(); i++)
                 EngineLoop.RunFrame();
             recorder.Log.Add("complete " + (Time.time - recorder.Start).ToString("0.0"));
             EngineLoop.Run(1f);

@@ -87,14 +87,16 @@ namespace Player
         }
 
         /// <summary>The older lens choice: a patient per type named "&lt;PatientType&gt;Lense"
-        /// tagged Patient (its collider its size), the lenses on GlassController's panel (the last
-        /// one LenseCyber), and UILock's lock and unlock panels with their buttons.</summary>
+        /// tagged Patient, the lenses on GlassController's panel (the last one LenseCyber), and
+        /// UILock's lock and unlock panels with their buttons.</summary>
         static void OldChooiceContactLenses(RectTransform canvas)
         {
             Add<AnchorManager>(Obj("AnchorManager"));
+            // A lens tapped on difficulty 1 (also a scene started alone) is tried where it rests on the panel, so the patient's collider reaches over the screen; on 2 it is the patient's size.
+            var size = UIController.instance == null || DifficultyController.instance.difficulty == 1 ? new Vector2(20f, 12f) : new Vector2(3f, 5f);
             var patients = Each(5, i =>
             {
-                var patient = Add<BoxCollider2D>(Shown((PatientType)i + "Lense", null, 0f, 0f, 3f, 5f), "size", new Vector2(3f, 5f)).gameObject;
+                var patient = Add<BoxCollider2D>(Shown((PatientType)i + "Lense", null, 0f, 0f, 3f, 5f), "size", size).gameObject;
                 patient.tag = "Patient";
                 patient.SetActive(false);
                 return patient;
