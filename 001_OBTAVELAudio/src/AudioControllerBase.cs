@@ -114,11 +114,12 @@ namespace OBTAVEL.Audio
         }
 
         /// <summary>
-        /// False while the listener is paused, so waits on sounds hold until the pause ends.
+        /// False when the player is not playing, so waits on sounds end; a listener pause holds a
+        /// sound, which keeps it playing, so such waits hold until the pause ends.
         /// </summary>
         public static bool IsValidPlay()
         {
-            return !AudioListener.pause;
+            return Application.isPlaying;
         }
 
         /// <summary>

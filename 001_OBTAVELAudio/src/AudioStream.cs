@@ -146,7 +146,7 @@ namespace OBTAVEL.Audio
                 if (!busy)
                     return 0;
 
-                return src.clip.length / src.pitch - src.time;
+                return (src.clip.length - src.time) / src.pitch;
             }
         }
 
@@ -313,7 +313,9 @@ namespace OBTAVEL.Audio
             }
             else
             {
-                // Fades to zero volume, then calls the immediate Stop.
+                // Fades to zero volume, then calls the immediate Stop; a fade already running is
+                // replaced, so it can not stop a sound played next.
+                CoroutineHandler.Stop(smooth_voume_change_action);
                 smooth_voume_change_action = CoroutineHandler.Start(SmoothVolumeAction(fade_duration, 0, Stop));
             }
         }

@@ -226,6 +226,9 @@ namespace OBTAVEL.Audio
 
         public void SetVolume(float volume, bool save_settings = false)
         {
+            // A volume set directly ends a fade still running, so the fade can not overwrite it.
+            CoroutineHandler.Stop(fadeVolumeAction);
+
             if (save_settings)
             {
                 PlayerPrefs.SetFloat(settings_volume_pref + stream_type_name, volume);

@@ -252,7 +252,7 @@ namespace OBTAVEL.Audio
         /// <summary>
         /// Keeps waiting while playing, but ends when AudioControllerBase.IsValidPlay is false.
         /// </summary>
-        bool IEnumerator.MoveNext() { return isPlaying || !AudioControllerBase.IsValidPlay(); }
+        bool IEnumerator.MoveNext() { return isPlaying && AudioControllerBase.IsValidPlay(); }
         void IEnumerator.Reset() { }
 
         /// <summary>

@@ -26,7 +26,7 @@ namespace OBTAVEL.Audio
 
         public bool MoveNext()
         {
-            return isPlaying || !AudioControllerBase.IsValidPlay();
+            return isPlaying && AudioControllerBase.IsValidPlay();
         }
 
         public void Reset()

@@ -15,6 +15,7 @@ namespace Game.Tests
     {
         public AudioTests()
         {
+            PauseManager.SetPause(false);
             AudioControllerBase.MuteAllStreams(false, false);
             AudioController.GetGroup(StreamGroup.FX).SetVolume(1);
             AudioControllerBase.Release(false);
@@ -84,6 +85,11 @@ namespace Game.Tests
             fx.Mute(true);
             half.Mute(false);
             Assert.True(Source("knopka").mute);
+            fx.SetVolume(0, 2);
+            EngineLoop.Run(0.5f);
+            fx.Volume = 1;
+            EngineLoop.Run(1f);
+            Assert.Equal((1f, 0.8f), (fx.Volume, Source("drop").volume));
         }
 
         [Fact]
@@ -132,6 +138,29 @@ namespace Game.Tests
             Assert.True(!once.IsPlaying() && looped.IsPlaying());
             EngineLoop.Run(1.5f);
             Assert.False(looped.IsPlaying());
+            PlayingSound fast = AudioController.PlaySound("knopka").Pitch(2);
+            EngineLoop.Run(0.3f);
+            Assert.Equal(0.2f, fast.TimeLeft(), 2);
+            AudioController.PlaySound("drop", StreamGroup.FX, 1, true).Stop(5).Stop(5);
+            EngineLoop.Run(0.1f);
+            AudioControllerBase.StopSound("drop");
+            PlayingSound next = AudioController.PlaySound("stick", StreamGroup.FX, 1, true);
+            EngineLoop.Run(1f);
+            Assert.Equal((true, 0.8f), (next.IsPlaying(), Source("stick").volume));
+        }
+
+        [Fact]
+        public void AWaitOnASoundHoldsThroughThePauseUnlessTheSoundPlaysOnPastIt()
+        {
+            PlayingSound voice = AudioController.PlaySound("hp-1");
+            EngineLoop.Run(0.1f);
+            PauseManager.SetPause(true);
+            PlayingSound click = AudioController.Play("knopka").IgnorePause(true).Start();
+            EngineLoop.Run(1.1f);
+            Assert.Equal((true, false), (((IEnumerator)voice).MoveNext(), ((IEnumerator)click).MoveNext()));
+            PauseManager.SetPause(false);
+            EngineLoop.Run(1f);
+            Assert.False(((IEnumerator)voice).MoveNext());
         }
 
         [Fact]
