@@ -88,8 +88,8 @@ namespace OBTAVEL
             }
 			for( int i=0; i < keys_to_check.Count; i++ ) {
 				if( Input.GetKeyDown( keys_to_check[i] ) ) {
-					// Throws if keys were added without a handler while the component is enabled.
-					on_key_pressed( keys_to_check[i] );
+					// Read each time, since a handler may unsubscribe the last one.
+					on_key_pressed?.Invoke( keys_to_check[i] );
 				}
 			}
 		}

@@ -51,8 +51,8 @@ namespace OBTAVEL
         }
 
 		public float progress {
-			// Throws for a wrapper built from a null operation.
-			get { return operation.progress; }
+			// A wrapper built from a null operation is a finished load.
+			get { return operation == null ? 1f : operation.progress; }
 		}
 
 		public LoadableAsyncOperation OnComplete(Action<AsyncOperation> onComplete ) {

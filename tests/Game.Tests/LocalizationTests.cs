@@ -55,6 +55,12 @@ namespace Game.Tests
             Assert.False(loadable.LoadFromCache(out string cached));
             Assert.Equal(path, cached);
             Assert.False(File.Exists(path));
+            foreach (var (format, content) in new[] { (TextFormat.JsonSingleRoot, "{\"data\":[{\"key\":\"a\""), (TextFormat.XmlSeveralRoot, "<LocalizationText><data><String key=\"a\"") })
+            {
+                File.WriteAllText(path, content);
+                Assert.False(new LoadableLangText(new PathInfo("http://host/", "text"), format, null).LoadFromCache(out cached));
+                Assert.False(File.Exists(path));
+            }
         }
 
         [Fact]

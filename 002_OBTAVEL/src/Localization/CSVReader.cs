@@ -55,7 +55,7 @@ namespace OBTAVEL.Localization
 					}
 					else
 					{
-						if (float.TryParse(value, out float f))
+						if (float.TryParse(value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float f))
 						{
 							finalValue = f;
 						}

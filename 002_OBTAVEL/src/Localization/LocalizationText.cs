@@ -260,9 +260,17 @@ namespace OBTAVEL.Localization
 			{
 				case TextFormat.JsonSingleRoot:
 				case TextFormat.JsonSeveralRoot:
-					// Reports true even if the JSON yields no entries.
-					result = JsonUtility.FromJson<LocalizationText>(content);
-					return true;
+					// Reports true even if the JSON yields no entries; JSON that does not parse,
+					// such as a truncated file, reports false.
+					try
+					{
+						result = JsonUtility.FromJson<LocalizationText>(content);
+						return true;
+					}
+					catch (Exception)
+					{
+						break;
+					}
 
 				case TextFormat.XmlSingleRoot:
 				case TextFormat.XmlSeveralRoot:
@@ -272,8 +280,15 @@ namespace OBTAVEL.Localization
 					using (StringReader stringReader = new StringReader(content))
 					using (XmlReader xmlReader = XmlReader.Create(stringReader, readerSettings))
 					{
-						result = serializer.Deserialize(xmlReader) as LocalizationText;
-						return true;
+						try
+						{
+							result = serializer.Deserialize(xmlReader) as LocalizationText;
+							return true;
+						}
+						catch (InvalidOperationException)
+						{
+							break;
+						}
 					}
 
 				#pragma warning disable 618

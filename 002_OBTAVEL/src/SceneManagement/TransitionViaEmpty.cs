@@ -84,7 +84,7 @@ namespace OBTAVEL.SceneManagement
 				while (!a_op.isDone)
 				{
 					// Loading covers 0.6 up to 1, capped at 1.
-					SceneLoaderBase.ChangeLoadProgress(Mathf.Min(0.6f + a_op.progress * 0.5f, 1));
+					SceneLoaderBase.ChangeLoadProgress(Mathf.Min(0.6f + a_op.progress * 0.4f, 1));
 					yield return null;
 				}
 
