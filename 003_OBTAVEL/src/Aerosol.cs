@@ -195,6 +195,10 @@ public class Aerosol : MonoBehaviour
                 AudioControllerBase.StopSound("Balonchik s kraskoi");
                 isSoundPlay = true;
             }    
+            // Off every collider the spray stops as it does off another one.
+            gameObject.GetComponent<Animator>().SetBool("isPush", false);
+            aerosolParticle.Stop();
+            isPlayParticle = false;
         }    
     }
 

@@ -20,6 +20,7 @@ public class BlurSymbolController : MonoBehaviour
     private List<BluredSymbolSkin> _skinsToChoise;
     private List<Sprite> _currentActiveSybols;
     private int _counterCorrectlySymbol;
+    private bool _isChecking;
 
     private void Awake()
     {
@@ -86,6 +87,10 @@ public class BlurSymbolController : MonoBehaviour
 
     private void CheckChoise(BluredSymbolSkin skinToCheck)
     {
+        // One answer a task: a press while the verdict plays is ignored.
+        if (_isChecking)
+            return;
+        _isChecking = true;
         StartCoroutine(CheckChoiseResult(skinToCheck));
     }
 
@@ -126,6 +131,7 @@ public class BlurSymbolController : MonoBehaviour
         }
         else
         {
+            _isChecking = false;
             CreateNewChoiseTask();
         }
     }

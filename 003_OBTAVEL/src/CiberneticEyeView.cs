@@ -74,12 +74,17 @@ public class CiberneticEyeView : MonoBehaviour
         _videoFlipNoise.enabled = skinToSet.VideoFlipNoiseEnabled;
         _chromaticalNoise.enabled = skinToSet.ChromaticalNoiseEnabled;
 
-        // The flag only counts as clear when all three noise effects are off in the chosen skin.
+        // The flag counts as clear only while all three noise effects are off in the chosen skin.
         if (IsSkinWithoutNoises(skinToSet))
         {
             _noisesDisabled = true;
             Debug.Log("All view noises are disabled.");
             CheckView();
+        }
+        else
+        {
+            // A noisy skin chosen after the clear one clears the flag again.
+            _noisesDisabled = false;
         }
     }
 
@@ -157,6 +162,10 @@ public class CiberneticEyeView : MonoBehaviour
             _blurDisabled = true;
             Debug.Log("All view blurs are disabled.");
             CheckView();
+        }
+        else
+        {
+            _blurDisabled = false;
         }
     }
 

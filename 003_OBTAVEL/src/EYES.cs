@@ -25,8 +25,8 @@ public class EYES : MonoBehaviour
     float factor = 0.25f;
 
 
-    Renderer eyes_half;
-    Renderer eyes_closed;
+    [SerializeField] Renderer eyes_half;
+    [SerializeField] Renderer eyes_closed;
 
     [Range(4, 0)] public float time_blinking = 4;
 

@@ -77,15 +77,13 @@ public class EvdavioControllerCheckEyes : MonoBehaviour
     }
 
     /// <summary>
-    /// Adds or removes the action once per collected behaviour, so with three behaviours it is
-    /// attached three times and fires three times per event.
+    /// Adds or removes the action once, however many row-point behaviours were collected, so it
+    /// fires once per event; with none collected no row point ends, and nothing is attached.
     /// </summary>
     public void SetActionAttachedToRowPoint(Action actionToAttach, bool attachState)
     {
-        for (int i = 0; i < _pointerExitBehaviours.Length; i++)
+        if (_pointerExitBehaviours.Length > 0)
         {
-            var behaviour = _pointerExitBehaviours[i];
-
             if (attachState)
             {
                 OnRowPointEnd += actionToAttach;

@@ -56,7 +56,7 @@ public class GR_Alignment : MonoBehaviour
     /// <summary>
     /// Works only with an orthographic main camera, where half the visible height is
     /// orthographicSize and half the width is that times aspect. An axis set to none keeps the
-    /// current coordinate.
+    /// start coordinate, so its offset is not added again on each call.
     /// </summary>
     public Vector3 GetAlignedPosition()
     {
@@ -71,7 +71,7 @@ public class GR_Alignment : MonoBehaviour
         }
 
         camPosition = Camera.main.transform.position;
-        Vector3 mypos = transform.position;
+        Vector3 mypos = StartPosition;
         if (rendererIncluded)
         {
             GetRenderBounds();

@@ -138,10 +138,10 @@ public class GlassesEnvironmentGroup
     {
         InstallEmvironment(installedEnvironment);
 
-        // _isGroupUsed is never set to true here, so OnGroupUsed fires on every install, not just
-        // the first.
+        // OnGroupUsed fires on the first install only.
         if (!_isGroupUsed && OnGroupUsed != null)
         {
+            _isGroupUsed = true;
             OnGroupUsed();
         }
 

@@ -24,11 +24,11 @@ public class ManagerSpeedGame : MonoBehaviour
     
     private void Update()
     {
-        // Nothing limits speed, so repeated scrolling down can reach zero or a negative scale,
-        // which Unity does not accept.
+        // Scrolling down stops one step above zero, since Unity takes no zero or negative scale
+        // here.
         if (Input.GetAxis("Mouse ScrollWheel") > 0)
             speed += speedValue;
-        else if (Input.GetAxis("Mouse ScrollWheel") < 0)
+        else if (Input.GetAxis("Mouse ScrollWheel") < 0 && speed > speedValue)
             speed -= speedValue;
         else if (Input.GetMouseButtonDown(2))
             speed = 1;

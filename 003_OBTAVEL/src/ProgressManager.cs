@@ -34,11 +34,10 @@ public static class ProgressManager
 
     public static void SetLevel(int level)
     {
-        // With no saved key the passed level is ignored and 1 is stored; the requested level only
-        // applies once a key exists.
+        // The passed level is stored whether or not a key was saved before.
         if (!PlayerPrefs.HasKey("Level"))
         {
-            PlayerPrefs.SetInt("Level", 1);
+            PlayerPrefs.SetInt("Level", level);
         }
         else PlayerPrefs.SetInt("Level", level);
         Save();

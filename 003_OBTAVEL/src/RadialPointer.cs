@@ -144,6 +144,9 @@ public class RadialPointer : MonoBehaviour
         if (_helperTween != null && _helperTween.IsActive())
         {
             _helperTween.Kill();
+            // Killed mid-fade, the pointer gets its full alpha back for the next show.
+            SpriteRenderer helperPointerSprite = _helperPointer.GetComponent<SpriteRenderer>();
+            helperPointerSprite.color = new Color(helperPointerSprite.color.r, helperPointerSprite.color.g, helperPointerSprite.color.b, 1f);
         }
 
         if (_helperCenter.gameObject.activeSelf)

@@ -21,8 +21,7 @@ public class SlidersPair : MonoBehaviour,IPointerDownHandler,IPointerUpHandler
 
     private void Update()
     {
-        // The drag start is not recorded, so the first delta after touching uses the value left
-        // from the previous drag.
+        // The drag start is recorded on touch, so the first delta is only the new movement.
         if (!_isTouched)
             return;
 
@@ -34,6 +33,7 @@ public class SlidersPair : MonoBehaviour,IPointerDownHandler,IPointerUpHandler
     public void OnPointerDown(PointerEventData eventData)
     {
         _isTouched = true;
+        _previousValue = _sliderComponent.value;
     }
 
     public void OnPointerUp(PointerEventData eventData)

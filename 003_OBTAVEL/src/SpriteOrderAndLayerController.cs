@@ -162,9 +162,12 @@ public class SpriteOrderAndLayerController : MonoBehaviour
 
         parentTransform.GetComponentsInChildrenRecursively(ref childrens);
 
+        // Ignored parts on top are skipped, so only a counted sprite seeds min and max.
+        while (childrens.Count > 0 && _ignoredParts.Contains(childrens.Peek().transform))
+            childrens.Pop();
+
         if (childrens.Count > 0)
         {
-            // The first sprite popped seeds min and max even if it is in the ignored list.
             min = childrens.Pop().sortingOrder;
             max = min;
         }

@@ -112,6 +112,9 @@ public class Stick : MonoBehaviour
            // drag.
            positionLerp = 0f;
            rotationLerp = 0f;        
+           // Hit stops with the drag, so the stick sound is stopped here.
+           AudioControllerBase.StopSound("stick");
+           isSoundStickOne = false;
         }
     }
 
@@ -177,6 +180,12 @@ public class Stick : MonoBehaviour
                 AudioControllerBase.StopSound("stick");
                 isSoundStickOne = false;
             }
+        }
+        else
+        {
+            // Off every collider, the stick sound stops as it does off a non-target one.
+            AudioControllerBase.StopSound("stick");
+            isSoundStickOne = false;
         }
     }
 

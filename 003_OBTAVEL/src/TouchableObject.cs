@@ -29,6 +29,7 @@ public class TouchableObject : MonoBehaviour, IPointerUpHandler, IPointerDownHan
 
     private float _reachedOffsetSqrt;
     private bool _checkDistance;
+    private bool _isTargetReached;
 
     //Actions
     public Action OnDragBegin;
@@ -176,6 +177,7 @@ public class TouchableObject : MonoBehaviour, IPointerUpHandler, IPointerDownHan
                     break;
                 case TouchType.Drag:
                     _checkDistance = true; //move on drag
+                    _isTargetReached = false;
                     break;
             }
         }
@@ -210,14 +212,16 @@ public class TouchableObject : MonoBehaviour, IPointerUpHandler, IPointerDownHan
                 {
                     float currrentDistanceSqrt = (transform.position - _tartget.position).sqrMagnitude;
 
-                    // The target fires during the drag as soon as the item comes within the reach
-                    // radius; release then will not fire it again.
-                    if (currrentDistanceSqrt < _reachedOffsetSqrt)
+                    // The target fires once during the drag, as soon as the item comes within the
+                    // reach radius; release then will not fire it again.
+                    if (_checkDistance && currrentDistanceSqrt < _reachedOffsetSqrt)
                     {
                         OnTargetReached?.Invoke();
 
-                        // Without this, releasing after a reach would return the item home.
+                        // Without these, later drag events would fire the target again and
+                        // releasing after a reach would return the item home.
                         _checkDistance = false; //stop frame comparison
+                        _isTargetReached = true;
                     }
                 }
             }
@@ -256,9 +260,9 @@ public class TouchableObject : MonoBehaviour, IPointerUpHandler, IPointerDownHan
                     }
                 }
             }
-            else
+            else if (!_isTargetReached)
             {
-                // Reached during the drag or never armed: the item returns home here.
+                // Never armed (pressed while paused): the item returns home here.
                 ReturnToDefaultPosition();
             }
         }

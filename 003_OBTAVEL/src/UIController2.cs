@@ -67,7 +67,9 @@ public class UIController2 : MonoBehaviour
     IEnumerator IBtnSkipShow()
     {
         yield return new WaitForSeconds(3f);
-        SkipButton.DOAnchorPos(new Vector2(-33, 33), 0.5f);
+        // Awake allows a scene without a skip button.
+        if (SkipButton != null)
+            SkipButton.DOAnchorPos(new Vector2(-33, 33), 0.5f);
     }
 
 

@@ -45,10 +45,9 @@ public class UIEyesDilatorPause : MonoBehaviour
 		PauseManager.SetPause(false);
 		_pauseButton.DOAnchorPos(_pauseButtonShownAnchoredPos, _pauseDuration);
 		_pausePanel.DOAnchorPos(_pausePanelHiddenAnchoredPos, _pauseDuration);
-		// These rects were also given tweens just above. Keep both sets of targets consistent when
-		// editing either one.
-		UIController.instance.Move(_pauseButton, new Vector2(-50, -50), 0.25f);
-		UIController.instance.Move(_pausePanel, new Vector2(50, 0), 0.25f);
+		// These rects were also given tweens just above, so both go to the same set positions.
+		UIController.instance.Move(_pauseButton, _pauseButtonShownAnchoredPos, 0.25f);
+		UIController.instance.Move(_pausePanel, _pausePanelHiddenAnchoredPos, 0.25f);
 	}
 	
 	public void BtnMainMenu()

@@ -29,6 +29,7 @@ namespace Game.Tests
             Assert.Contains("ChartPanel", run.Do("scene"));
 
             run.Do("click Chart1");
+            Assert.Single(((dynamic)run.Static("EvdavioControllerCheckEyes", "instance")).OnRowPointEnd.GetInvocationList());
             run.Do("wait 4");
             Assert.Equal(1, Row(run));
             for (int row = 1; row <= 5; row++)

@@ -123,9 +123,11 @@ namespace Game.Tests
             dynamic eye = run.Static("CyberneticEyeController", "instance");
             Assert.Equal(1f, (float)eye.backgroundPanel[1].color.b);
             Assert.Contains("[sound] hp-45", run.Do("wait 5"));
-            foreach (var dial in new[] { "BlurDial -6 ", "NoiseDial 6 " })
+            dynamic view = run.Find("EyeViewCamera", "CiberneticEyeView");
+            foreach (var (dial, clear) in new[] { ("BlurDial -6 ", "_blurDisabled"), ("NoiseDial 6 ", "_noisesDisabled") })
                 foreach (var y in new[] { "-1.4", "-1.4", "-1.4", "-2.6", "-2.6", "-2.6" })
-                    run.Do("drag " + dial + y);
+                    if (!(bool)PlayerSession.Get(view, clear))
+                        run.Do("drag " + dial + y);
             Assert.Contains("View is clear", run.Output);
             Assert.Contains("[sound] Vubor lypu", run.Do("drag SliderColor " + Slot(eye.sliderColor, eye.listColorValue.IndexOf(0f))) + run.Do("wait 1"));
             Assert.False(run.Find("CanvasMain", "UnityEngine.Animator").enabled);

@@ -92,7 +92,9 @@ namespace Game.Tests
             {
                 run.Do("wait 3");
                 Assert.Single(Buttons(run, true));
-                Assert.Contains(i % 2 == 0 ? "[sound] hp-19" : "[sound] hp-16", run.Do("click " + Buttons(run, i % 2 == 1)[0]));
+                string button = Buttons(run, i % 2 == 1)[0];
+                Assert.Contains(i % 2 == 0 ? "[sound] hp-19" : "[sound] hp-16", run.Do("click " + button));
+                Assert.Equal("", run.Do("click " + button));
             }
             run.Do("wait 5");
             Assert.DoesNotContain("hp-18", run.Output);

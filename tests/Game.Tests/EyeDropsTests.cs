@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -23,6 +25,14 @@ namespace Game.Tests
             var at = Regex.Match(run.Do("scene"), @" " + target + @" \((\S+), (\S+)\)");
             float x = float.Parse(at.Groups[1].Value, CultureInfo.InvariantCulture), y = float.Parse(at.Groups[2].Value, CultureInfo.InvariantCulture);
             return run.Do(string.Format(CultureInfo.InvariantCulture, "drag {0} {1} {2}", tool, x - dx, y - dy));
+        }
+
+        /// <summary>Holds the pointer at a world point, pressed or released, for S seconds.</summary>
+        static string Hold(PlayerSession run, float x, float y, bool pressed, float seconds)
+        {
+            dynamic camera = run.Static("UnityEngine.Camera", "main");
+            run.Static("UnityEngine.Input", "SetPointer", camera.WorldToScreenPoint((dynamic)Activator.CreateInstance(run.Type("UnityEngine.Vector3"), x, y, 0f)), pressed);
+            return run.Do("wait " + seconds.ToString(CultureInfo.InvariantCulture));
         }
 
         /// <summary>DripEyes on difficulty 1: each bacterium tapped in the colour of the active
@@ -70,6 +80,15 @@ namespace Game.Tests
         {
             using var run = PlayerSession.Start("EyesDilator", 2);
             Difficulty(run, 2);
+            // Paused and resumed, the pause button and panel end where the scene sets them.
+            dynamic button = run.Find("PauseButton"), panel = run.Find("PausePanel"), pause = button.transform.parent.GetComponent(run.Type("UIEyesDilatorPause"));
+            pause.GetType().GetField("_pauseButtonShownAnchoredPos", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(pause, Activator.CreateInstance(run.Type("UnityEngine.Vector2"), -60f, -40f));
+            pause.GetType().GetField("_pausePanelHiddenAnchoredPos", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(pause, Activator.CreateInstance(run.Type("UnityEngine.Vector2"), 70f, 0f));
+            run.Do("click PauseButton");
+            run.Do("click Resume");
+            run.Do("wait 0.5");
+            string At(dynamic rect) => rect.GetComponent(run.Type("UnityEngine.RectTransform")).anchoredPosition.ToString();
+            Assert.Equal("(-60.00, -40.00)(70.00, 0.00)", At(button) + At(panel));
             Assert.Contains("[scene] DripEyes", run.Do("drag Dilator 2.5 0") + run.Do("wait 3"));
             // The nozzle's offset from the pointer: on a reagent's first drag the bottle is still tilting.
             var dragged = new HashSet<string>();
@@ -85,6 +104,16 @@ namespace Game.Tests
                 for (int n = 1; n <= 3; n++)
                     Assert.Contains("[sound] drop", Drop(colour, "Bacterium" + colour + n));
             Assert.Contains("[sound] hp-31", run.Do("wait 2"));
+            // The bud held on a smear and moved off it, then released on it: its sound stops each time.
+            dynamic stick = run.Find("Stick1", "Stick"), smear = drip.mocusActive[0].transform.position;
+            Hold(run, stick.transform.position.x, stick.transform.position.y, true, 1f);
+            float dx = stick.nozzle.position.x - stick.transform.position.x - 1f, dy = stick.nozzle.position.y - stick.transform.position.y;
+            Assert.Contains("[sound] stick", Hold(run, smear.x - dx, smear.y - dy, true, 0.2f));
+            Hold(run, 6.5f - dx, 3.8f - dy, true, 0.2f);
+            Assert.Equal(false, run.Static("OBTAVEL.AudioController", "IsSoundPlaying", "stick"));
+            Assert.Contains("[sound] stick", Hold(run, smear.x - dx, smear.y - dy, true, 0.2f));
+            Hold(run, smear.x - dx, smear.y - dy, false, 0.1f);
+            Assert.Equal(false, run.Static("OBTAVEL.AudioController", "IsSoundPlaying", "stick"));
             string output = "";
             foreach (var mocu in drip.mocusActive.ToArray())
                 for (int i = 0; i < 8 && !output.Contains("[scene] EyesDilatorDelete") && mocu; i++)

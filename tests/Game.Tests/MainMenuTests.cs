@@ -61,11 +61,11 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheFirstLevelIsOneWhateverIsAskedFor()
+        public void TheLevelSetIsKeptEvenBeforeAnyWasSaved()
         {
             UnityEngine.PlayerPrefs.DeleteAll();
             ProgressManager.SetLevel(5);
-            Assert.Equal(1, ProgressManager.GetLevel());
+            Assert.Equal(5, ProgressManager.GetLevel());
             ProgressManager.SetLevel(5);
             ProgressManager.NextLevel();
             Assert.Equal(6, ProgressManager.GetLevel());

@@ -93,7 +93,7 @@ namespace Extensions
         /// <summary>
         /// Fades every sprite in the hierarchy, then restores its starting alpha and sets it active
         /// or inactive, so the object can be shown again later at full opacity. Children are always
-        /// set active; only this transform gets the passed flag.
+        /// set active; only this transform gets the passed flag, after the duration.
         /// </summary>
         public static void FadeToActiveRecursively(this Transform transform, float endValue, float duration, bool active)
         {
@@ -112,6 +112,11 @@ namespace Extensions
                     sr.color = color;
                     sr.gameObject.SetActive(active);
                 });
+            }
+            else
+            {
+                // Without a sprite of its own, the object takes the flag once its children faded.
+                DOVirtual.DelayedCall(duration, () => transform.gameObject.SetActive(active));
             }
         }
 
