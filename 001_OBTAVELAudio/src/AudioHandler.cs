@@ -105,7 +105,7 @@ namespace OBTAVEL.Audio
             return Start();
         }
 
-        internal float CalculateFullLenght()
+        internal float CalculateFullLength()
         {
             float length = 0;
 

@@ -38,7 +38,7 @@ namespace OBTAVEL.Audio
         Coroutine sound_stop_monitor;
         AudioSequenceStream sequence_playing;
 
-        Coroutine smooth_voume_change_action;
+        Coroutine smooth_volume_change_action;
 
         /// <summary>
         /// Registers itself with the container at once, so group mute and volume reach it even
@@ -82,11 +82,11 @@ namespace OBTAVEL.Audio
             // with group factor 0.8 gives 0.4 on the source.
             volume = handler.volume;
            
-            float lenght = 0;
+            float length = 0;
 
             if (firstOnly)
             {
-                lenght = handler.audio_clips[0].length;
+                length = handler.audio_clips[0].length;
 
                 src.loop = handler.Loop();
                 src.clip = handler.audio_clips[0];
@@ -95,7 +95,7 @@ namespace OBTAVEL.Audio
                 {
                     // Modulo wraps an offset past the clip end, e.g. start 7 s on a 3 s clip
                     // starts at 1 s.
-                    src.time = handler.start_time % lenght;
+                    src.time = handler.start_time % length;
                 }
                 else
                 {
@@ -105,7 +105,7 @@ namespace OBTAVEL.Audio
                 src.Play();
 
                 // calculate stream length
-                lenght /= Mathf.Abs(handler.pitch);
+                length /= Mathf.Abs(handler.pitch);
 
                 // set up stop timer
                 if (!handler.Loop())
@@ -118,7 +118,7 @@ namespace OBTAVEL.Audio
             }
             else
             {
-                lenght = handler.CalculateFullLenght();
+                length = handler.CalculateFullLength();
 
                 src.loop = false;
                 src.time = 0;
@@ -131,7 +131,7 @@ namespace OBTAVEL.Audio
 
             // The handle subscribes to OnStop only while busy is true, so busy must be set before
             // this line.
-            return new PlayingSound(this, lenght);
+            return new PlayingSound(this, length);
         }
 
         public bool ignoreListenerPause { get { return src.ignoreListenerPause; } }
@@ -315,8 +315,8 @@ namespace OBTAVEL.Audio
             {
                 // Fades to zero volume, then calls the immediate Stop; a fade already running is
                 // replaced, so it can not stop a sound played next.
-                CoroutineHandler.Stop(smooth_voume_change_action);
-                smooth_voume_change_action = CoroutineHandler.Start(SmoothVolumeAction(fade_duration, 0, Stop));
+                CoroutineHandler.Stop(smooth_volume_change_action);
+                smooth_volume_change_action = CoroutineHandler.Start(SmoothVolumeAction(fade_duration, 0, Stop));
             }
         }
 
@@ -326,7 +326,7 @@ namespace OBTAVEL.Audio
             // once.
             if (busy)
             {
-                CoroutineHandler.Stop(smooth_voume_change_action);
+                CoroutineHandler.Stop(smooth_volume_change_action);
              
                 if (sequence_playing != null)
                 {
@@ -334,7 +334,7 @@ namespace OBTAVEL.Audio
                     sequence_playing = null;
                 }
 
-                smooth_voume_change_action = null;
+                smooth_volume_change_action = null;
 
                 sequence_playing = null;
                               
@@ -513,7 +513,7 @@ namespace OBTAVEL.Audio
             if (callback != null)
                 callback();
 
-            smooth_voume_change_action = null;
+            smooth_volume_change_action = null;
         }
 
         private void LogClip(string msg, bool error = false)

@@ -263,7 +263,7 @@ namespace OBTAVEL.Audio
 
                 CoroutineHandler.Stop(fadeVolumeAction);
                 // A new fade cancels the one running, so two fades never fight over the volume.
-                fadeVolumeAction = CoroutineHandler.Start(FadeGropupVolume(volume, duration));
+                fadeVolumeAction = CoroutineHandler.Start(FadeGroupVolume(volume, duration));
             }
             else
             {
@@ -292,15 +292,15 @@ namespace OBTAVEL.Audio
         /// Steps every 0.2 s of real time, one fifth of the per-second rate each step, so the fade
         /// lasts about duration and is unaffected by time scale.
         /// </summary>
-        IEnumerator FadeGropupVolume(float target, float duration)
+        IEnumerator FadeGroupVolume(float target, float duration)
         {
             target = Mathf.Clamp01(target);
             float multiplier = ((1f / duration) * Mathf.Abs(volume - target));
-            float smoothingFramentation = multiplier * 0.2f;
+            float smoothingFragmentation = multiplier * 0.2f;
 
             while (volume != target)
             {
-                volume = Mathf.MoveTowards(volume, target, smoothingFramentation);
+                volume = Mathf.MoveTowards(volume, target, smoothingFragmentation);
 
                 float new_vol = volume * group_settings.volume_multiplier;
 
