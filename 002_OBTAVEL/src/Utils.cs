@@ -14,18 +14,18 @@ namespace OBTAVEL
 		/// Maps the camera aspect into 0..1 between the two aspects, e.g. 4:3 gives 0, 16:9 gives
 		/// 1, 1.5 gives about 0.5. Returns 0 with no main camera; equal bounds divide by zero.
 		/// </summary>
-		public static float GetAspectDelta(float min_aspect = 1.3333334f, float max_aspect = 16f / 9f)
+		public static float GetAspectDelta(float min_aspect = 4f / 3f, float max_aspect = 16f / 9f)
 		{
-			float num = Mathf.Min(min_aspect, max_aspect);
-			float num2 = Mathf.Max(min_aspect, max_aspect);
+			float lower = Mathf.Min(min_aspect, max_aspect);
+			float upper = Mathf.Max(min_aspect, max_aspect);
 			float result = 0f;
 			Camera camera = Camera.main;
 			if (camera != null)
 			{
-				float num3 = Mathf.Clamp(camera.aspect, num, num2) / num2;
-				float num4 = num / num2;
-				float num5 = 1f / (1f - num4);
-				result = (num3 - num4) * num5;
+				float ratio = Mathf.Clamp(camera.aspect, lower, upper) / upper;
+				float lowerRatio = lower / upper;
+				float scale = 1f / (1f - lowerRatio);
+				result = (ratio - lowerRatio) * scale;
 			}
 			return result;
 		}
@@ -66,21 +66,21 @@ namespace OBTAVEL
 		/// </summary>
 		public static bool HasTimePassed(string prefKey, int days, bool defVal = true)
 		{
-			string @string = PlayerPrefs.GetString(prefKey, string.Empty);
-			if (string.IsNullOrEmpty(@string))
+			string stored = PlayerPrefs.GetString(prefKey, string.Empty);
+			if (string.IsNullOrEmpty(stored))
 			{
 				return defVal;
 			}
 			DateTime t;
 			try
 			{
-				t = DateTime.FromBinary(long.Parse(@string));
+				t = DateTime.FromBinary(long.Parse(stored));
 			}
 			catch
 			{
 				return defVal;
 			}
-			t = t.AddDays((double)days);
+			t = t.AddDays(days);
 			return DateTime.Compare(DateTime.Now, t) > 0;
 		}
 
@@ -171,31 +171,31 @@ namespace OBTAVEL
 		public static List<T> Shuffle<T>(this List<T> list, bool create_copy = true)
 		{
 			int i = list.Count;
-			List<T> list2 = create_copy ? new List<T>(list) : list;
+			List<T> shuffled = create_copy ? new List<T>(list) : list;
 			while (i > 0)
 			{
 				// Fisher-Yates: the post-decrement picks from 0..i-1 before swapping with slot
 				// i-1, so every order is equally likely.
 				int index = UnityEngine.Random.Range(0, i--);
-				T value = list2[i];
-				list2[i] = list2[index];
-				list2[index] = value;
+				T value = shuffled[i];
+				shuffled[i] = shuffled[index];
+				shuffled[index] = value;
 			}
-			return list2;
+			return shuffled;
 		}
 
 		public static T[] Shuffle<T>(this T[] array, bool create_copy = true)
 		{
 			int i = array.Length;
-			T[] array2 = create_copy ? CopyArray<T>(array) : array;
+			T[] shuffled = create_copy ? CopyArray<T>(array) : array;
 			while (i > 0)
 			{
 				int index = UnityEngine.Random.Range(0, i--);
-				T value = array2[i];
-				array2[i] = array2[index];
-				array2[index] = value;
+				T value = shuffled[i];
+				shuffled[i] = shuffled[index];
+				shuffled[index] = value;
 			}
-			return array2;
+			return shuffled;
 		}
 		
 		public static List<T> CopyList<T>(this ICollection<T> list)
@@ -206,9 +206,9 @@ namespace OBTAVEL
 		public static T[] CopyArray<T>(this T[] array)
 		{
 			int length = array.Length;
-			T[] array2 = new T[length];
-			Array.Copy(array, array2, length);
-			return array2;
+			T[] copy = new T[length];
+			Array.Copy(array, copy, length);
+			return copy;
 		}
 
 		public static T GetRandomElement<T>(this IList<T> list)
@@ -229,7 +229,7 @@ namespace OBTAVEL
 		{
 			try
 			{
-				return (T)((object)Enum.Parse(typeof(T), value, true));
+				return (T)Enum.Parse(typeof(T), value, true);
 			}
 			catch
 			{
@@ -240,7 +240,7 @@ namespace OBTAVEL
 		public static T GetRandomEnum<T>()
 		{
 			Array values = Enum.GetValues(typeof(T));
-			return (T)((object)values.GetValue(UnityEngine.Random.Range(0, values.Length)));
+			return (T)values.GetValue(UnityEngine.Random.Range(0, values.Length));
 		}
 
         public static string ConvertToString<T>(this IList<T> arr)
