@@ -139,11 +139,11 @@ namespace OBTAVEL
 		/// </summary>
 		public string GetRootResource(Languages.Language lang, bool allow_local_lang = true, bool force_local = false)
 		{
-			bool flag = force_local || (allow_local_lang && Languages.IndexOfLocalStorage(lang) > -1);
-			string text;
+			bool useLocal = force_local || (allow_local_lang && Languages.IndexOfLocalStorage(lang) > -1);
+			string root;
 			if (prefix == PathInfo.main_project_folder)
 			{
-				text = OBTAVELSettings.settings.global_bundle_storage_path;
+				root = OBTAVELSettings.settings.global_bundle_storage_path;
 			}
 			else
 			{
@@ -151,26 +151,26 @@ namespace OBTAVEL
 				{
 					return null;
 				}
-				text = prefix;
+				root = prefix;
 			}
-			if (flag)
+			if (useLocal)
 			{
 				// With a trailing slash this finds that slash, and the second search finds the one
 				// before the last segment.
-				int num = text.LastIndexOf("/");
-				if (num < 0)
+				int lastSlash = root.LastIndexOf("/");
+				if (lastSlash < 0)
 				{
-					return text;
+					return root;
 				}
-				// If the only slash is at index 0, num - 1 is -1 and LastIndexOf throws.
-				int num2 = text.LastIndexOf('/', num - 1);
-				if (num2 < 0)
+				// If the only slash is at index 0, lastSlash - 1 is -1 and LastIndexOf throws.
+				int previousSlash = root.LastIndexOf('/', lastSlash - 1);
+				if (previousSlash < 0)
 				{
-					return text;
+					return root;
 				}
-				text = text.Substring(num2 + 1);
+				root = root.Substring(previousSlash + 1);
 			}
-			return text;
+			return root;
 		}
 
 		public bool IsUnique()
@@ -206,21 +206,21 @@ namespace OBTAVEL
 
 		public override int GetHashCode()
 		{
-			int num = 952899539;
-			num = num * -1521134295 + EqualityComparer<string>.Default.GetHashCode(this.prefix);
-			return num * -1521134295 + EqualityComparer<string>.Default.GetHashCode(this.postfix);
+			int hashCode = 952899539;
+			hashCode = hashCode * -1521134295 + EqualityComparer<string>.Default.GetHashCode(this.prefix);
+			return hashCode * -1521134295 + EqualityComparer<string>.Default.GetHashCode(this.postfix);
 		}
 
 		public static bool operator ==(PathInfo path1, PathInfo path2)
 		{
 			// Casting to object avoids calling this operator recursively.
-			bool flag = (object)path1 == null;
-			bool flag2 = (object)path2 == null;
-			if (flag != flag2)
+			bool path1Null = (object)path1 == null;
+			bool path2Null = (object)path2 == null;
+			if (path1Null != path2Null)
 			{
 				return false;
 			}
-			if (flag)
+			if (path1Null)
 			{
 				return true;
 			}
@@ -239,29 +239,29 @@ namespace OBTAVEL
 
 		public static string GetPlatformFolderName(RuntimePlatform platform)
 		{
-			string str;
+			string folder;
 			switch (platform)
 			{
 				case RuntimePlatform.Android:
-					str = PathInfo.android_unified;
+					folder = PathInfo.android_unified;
 					break;
 				case RuntimePlatform.IPhonePlayer:
-					str = PathInfo.ios_unified;
+					folder = PathInfo.ios_unified;
 					break;
 				case RuntimePlatform.OSXEditor:
 				case RuntimePlatform.OSXPlayer:
-					str = PathInfo.osx_standalone_unified;
+					folder = PathInfo.osx_standalone_unified;
 					break;
 				case RuntimePlatform.WindowsPlayer:
 				case RuntimePlatform.WindowsEditor:
-					str = PathInfo.windows_standalone_unified;
+					folder = PathInfo.windows_standalone_unified;
 					break;
 				default:
-					str = platform.ToString();
+					folder = platform.ToString();
 					break;
 			}
 			// Every folder name ends in "Bundles", e.g. Android gives "AndroidBundles".
-			return str + PathInfo.postfix_bundles;
+			return folder + PathInfo.postfix_bundles;
 		}
 
 		public static void ClearOtherCachedVersions(string bundle, Hash128 version)

@@ -52,16 +52,16 @@ namespace OBTAVEL
 		public static GameObject InstantiateUI(GameObject prefab, bool add_beginning = false)
 		{
 			ServiceContainer.CheckCanvas();
-			GameObject gameObject = GameObject.Instantiate<GameObject>(prefab, canvas_container, false);
-			RectTransform component = gameObject.GetComponent<RectTransform>();
+			GameObject instance = GameObject.Instantiate<GameObject>(prefab, canvas_container, false);
+			RectTransform rectTransform = instance.GetComponent<RectTransform>();
 			// Copies the prefab's anchored position onto the instance after parenting to the
 			// canvas.
-			component.anchoredPosition = prefab.GetComponent<RectTransform>().anchoredPosition;
+			rectTransform.anchoredPosition = prefab.GetComponent<RectTransform>().anchoredPosition;
 			if (add_beginning)
 			{
-				component.SetAsFirstSibling();
+				rectTransform.SetAsFirstSibling();
 			}
-			return gameObject;
+			return instance;
 		}
 
 		private static void CheckContainer()
@@ -71,13 +71,13 @@ namespace OBTAVEL
 			{
 				container = new GameObject("ServiceContainer");
 				GameObject.DontDestroyOnLoad(container);
-                GameObject gameObject = new GameObject("EventSystem", new System.Type[]
+                GameObject eventSystem = new GameObject("EventSystem", new System.Type[]
 				{
 					typeof(EventSystem)
                 });
-                gameObject.GetComponent<Transform>().SetParent(container.transform, false);
+                eventSystem.GetComponent<Transform>().SetParent(container.transform, false);
 				// Forcing the module active keeps UI input working without an active pointer.
-				gameObject.AddComponent<StandaloneInputModule>().forceModuleActive = true;
+				eventSystem.AddComponent<StandaloneInputModule>().forceModuleActive = true;
 			}
 		}
 
