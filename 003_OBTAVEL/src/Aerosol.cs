@@ -212,7 +212,7 @@ public class Aerosol : MonoBehaviour
 
         // Release is called before PlayVoice so the voice is not layered over other audio.
         AudioControllerBase.Release(true);
-        var delay = (float)AudioControllerBase.PlayVoice("hp-36", 1f, false);
+        var delay = AudioControllerBase.PlayVoice("hp-36", 1f, false);
         yield return new WaitForSeconds(delay);
 
         Blot.instance.anim.SetBool("isFun", false);

@@ -43,7 +43,7 @@ public class BlurSymbolController : MonoBehaviour
         yield return new WaitUntil(() => !stream.IsSoundPlayingAny());
         ManagerWinLevel.instance.PanelShow();
         AudioController.PlaySound("Yspeshno vupolneno", StreamGroup.FX);
-        yield return new WaitForSeconds((float)AudioControllerBase.PlayVoice("hp-18"));
+        yield return new WaitForSeconds(AudioControllerBase.PlayVoice("hp-18"));
         // State for the office scene is written before the scene switch.
         BufferManager.SetVar(BufferManagerVars.CabinetState, "Final");
         BufferManager.SetVar(BufferManagerVars.GlassRim, GlassRimType.Empty);       

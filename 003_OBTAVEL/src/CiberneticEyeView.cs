@@ -61,8 +61,7 @@ public class CiberneticEyeView : MonoBehaviour
 
     private void SetNoiseSkinBySlider(int value)
     {
-        int skinIndex = value;
-        SetNoiseSkinByIndex(skinIndex);
+        SetNoiseSkinByIndex(value);
     }
 
     private void SetNoiseSkin(EyeViewNoiseSkin skinToSet)
@@ -103,9 +102,7 @@ public class CiberneticEyeView : MonoBehaviour
         List<EyeViewNoiseSkin> skinsWithoutCorrect = _avaliableNoiseSkins.Where(skin => skin != correctSkin).ToList();
         // Integer Random.Range excludes its upper bound, so with 4 other skins the index is 0 to
         // 3. With no other skins the list is empty and indexing throws.
-        var skinToShow = skinsWithoutCorrect[UnityEngine.Random.Range(0, skinsWithoutCorrect.Count)];
-
-        return skinToShow;
+        return skinsWithoutCorrect[UnityEngine.Random.Range(0, skinsWithoutCorrect.Count)];
     }
 
     private void SetNoiseSkinByIndex(int skinIndex)
@@ -140,9 +137,7 @@ public class CiberneticEyeView : MonoBehaviour
         // and at least one other skin.
         ViewBlurSkin correctSkin = _avaliableBlurSkins.First((ViewBlurSkin skin) => { return IsSkinWithoutBlur(skin); });
         List<ViewBlurSkin> skinsWithoutCorrect = _avaliableBlurSkins.Where(skin => skin != correctSkin).ToList();
-        var skinToShow = skinsWithoutCorrect[UnityEngine.Random.Range(0, skinsWithoutCorrect.Count)];
-
-        return skinToShow;
+        return skinsWithoutCorrect[UnityEngine.Random.Range(0, skinsWithoutCorrect.Count)];
     }
 
     private void SetBlurSkin(ViewBlurSkin skinToSet)

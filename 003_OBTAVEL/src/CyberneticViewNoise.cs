@@ -58,8 +58,7 @@ public class CyberneticViewNoise : CyberneticViewIssue
 
     private void SetNoiseSkinBySlider(int value)
     {
-        int index = value;
-        SetNoiseSkinByIndex(index);
+        SetNoiseSkinByIndex(value);
     }
 
     private void SetNoiseSkin(EyeViewNoiseSkin skinToSet)

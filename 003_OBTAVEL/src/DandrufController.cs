@@ -58,12 +58,12 @@ public class DandrufController : MonoBehaviour
     {
         _postEffectsList = new List<MonoBehaviour>()
         {
-            _dandruffEffectCamera.GetComponent<CameraFilterPack_Distortion_Water_Drop>() as MonoBehaviour,
-            _dandruffEffectCamera.GetComponent<CameraFilterPack_Distortion_Lens>() as MonoBehaviour,
-            _dandruffEffectCamera.GetComponent<CameraFilterPack_Blur_GaussianBlur>() as MonoBehaviour,
-            _dandruffEffectCamera.GetComponent<CameraFilterPack_Pixelisation_OilPaint>() as MonoBehaviour,
-            _dandruffEffectCamera.GetComponent<CameraFilterPack_Drawing_Manga_Color>() as MonoBehaviour,
-            _dandruffEffectCamera.GetComponent<CameraFilterPack_Blur_Steam>() as MonoBehaviour,
+            _dandruffEffectCamera.GetComponent<CameraFilterPack_Distortion_Water_Drop>(),
+            _dandruffEffectCamera.GetComponent<CameraFilterPack_Distortion_Lens>(),
+            _dandruffEffectCamera.GetComponent<CameraFilterPack_Blur_GaussianBlur>(),
+            _dandruffEffectCamera.GetComponent<CameraFilterPack_Pixelisation_OilPaint>(),
+            _dandruffEffectCamera.GetComponent<CameraFilterPack_Drawing_Manga_Color>(),
+            _dandruffEffectCamera.GetComponent<CameraFilterPack_Blur_Steam>(),
         };
         // Effects are drawn through RandomList so each newly tested dandruff gets one of these six
         // components.

@@ -53,8 +53,7 @@ public class DilatorController : MonoBehaviour {
 	{
 		float screenAspect = (float)Screen.width / (float)Screen.height;
 		float worldscreenHeightFov = camera.orthographicSize * 2;
-		Bounds bounds = new Bounds(camera.transform.position, new Vector3(worldscreenHeightFov * screenAspect, worldscreenHeightFov, 0));
-		return bounds;
+		return new Bounds(camera.transform.position, new Vector3(worldscreenHeightFov * screenAspect, worldscreenHeightFov, 0));
 	}
 	
     IEnumerator Done()

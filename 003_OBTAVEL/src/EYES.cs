@@ -82,9 +82,7 @@ public class EYES : MonoBehaviour
 
         delta_r = Vector3.ClampMagnitude(delta_r, limit_pr);
 
-        Vector3 scale_r = alignR.position + delta_r;
-
-        pupil_r.transform.position = scale_r;
+        pupil_r.transform.position = alignR.position + delta_r;
     }
 
     void Pupil_L()
@@ -96,9 +94,7 @@ public class EYES : MonoBehaviour
 
         delta_l = Vector3.ClampMagnitude(delta_l, limit_pl);
 
-        Vector3 scale_l = alignL.position + delta_l;
-
-        pupil_l.transform.position = scale_l;
+        pupil_l.transform.position = alignL.position + delta_l;
     }
 
     void Blinking()

@@ -204,7 +204,7 @@ public class Lense : MonoBehaviour
     {
         AudioController.PlaySound("ZvykZaleta", StreamGroup.FX);
         // Random.Range with ints excludes the maximum, so this picks "hp-24" or "hp-25".
-        float delay = (float)AudioControllerBase.PlayVoice("hp-" + Random.Range(24, 26), 1);
+        float delay = AudioControllerBase.PlayVoice("hp-" + Random.Range(24, 26), 1);
         yield return new WaitForSeconds(delay + 0.5f);
         // Sends the lens off to x = 30 instead of back to its point.
         gameObject.transform.DOMoveX(30,1);
@@ -219,7 +219,7 @@ public class Lense : MonoBehaviour
     IEnumerator Done()
     {
         BufferManager.SetVar(BufferManagerVars.CabinetState, "Final");
-        float delay = (float)AudioControllerBase.PlayVoice("hp-27", 1);
+        float delay = AudioControllerBase.PlayVoice("hp-27", 1);
         AudioController.PlaySound("Yspeshno vupolneno", StreamGroup.FX);
         ManagerWinLevel.instance.PanelShow();
 
@@ -232,7 +232,7 @@ public class Lense : MonoBehaviour
     IEnumerator DoneCyber()
     {
         BufferManager.SetVar(BufferManagerVars.CabinetState, "Final");
-        float delay = (float)AudioControllerBase.PlayVoice("hp-44", 1);
+        float delay = AudioControllerBase.PlayVoice("hp-44", 1);
         yield return new WaitForSeconds(delay + 1);
         SceneLoader.SwitchToScene(OBTAVEL.Scenes.CyberneticEye);
     }

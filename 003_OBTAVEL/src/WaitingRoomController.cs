@@ -178,8 +178,7 @@ public class WaitingRoomController : MonoBehaviour {
         // Vector2.Distance ignores z. A distance of 6 at speed 2 gives 3 s. _patientsMovingSpeed
         // must be positive.
         float distance = Vector2.Distance(startPosition, targetPosition);
-        float duration = distance / _patientsMovingSpeed;
-        return duration;
+        return distance / _patientsMovingSpeed;
     }
 
     private IEnumerator ShowHelper(float period)

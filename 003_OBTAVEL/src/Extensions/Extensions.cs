@@ -329,14 +329,12 @@ namespace Extensions
         public static string ColorToHex(Color32 color)
         {
             // Alpha is dropped: six hex digits, e.g. (255, 128, 0) gives "FF8000".
-            string hex = color.r.ToString("X2") + color.g.ToString("X2") + color.b.ToString("X2");
-            return hex;
+            return color.r.ToString("X2") + color.g.ToString("X2") + color.b.ToString("X2");
         }
 
         public static string ToHex(this Color32 color)
         {
-            string hex = color.r.ToString("X2") + color.g.ToString("X2") + color.b.ToString("X2");
-            return hex;
+            return color.r.ToString("X2") + color.g.ToString("X2") + color.b.ToString("X2");
         }
 
         /// <summary>
@@ -365,9 +363,6 @@ namespace Extensions
         {
             RuntimeAnimatorController ac = self.runtimeAnimatorController;
 
-            AnimationClip[] clips;
-
-            clips = ac.animationClips;
             foreach (var clip in ac.animationClips)
             {
                 if (clip.name == clipName)
