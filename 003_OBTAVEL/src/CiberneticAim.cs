@@ -26,7 +26,7 @@ public class CiberneticAim : MonoBehaviour
     float _sqrTargetOffset;
 
     bool _isAimFocusedOnTarget;
-    bool _isAnimNearTarget;
+    bool _isAimNearTarget;
 
     TuningSymbol _currentTuningSymbol;
     #endregion
@@ -130,16 +130,16 @@ public class CiberneticAim : MonoBehaviour
 
             // The state flips only when crossing the threshold, so the background and colour
             // change once per entry or exit.
-            if ((transform.position - symbolPosition).sqrMagnitude < _sqrTargetOffset && !_isAnimNearTarget)
+            if ((transform.position - symbolPosition).sqrMagnitude < _sqrTargetOffset && !_isAimNearTarget)
             {
                 _background.SetActive(true);
-                _isAnimNearTarget = true;
+                _isAimNearTarget = true;
                 _spriteRenderer.color = Color.green;
             }
-            else if ((transform.position - symbolPosition).sqrMagnitude > _sqrTargetOffset && _isAnimNearTarget)
+            else if ((transform.position - symbolPosition).sqrMagnitude > _sqrTargetOffset && _isAimNearTarget)
             {
                 _background.SetActive(false);
-                _isAnimNearTarget = false;
+                _isAimNearTarget = false;
                 _spriteRenderer.color = Color.red;
             }
 
@@ -171,7 +171,7 @@ public class CiberneticAim : MonoBehaviour
     /// </summary>
     void OnMouseDown()
     {
-        if (_isAnimNearTarget)
+        if (_isAimNearTarget)
         {
             _isAimFocusedOnTarget = true;
         }

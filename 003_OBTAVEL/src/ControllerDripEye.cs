@@ -39,7 +39,7 @@ public class ControllerDripEye : MonoBehaviour
     public static bool isBlotDead = false;
     private bool isSound = true;
     public bool isCotton = false;
-    public static int countEase;
+    public static int countEyes;
     private bool isOnePlay = true;
     private bool isMocuClear = false;
     public bool isCanReagentMove = false;
@@ -120,7 +120,7 @@ public class ControllerDripEye : MonoBehaviour
             isDone = false;
             // This static counter survives scene reloads. Done picks its closing sound by checking
             // whether it equals 2.
-            countEase++;
+            countEyes++;
         }
         // This fires when the bacterium count reaches the array length. isOnePlay keeps it to a
         // single run.
@@ -181,8 +181,8 @@ public class ControllerDripEye : MonoBehaviour
         UIDripEyesPause.instance.CottonBudsHide();
         yield return new WaitForSeconds(1f);
         float delay = 0;
-        // countEase was incremented just before this coroutine started.
-        if (countEase == 2)
+        // countEyes was incremented just before this coroutine started.
+        if (countEyes == 2)
         {
            delay = AudioController.PlaySound(soundNameDone, StreamGroup.FX, 0, 1);
         }

@@ -256,7 +256,7 @@ public class Corridor : MonoBehaviour
 				Evdavio.AnimController.SetTrigger("Talk");
 				// Picks one of the voice clips 47, 48 or 49 (upper bound exclusive); its length
 				// delays the end of the examination.
-				float duration = (float)AudioController.PlayVoice("hp-" + Random.Range(47, 50));
+				float duration = AudioController.PlayVoice("hp-" + Random.Range(47, 50));
 				DelayedCallHandler.Invoke(this, () =>
 				{
 					EndHearing(() =>
@@ -341,8 +341,7 @@ public class Corridor : MonoBehaviour
 		}
 		foreach (StaticObstacle obstacle in _randomizedStaticObstacles.AllPatients)
 		{
-			var tempStaticObstacle = obstacle;
-			if (tempStaticObstacle.transform.position.x > rightBorder)
+			if (obstacle.transform.position.x > rightBorder)
 				obstacle.gameObject.SetActive(false);
 		}
 	}
@@ -531,46 +530,46 @@ public class Corridor : MonoBehaviour
 
         // Draws from 1, 2, 3: values 1 and 2 pick a patient from the panel, 3 picks another.
         int randomNumb = _spawnPatientChance.Get();
-        Obstacle prefabTOSpawn = null;
+        Obstacle patientToSpawn = null;
 		if (randomNumb == 1 || randomNumb == 2)
 		{
-			prefabTOSpawn = _targetPatients.Get();
+			patientToSpawn = _targetPatients.Get();
 		}
 		else
 		{
-			prefabTOSpawn = _otherPatients.Get();
+			patientToSpawn = _otherPatients.Get();
 		}
         // A drawn patient already in play is replaced by the first idle one; if all are in play
         // nothing spawns.
-        if (prefabTOSpawn.IsOnGameField)
+        if (patientToSpawn.IsOnGameField)
         {
-            prefabTOSpawn = GetAnyPatientObstacle();
-            if (prefabTOSpawn == null)
+            patientToSpawn = GetAnyPatientObstacle();
+            if (patientToSpawn == null)
 				return;
         }
         int lineNumber = 0;
-        if (prefabTOSpawn.type == ObsType.Crutch)
+        if (patientToSpawn.type == ObsType.Crutch)
         {
             // Crutch patients get lane 1 or 2 (upper bound exclusive) and start from a door, which
             // is taken out of the free spawning points.
             lineNumber = UnityEngine.Random.Range(1, 3);
-            prefabTOSpawn.SetLineLayer(4);
+            patientToSpawn.SetLineLayer(4);
 	        int doorPosition = Random.Range(0, spawningPoints.Count);
-            prefabTOSpawn.SetCrunchExitDoorPosition(spawningPoints[doorPosition]);
+            patientToSpawn.SetCrunchExitDoorPosition(spawningPoints[doorPosition]);
 	        spawningPoints.RemoveAt(doorPosition);
-            prefabTOSpawn.SetTempLinePosition(prefabTOSpawn.StartYCoordinates[lineNumber]);
-            StartCoroutine(prefabTOSpawn.StartToCrutch());
+            patientToSpawn.SetTempLinePosition(patientToSpawn.StartYCoordinates[lineNumber]);
+            StartCoroutine(patientToSpawn.StartToCrutch());
         }
         else
         {
             // Other patients get lane 1, 2 or 3 and appear at SpawningX.
             lineNumber = UnityEngine.Random.Range(1, 4);
-            prefabTOSpawn.transform.position = new Vector2(SpawningX, prefabTOSpawn.StartYCoordinates[lineNumber]);
-            prefabTOSpawn.SetLineLayer(lineNumber);
-            prefabTOSpawn.gameObject.SetActive(true);
+            patientToSpawn.transform.position = new Vector2(SpawningX, patientToSpawn.StartYCoordinates[lineNumber]);
+            patientToSpawn.SetLineLayer(lineNumber);
+            patientToSpawn.gameObject.SetActive(true);
         }
-        prefabTOSpawn.SetCurrentLineNumber(lineNumber);
-        prefabTOSpawn.IsOnGameField = true;
+        patientToSpawn.SetCurrentLineNumber(lineNumber);
+        patientToSpawn.IsOnGameField = true;
     }
 
     private bool IsAnyPatientObstacleOnField()
@@ -595,8 +594,7 @@ public class Corridor : MonoBehaviour
 
     private Obstacle GetAnyPatientObstacle()
 	{
-		Obstacle treatObstacle = _allAvailablePetients.FirstOrDefault(gr => !gr.IsOnGameField);
-		return treatObstacle;
+		return _allAvailablePetients.FirstOrDefault(gr => !gr.IsOnGameField);
 	}
 	
 	public void SetNonRelativePatientsSpeed()
@@ -662,13 +660,13 @@ public class Corridor : MonoBehaviour
 	 	if (_randomizedStaticObstacles.AllPatients.Any(obstacle => !obstacle.IsOnGameField))
         {
             int lineNumber = _randomizedLinesIndexes.Get();
-			 StaticObstacle tempPatientBorder = _randomizedStaticObstacles.GetRandomizedObstacle();
-            tempPatientBorder.IsOnGameField = true;
-            tempPatientBorder.gameObject.SetActive(true);
-            tempPatientBorder.SetCurrentLineNumber(lineNumber);
-            tempPatientBorder.SetLineLayer(lineNumber);
-            tempPatientBorder.SetPosition(lineNumber, true);
-	        tempPatientBorder.AllowMoving();
+			 StaticObstacle staticObstacle = _randomizedStaticObstacles.GetRandomizedObstacle();
+            staticObstacle.IsOnGameField = true;
+            staticObstacle.gameObject.SetActive(true);
+            staticObstacle.SetCurrentLineNumber(lineNumber);
+            staticObstacle.SetLineLayer(lineNumber);
+            staticObstacle.SetPosition(lineNumber, true);
+	        staticObstacle.AllowMoving();
         }
     }
 

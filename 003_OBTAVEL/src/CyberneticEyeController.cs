@@ -27,10 +27,10 @@ public class CyberneticEyeController : MonoBehaviour
     public Transform circleEye;
     public MeshRenderer mesh;
     private bool blurDone = false;
-    private bool pixelationDone = false;
+    private bool colorDone = false;
     private bool isOnePlay = false;
     private bool isBlur = true;
-    private bool isPixelisation = true;
+    private bool isColor = true;
 
     private void Awake()
     {
@@ -64,7 +64,7 @@ public class CyberneticEyeController : MonoBehaviour
 
     void Update()
     {
-        if (blurDone == true && pixelationDone == true && isOnePlay == true)
+        if (blurDone == true && colorDone == true && isOnePlay == true)
         {
             StartCoroutine(Done());
             isOnePlay = false;
@@ -81,7 +81,7 @@ public class CyberneticEyeController : MonoBehaviour
 
     public void ColorSlider()
     {
-        if (isPixelisation)
+        if (isColor)
         {
             for (int i = 0; i < listSpriteColor.Count; i++)
             {
@@ -91,7 +91,7 @@ public class CyberneticEyeController : MonoBehaviour
                 {
                     color.ColorRGB = GetColor(i);
                     // A value of 0 is the solved slot. It locks the color slider by clearing
-                    // isPixelisation.
+                    // isColor.
                     if (listColorValue[i] == 0)
                     {
                         color.ColorRGB = Color.white;
@@ -100,13 +100,13 @@ public class CyberneticEyeController : MonoBehaviour
                         sliderColor.DOAnchorPos(new Vector2(-100, 0), 1f);
                         sliderBlur.DOAnchorPos(new Vector2(-50, 0), 1f);
                         EventManager.TriggerEvent(MyEventType.EVENT_ON_ANIM_DISABLE);
-                        isPixelisation = false;
-                        pixelationDone = true;
+                        isColor = false;
+                        colorDone = true;
                     }
                     else
                     {
                         listSpriteColor[i].color = Color.red;
-                        pixelationDone = false;
+                        colorDone = false;
                     } 
                 }
                 else
@@ -178,12 +178,12 @@ public class CyberneticEyeController : MonoBehaviour
 
     float SetRndColor()
     {
-        float rndBlur = (float)UnityEngine.Random.Range(0, listSpriteColor.Count);
-        if (listColorValue.Contains(rndBlur))
+        float rndColor = (float)UnityEngine.Random.Range(0, listSpriteColor.Count);
+        if (listColorValue.Contains(rndColor))
         {
             return SetRndColor();
         }
-        return rndBlur;
+        return rndColor;
     }
 
     IEnumerator Done()

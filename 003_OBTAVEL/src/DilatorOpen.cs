@@ -101,9 +101,9 @@ public class DilatorOpen : MonoBehaviour
         yield return new WaitForSeconds(1);
         // After the counter reaches 2 it is reset and the cabinet loads with an empty glass rim;
         // otherwise the dilator scene loads again.
-        if(ControllerDripEye.countEase == 2)
+        if(ControllerDripEye.countEyes == 2)
         {
-            ControllerDripEye.countEase = 0;
+            ControllerDripEye.countEyes = 0;
             BufferManager.SetVar(BufferManagerVars.GlassRim, GlassRimType.Empty);
 
             SceneLoader.SwitchToScene(OBTAVEL.Scenes.OculistCabinet);

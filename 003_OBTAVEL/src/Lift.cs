@@ -43,9 +43,9 @@ public class Lift : MonoBehaviour
     {
         // The patient type stored in the buffer is shown waiting in the corridor and excluded from
         // the lift.
-        PatientType evdavioFlag = (PatientType) BufferManager.GetVar<PatientType>(BufferManagerVars.PatientType);
-        ActivateLiftPatient(evdavioFlag);
-        ActivateWaitingPatient(evdavioFlag);
+        PatientType waitingPatientType = BufferManager.GetVar<PatientType>(BufferManagerVars.PatientType);
+        ActivateLiftPatient(waitingPatientType);
+        ActivateWaitingPatient(waitingPatientType);
         
         Shadow.enabled = false;
         // Layer 4 keeps Evdavio in the lift layer until the walk starts, when she moves to line 1.

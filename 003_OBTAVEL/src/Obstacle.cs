@@ -23,7 +23,7 @@ public class Obstacle : MonoBehaviour
 	private Transform tempExitPosition;
 	private Transform startParent;
 	private Rigidbody2D rigidBody;
-	private Corridor GameManager;
+	private Corridor corridor;
 	private float speedTemp;
 	private float tempLinePosition;
 	private float leftBorder;
@@ -42,7 +42,7 @@ public class Obstacle : MonoBehaviour
 	private void Awake()
 	{
 		isRewiewed = true;
-		GameManager = Corridor.Instance;
+		corridor = Corridor.Instance;
 		startParent = transform.parent;
 		rigidBody = GetComponent<Rigidbody2D>();
 	}
@@ -88,7 +88,7 @@ public class Obstacle : MonoBehaviour
 			{
 				// Past the left border the patient is taken out of the corridor's list and sent
 				// back to its spawn point.
-				GameManager.RemovePatientObstacle(this);
+				corridor.RemovePatientObstacle(this);
 				Reset();
 			}
 		}
@@ -112,9 +112,9 @@ public class Obstacle : MonoBehaviour
 	public void SetRelativeSpeed()
 	{
 		if (isFacingRight)
-			speedTemp = GameManager.ScrollingSpeed - speed;
+			speedTemp = corridor.ScrollingSpeed - speed;
 		else
-			speedTemp = GameManager.ScrollingSpeed + speed;
+			speedTemp = corridor.ScrollingSpeed + speed;
 	}
 
 	public void ChooseSpeedAndDirection()
@@ -122,12 +122,12 @@ public class Obstacle : MonoBehaviour
 		if (isFacingRight)
 		{
 			transform.rotation = Quaternion.identity;
-			speedTemp = GameManager.ScrollingSpeed - speed;
+			speedTemp = corridor.ScrollingSpeed - speed;
 		}
 		else
 		{
 			transform.rotation = Quaternion.Euler(0f, 180f, 0f);
-			speedTemp = GameManager.ScrollingSpeed + speed;
+			speedTemp = corridor.ScrollingSpeed + speed;
 		}
 	}
 
@@ -155,15 +155,15 @@ public class Obstacle : MonoBehaviour
 			if (isUnderRewiew || coll.GetComponent<Obstacle>().isUnderRewiew)
 				return;
 
-			GameManager.WeAreMeeting(this);
+			corridor.WeAreMeeting(this);
 		}
 		else if (coll.tag == "Obstacle" && isGoingToLine && !coll.GetComponent<Obstacle>().isUnderRewiew)
 		{
 			// A patient crossing lines turns the patient it passes around, and is drawn 25 orders
 			// higher until it leaves that one's trigger, so it stays in front while they overlap.
-			Obstacle type = coll.GetComponent<Obstacle>();
-			type.isFacingRight = !type.isFacingRight;
-			type.ChooseSpeedAndDirection();
+			Obstacle other = coll.GetComponent<Obstacle>();
+			other.isFacingRight = !other.isFacingRight;
+			other.ChooseSpeedAndDirection();
 			if (!isReordered)
 			{
 				isReordered = true;
@@ -288,21 +288,21 @@ public class Obstacle : MonoBehaviour
 	{
 		// The tween lasts longer for lower line numbers, so the patient's speed stays about the
 		// same over the longer walk.
-		var speed = 0f;
+		var duration = 0f;
 		switch (CurrentLine)
 		{
 			case 0:
-				speed = 7f;
+				duration = 7f;
 				break;
 			case 1:
-				speed = 6f;
+				duration = 6f;
 				break;
 			case 2:
-				speed = 3f;
+				duration = 3f;
 				break;
 		}
 		ChooseSpeedAndDirection();
-		transform.DOMoveY(tempLinePosition, speed).OnComplete(() => {
+		transform.DOMoveY(tempLinePosition, duration).OnComplete(() => {
 			isGoingToLine = false;
 		});
 	}

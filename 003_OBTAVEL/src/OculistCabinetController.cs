@@ -38,7 +38,7 @@ public class OculistCabinetController : MonoBehaviour {
 	/// <summary>
 	/// 100 lies outside 0..3, so the first Rand call never matches it.
 	/// </summary>
-	static int rndСomplexityOld = 100;
+	static int rndComplexityOld = 100;
 
     void Awake()
     {
@@ -203,8 +203,8 @@ public class OculistCabinetController : MonoBehaviour {
     float Rand()
     {
         int rnd = UnityEngine.Random.Range(0, 4);
-		if (rndСomplexityOld != rnd) {
-			rndСomplexityOld = rnd;
+		if (rndComplexityOld != rnd) {
+			rndComplexityOld = rnd;
 			return rnd;
 		} else {
 			return Rand();

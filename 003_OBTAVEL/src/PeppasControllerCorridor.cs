@@ -78,8 +78,8 @@ public class PeppasControllerCorridor : MonoBehaviour
 	}
 
 	/// <summary>
-	/// This method and Hit look like animation event targets; together they mark the player busy
-	/// during the hit animation.
+	/// Called by an event of the hit animation; with Hit it marks the player busy during that
+	/// animation.
 	/// </summary>
 	public void IsNotBuzy()
 	{
@@ -130,7 +130,7 @@ public class PeppasControllerCorridor : MonoBehaviour
 	{
 		// PlayVoice returns the length of the clip; the Cabinet scene is loaded once the voice
 		// line has finished.
-		float delay = (float)AudioControllerBase.PlayVoice("hp-8");
+		float delay = AudioControllerBase.PlayVoice("hp-8");
 		StartCoroutine(LoadCabinet(delay));
 		Corridor.Instance.FadeScreen(5f);
 		yield return new WaitForSeconds(0.1F);

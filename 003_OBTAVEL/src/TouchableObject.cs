@@ -27,7 +27,7 @@ public class TouchableObject : MonoBehaviour, IPointerUpHandler, IPointerDownHan
     private Camera _camera;
     private Bounds _screenBounds;
 
-    private float _reachedOffsetSqrt;
+    private float _reachedOffsetSqr;
     private bool _checkDistance;
     private bool _isTargetReached;
 
@@ -62,11 +62,11 @@ public class TouchableObject : MonoBehaviour, IPointerUpHandler, IPointerDownHan
     #endregion
 
 
-    public void Init(Transform defaultPosition, Transform target, TouchType touchType, Vector3 _touchOffset)
+    public void Init(Transform defaultPosition, Transform target, TouchType touchType, Vector3 touchOffset)
     {
         _tartget = target;
         _touchType = touchType;
-        this._touchOffset = _touchOffset;
+        _touchOffset = touchOffset;
 
         _collider = GetComponent<Collider2D>();
         _spRend = GetComponent<SpriteRenderer>();
@@ -84,7 +84,7 @@ public class TouchableObject : MonoBehaviour, IPointerUpHandler, IPointerDownHan
             GetScreen.top - _spRend.bounds.extents.y, 0);
 
         // Stored squared so distance checks can use sqrMagnitude without a square root.
-        _reachedOffsetSqrt = Mathf.Pow(_reachedOffset, 2);
+        _reachedOffsetSqr = Mathf.Pow(_reachedOffset, 2);
     }
 
     #endregion
@@ -111,7 +111,7 @@ public class TouchableObject : MonoBehaviour, IPointerUpHandler, IPointerDownHan
 
     public float ReturnToDefaultPosition()
     {
-        var moveTime = MoveToPosition(_defaultPosition, _movingSpeed, () =>
+        return MoveToPosition(_defaultPosition, _movingSpeed, () =>
         {
             if (OnReturnToDefaultPosition != null)
             {
@@ -122,8 +122,6 @@ public class TouchableObject : MonoBehaviour, IPointerUpHandler, IPointerDownHan
             // others while flying back.
             _spRend.sortingOrder = _startSortingOrder;
         });
-
-        return moveTime;
     }
 
     public void SetTouchable(bool touchableState)
@@ -210,11 +208,11 @@ public class TouchableObject : MonoBehaviour, IPointerUpHandler, IPointerDownHan
 
                 if (_tartget != null)
                 {
-                    float currrentDistanceSqrt = (transform.position - _tartget.position).sqrMagnitude;
+                    float currentDistanceSqr = (transform.position - _tartget.position).sqrMagnitude;
 
                     // The target fires once during the drag, as soon as the item comes within the
                     // reach radius; release then will not fire it again.
-                    if (_checkDistance && currrentDistanceSqrt < _reachedOffsetSqrt)
+                    if (_checkDistance && currentDistanceSqr < _reachedOffsetSqr)
                     {
                         OnTargetReached?.Invoke();
 
@@ -243,11 +241,11 @@ public class TouchableObject : MonoBehaviour, IPointerUpHandler, IPointerDownHan
 
                 if (_tartget != null)
                 {
-                    float currrentDistanceSqrt =
+                    float currentDistanceSqr =
                         (transform.position - _tartget.position).sqrMagnitude;
 
                     // Released outside the radius returns home; inside, the target fires.
-                    if (currrentDistanceSqrt > _reachedOffsetSqrt)
+                    if (currentDistanceSqr > _reachedOffsetSqr)
                     {
                         ReturnToDefaultPosition();
                     }

@@ -1,17 +1,14 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// The singleton field is named instanc; callers must use that spelling.
-/// </summary>
 public class UIBlurSymbolController : MonoBehaviour
 {
-    public static UIBlurSymbolController instanc;
+    public static UIBlurSymbolController instance;
     public Animator panelAnimator;
     public Button[] btn;
     
     private void Awake() => 
-        instanc = this;
+        instance = this;
     
     /// <summary>
     /// These handlers are never subscribed here, so they run only if another script hooks them up.

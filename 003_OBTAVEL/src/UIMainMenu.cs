@@ -31,7 +31,7 @@ public class UIMainMenu : MonoBehaviour
 
     /// <summary>
     /// On the first run the start scene is forced to Cabinet. After that, the stored StartScene
-    /// chooses between OphthalmologyCabinet and WaitingRoom.
+    /// chooses between Cabinet and WaitingRoom.
     /// </summary>
     public void Difficulty2()
     {

@@ -65,14 +65,14 @@ namespace Game.Tests
                 Assert.Contains("[sound] hp-53", run.Do("wait 3"));
                 Assert.Contains("[scene] DripEyes", run.Do("tap Dilator") + run.Do("wait 4"));
                 Taps(run);
-                Assert.Equal(eye, run.Static("ControllerDripEye", "countEase"));
+                Assert.Equal(eye, run.Static("ControllerDripEye", "countEyes"));
                 run.Do("tap Dilator");
             }
             run.Do("wait 4");
             Assert.Contains("[scene] OculistCabinet", run.Output);
             Assert.Equal("Empty", run.Var("GlassRim").ToString());
             Assert.Equal("Final", run.Var("CabinetState"));
-            Assert.Equal(0, run.Static("ControllerDripEye", "countEase"));
+            Assert.Equal(0, run.Static("ControllerDripEye", "countEyes"));
         }
 
         [Fact]
@@ -120,7 +120,7 @@ namespace Game.Tests
                     output = Drag(run, "Stick1", mocu.name, 0.111f, 0.214f) + run.Do("wait 0.7");
             Assert.Contains("[scene] EyesDilatorDelete", output + run.Do("wait 6"));
             Assert.Contains("[sound] hp-53", run.Do("drag Dilator -5 -2") + run.Do("wait 4"));
-            Assert.Equal(1, run.Static("ControllerDripEye", "countEase"));
+            Assert.Equal(1, run.Static("ControllerDripEye", "countEyes"));
         }
 
         [Fact]
@@ -151,12 +151,12 @@ namespace Game.Tests
         public void TheEyeCountIsResetOnceAfterTheSecondEyeThoughTheDilatorIsTappedTwice()
         {
             using var run = PlayerSession.Start("EyesDilatorDelete");
-            run.Type("ControllerDripEye").GetField("countEase").SetValue(null, 2);
+            run.Type("ControllerDripEye").GetField("countEyes").SetValue(null, 2);
             var output = run.Do("wait 1") + run.Do("tap Dilator") + run.Do("wait 0.5") + run.Do("tap Dilator") + run.Do("wait 4");
             Assert.Single(Regex.Matches(output, "Yspeshno vupolneno"));
             Assert.Contains("[scene] OculistCabinet", output);
             Assert.DoesNotContain("[scene] EyesDilator", output);
-            Assert.Equal(0, run.Static("ControllerDripEye", "countEase"));
+            Assert.Equal(0, run.Static("ControllerDripEye", "countEyes"));
             Assert.Equal("Empty", run.Var("GlassRim").ToString());
         }
     }
