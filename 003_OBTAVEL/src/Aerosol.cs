@@ -90,7 +90,7 @@ public class Aerosol : MonoBehaviour
     private void OnMouseDown()
     {
         // On difficulty 1 a tap sends the can to the blot, and Update sprays from there.
-        if (DifficultyController.instance.difficulty == 1)
+        if (DifficultyController.instance.difficulty == (int)DifficultyController.DifficultyMode.Easy)
         {
             gameObject.transform.DOMove(Blot.instance.GetPos(), 0.4f);
             isHitActive = true;
@@ -100,7 +100,7 @@ public class Aerosol : MonoBehaviour
     private void OnMouseDrag()
     {
         // Dragging is only used on difficulty 2.
-        if (DifficultyController.instance.difficulty == 2)
+        if (DifficultyController.instance.difficulty == (int)DifficultyController.DifficultyMode.Medium)
         {
             isBack = false;
             this.backLerp = 0;
@@ -115,7 +115,7 @@ public class Aerosol : MonoBehaviour
 
     private void OnMouseUp()
     {
-        if (DifficultyController.instance.difficulty == 2)
+        if (DifficultyController.instance.difficulty == (int)DifficultyController.DifficultyMode.Medium)
         {
             if (Blot.instance.anim != null)
             {

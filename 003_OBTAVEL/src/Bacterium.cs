@@ -37,7 +37,7 @@ public class Bacterium : MonoBehaviour
 
     private void OnMouseDown()
     {
-        if(DifficultyController.instance.difficulty == 1)
+        if(DifficultyController.instance.difficulty == (int)DifficultyController.DifficultyMode.Easy)
         {
             if (ControllerDripEye.instance.isCanReagentMove)
             {

@@ -175,7 +175,7 @@ public class DandrufController : MonoBehaviour
     {
         // Difficulty 1 takes a tap on each dandruff; any other value takes a drag.
         // DifficultyController.instance must already be set, which happens in its Start.
-        TouchType type = DifficultyController.instance.difficulty == 1 ? TouchType.Tap : TouchType.Drag;
+        TouchType type = DifficultyController.instance.difficulty == (int)DifficultyController.DifficultyMode.Easy ? TouchType.Tap : TouchType.Drag;
         for (int i = 0; i < _availableDandruff.Count; i++)
         {
             var currentDandruff = _availableDandruff[i];

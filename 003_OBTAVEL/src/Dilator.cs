@@ -42,13 +42,13 @@ public class Dilator : MonoBehaviour
     private void OnMouseDown()
     {
         OBTAVEL.AudioController.PlaySound("knopka");
-        if (DifficultyController.instance.difficulty == 1)
+        if (DifficultyController.instance.difficulty == (int)DifficultyController.DifficultyMode.Easy)
             StartCoroutine(EyeDilator());
     }
 
     private void OnMouseDrag()
     {
-        if(DifficultyController.instance.difficulty == 2)
+        if(DifficultyController.instance.difficulty == (int)DifficultyController.DifficultyMode.Medium)
         {
             isBack = false;
             // Same offset as the spray can: it grows to 1 unit up-left over 0.6 s.
@@ -64,7 +64,7 @@ public class Dilator : MonoBehaviour
 
     private void OnMouseUp()
     {
-       if(DifficultyController.instance.difficulty == 2)
+       if(DifficultyController.instance.difficulty == (int)DifficultyController.DifficultyMode.Medium)
         {
             gameObject.transform.DOScale(0.2f, 1);
             positionLerp = 0;

@@ -33,7 +33,7 @@ public class DilatorOpen : MonoBehaviour
     private void OnMouseDown()
     {
         OBTAVEL.AudioController.PlaySound("knopka");
-        if (DifficultyController.instance.difficulty == 1 && isOnePlay)
+        if (DifficultyController.instance.difficulty == (int)DifficultyController.DifficultyMode.Easy && isOnePlay)
         {
             gameObject.transform.DOScale(0.2f, 1);
             // isClose is set at the first touch, before the dilator reaches the serviette.
@@ -46,7 +46,7 @@ public class DilatorOpen : MonoBehaviour
 
     private void OnMouseDrag()
     {
-        if (DifficultyController.instance.difficulty == 2)
+        if (DifficultyController.instance.difficulty == (int)DifficultyController.DifficultyMode.Medium)
         {
             DilatorDeleteController.instance.isClose = true;
             gameObject.transform.position = new Vector3(Camera.main.ScreenToWorldPoint(Input.mousePosition).x,
@@ -60,7 +60,7 @@ public class DilatorOpen : MonoBehaviour
 
     private void OnMouseUp()
     {
-        if(DifficultyController.instance.difficulty == 2)
+        if(DifficultyController.instance.difficulty == (int)DifficultyController.DifficultyMode.Medium)
         {
             // Only grows back when released before reaching the serviette.
             if (isOnePlay)

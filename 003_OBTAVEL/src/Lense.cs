@@ -71,7 +71,7 @@ public class Lense : MonoBehaviour
         {
             if (PlayerPrefs.HasKey("CyberLens"))
             {
-                if (DifficultyController.instance.difficulty == 1)
+                if (DifficultyController.instance.difficulty == (int)DifficultyController.DifficultyMode.Easy)
                 {
                     if (isCanMove)
                     { 
@@ -89,7 +89,7 @@ public class Lense : MonoBehaviour
         }
         else
         {
-            if (DifficultyController.instance.difficulty == 1)
+            if (DifficultyController.instance.difficulty == (int)DifficultyController.DifficultyMode.Easy)
             {
                 if (isCanMove)
                 {
@@ -107,7 +107,7 @@ public class Lense : MonoBehaviour
 
     private void OnMouseDrag()
     {
-        if (DifficultyController.instance.difficulty == 2)
+        if (DifficultyController.instance.difficulty == (int)DifficultyController.DifficultyMode.Medium)
         {
             if (isCanMove)
             {
@@ -134,7 +134,7 @@ public class Lense : MonoBehaviour
     private void OnMouseUp()
     {
 
-        if (DifficultyController.instance.difficulty == 2)
+        if (DifficultyController.instance.difficulty == (int)DifficultyController.DifficultyMode.Medium)
         {
             // A lens that reached the patient is not sent back.
             if (!isPatient)

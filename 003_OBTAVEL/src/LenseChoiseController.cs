@@ -73,7 +73,7 @@ public class LenseChoiseController : MonoBehaviour
     private void Start()
     {
         // Difficulty 1 uses tap-to-fit; any other value uses dragging.
-        var touchType = DifficultyController.instance.difficulty == 1
+        var touchType = DifficultyController.instance.difficulty == (int)DifficultyController.DifficultyMode.Easy
             ? TouchType.Tap
             : TouchType.Drag;
 

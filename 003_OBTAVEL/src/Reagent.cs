@@ -60,7 +60,7 @@ public class Reagent : MonoBehaviour
 
     private void OnMouseDrag()
     {
-        if (DifficultyController.instance.difficulty == 2)
+        if (DifficultyController.instance.difficulty == (int)DifficultyController.DifficultyMode.Medium)
         {
             isBack = false;
             backLerp = 0f;
@@ -85,9 +85,9 @@ public class Reagent : MonoBehaviour
             {
                 // In difficulty 2 the target follows the bottle's colour and matches on tag. In
                 // difficulty 1 it is set elsewhere and matches on object name.
-                if (DifficultyController.instance.difficulty == 2)
+                if (DifficultyController.instance.difficulty == (int)DifficultyController.DifficultyMode.Medium)
                     BacteriumsManager.instance.bacteriumName = "BacteriumGreen";
-                if (((DifficultyController.instance.difficulty == 2)? hit.transform.tag : hit.transform.name) == BacteriumsManager.instance.bacteriumName)
+                if (((DifficultyController.instance.difficulty == (int)DifficultyController.DifficultyMode.Medium)? hit.transform.tag : hit.transform.name) == BacteriumsManager.instance.bacteriumName)
                 {
                     // isOne stops repeated hits on the same contact. It is only re-armed in Back,
                     // which runs only in difficulty 1.
@@ -102,7 +102,7 @@ public class Reagent : MonoBehaviour
                         // the one-second burn animation.
                         Destroy(hit.transform.gameObject, 1);
                         dripEye.counterBacterium += 1;
-                    if (DifficultyController.instance.difficulty == 1)
+                    if (DifficultyController.instance.difficulty == (int)DifficultyController.DifficultyMode.Easy)
                     {
                         StartCoroutine(Back());
                         isOne = false;
@@ -122,9 +122,9 @@ public class Reagent : MonoBehaviour
             if (name == NameReagent.Red)
             {
                 
-                if (DifficultyController.instance.difficulty == 2)
+                if (DifficultyController.instance.difficulty == (int)DifficultyController.DifficultyMode.Medium)
                     BacteriumsManager.instance.bacteriumName = "BacteriumRed";
-                if (((DifficultyController.instance.difficulty == 2)? hit.transform.tag : hit.transform.name) == BacteriumsManager.instance.bacteriumName)
+                if (((DifficultyController.instance.difficulty == (int)DifficultyController.DifficultyMode.Medium)? hit.transform.tag : hit.transform.name) == BacteriumsManager.instance.bacteriumName)
                 {
                     if (isOne)
                     {
@@ -135,7 +135,7 @@ public class Reagent : MonoBehaviour
                         hit.transform.GetComponent<CircleCollider2D>().enabled = false;
                         Destroy(hit.transform.gameObject, 1);
                         dripEye.counterBacterium += 1;
-                        if (DifficultyController.instance.difficulty == 1)
+                        if (DifficultyController.instance.difficulty == (int)DifficultyController.DifficultyMode.Easy)
                         {
                             StartCoroutine(Back());
                             isOne = false;
@@ -154,9 +154,9 @@ public class Reagent : MonoBehaviour
             if (name == NameReagent.Blue)
             {
                 
-                if (DifficultyController.instance.difficulty == 2)
+                if (DifficultyController.instance.difficulty == (int)DifficultyController.DifficultyMode.Medium)
                     BacteriumsManager.instance.bacteriumName = "BacteriumBlue";
-                if (((DifficultyController.instance.difficulty == 2)? hit.transform.tag : hit.transform.name) == BacteriumsManager.instance.bacteriumName)
+                if (((DifficultyController.instance.difficulty == (int)DifficultyController.DifficultyMode.Medium)? hit.transform.tag : hit.transform.name) == BacteriumsManager.instance.bacteriumName)
                 {
                     if (isOne)
                     {
@@ -167,7 +167,7 @@ public class Reagent : MonoBehaviour
                         hit.transform.GetComponent<CircleCollider2D>().enabled = false;
                         Destroy(hit.transform.gameObject, 1);
                         dripEye.counterBacterium += 1;
-                    if (DifficultyController.instance.difficulty == 1)
+                    if (DifficultyController.instance.difficulty == (int)DifficultyController.DifficultyMode.Easy)
                     {
                         StartCoroutine(Back());
                         isOne = false;

@@ -47,7 +47,7 @@ public partial class ReagentsManager : MonoBehaviour
 	private void Update()
 	{
 		// On difficulty 1 the bacterium counter wraps back to 0 once it goes past 2.
-		if (DifficultyController.instance.difficulty == 1)
+		if (DifficultyController.instance.difficulty == (int)DifficultyController.DifficultyMode.Easy)
 			if (countBacteriums > 2)
 				countBacteriums = 0;
 	}

@@ -45,7 +45,7 @@ public class UIMainMenu : MonoBehaviour
 		SceneLoader.SwitchToScene(nextScene, SceneManagement.TransitionMethod.CrossFade);
 
         // The 2+ case is recorded as difficulty 1.
-        DifficultyController.instance.difficulty = 1;
+        DifficultyController.instance.difficulty = (int)DifficultyController.DifficultyMode.Easy;
 		AnalyticsManager.LogEvent(AnalyticsEvents.LevelStart, "Difficulty level - 2+");
 	}
 
@@ -60,19 +60,19 @@ public class UIMainMenu : MonoBehaviour
 
 	    SceneLoader.SwitchToScene(nextScene, SceneManagement.TransitionMethod.CrossFade);
         // The 5+ case is recorded as difficulty 2.
-        DifficultyController.instance.difficulty = 2;
+        DifficultyController.instance.difficulty = (int)DifficultyController.DifficultyMode.Medium;
 		AnalyticsManager.LogEvent(AnalyticsEvents.LevelStart, "Difficulty level - 5+");
 	}
 
     public void btnEyesTest()
     {
-        DifficultyController.instance.difficulty = 1;
+        DifficultyController.instance.difficulty = (int)DifficultyController.DifficultyMode.Easy;
         SceneLoader.SwitchToScene(Scenes.CheckEyes, SceneManagement.TransitionMethod.CrossFade);
 	}
 
 	public void btnDripEye()
 	{
-		DifficultyController.instance.difficulty = 1;
+		DifficultyController.instance.difficulty = (int)DifficultyController.DifficultyMode.Easy;
 		// No transition argument is passed, so this scene loads with the loader's default
 		// transition.
 		SceneLoader.SwitchToScene(Scenes.EyesDilator);
@@ -81,7 +81,7 @@ public class UIMainMenu : MonoBehaviour
    
     public void btnChooseLens()
 	{
-		DifficultyController.instance.difficulty = 1;
+		DifficultyController.instance.difficulty = (int)DifficultyController.DifficultyMode.Easy;
 		// Cases opened from the menu always start with a Dog patient.
 		BufferManager.SetVar(BufferManagerVars.PatientType,PatientType.Dog);
 		SceneLoader.SwitchToScene(Scenes.ChooiceContactLenses, SceneManagement.TransitionMethod.CrossFade);
@@ -89,7 +89,7 @@ public class UIMainMenu : MonoBehaviour
 
     public void btnDaltonism()
     {
-		DifficultyController.instance.difficulty = 1;
+		DifficultyController.instance.difficulty = (int)DifficultyController.DifficultyMode.Easy;
 		// Sets CabinetState to "Start" so the Daltonism scene begins from its starting state.
 		BufferManager.SetVar(BufferManagerVars.CabinetState,"Start");
 		SceneLoader.SwitchToScene(Scenes.Daltonism, SceneManagement.TransitionMethod.CrossFade);
@@ -97,7 +97,7 @@ public class UIMainMenu : MonoBehaviour
 
 	public void CyberLens()
 	{
-		DifficultyController.instance.difficulty = 1;
+		DifficultyController.instance.difficulty = (int)DifficultyController.DifficultyMode.Easy;
 		SceneLoader.SwitchToScene(Scenes.CyberneticEye, SceneManagement.TransitionMethod.CrossFade);
 	}
 
